@@ -1,0 +1,32 @@
+using System;
+using System.Runtime.CompilerServices;
+
+namespace Jalvimex.LispEdit
+{
+    //插件元素特性
+    [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true, Inherited = false)]
+    public sealed class PluginClassAttribute : Attribute
+    {
+        private Type type;
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public PluginClassAttribute(Type name)
+        {
+            // Holds the type that is instantiated as a plugin. It should derive from Plugin, or
+            // the loader skips it.
+            this.Type = name;
+        }
+        public Type Type
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.type;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.type = value;
+            }
+        }
+    }
+}
