@@ -230,7 +230,7 @@ namespace Plugin_altalix
             ToolStripButton3换行.Name = "ToolStripButton3换行";
             ToolStripButton3换行.Size = new Size(52, 22);
             ToolStripButton3换行.Text = "换行";
-            ToolStripButton3换行.Visible = false;
+            ToolStripButton3换行.Visible = true;
             // 
             // ToolStripButton1确定
             // 
@@ -538,7 +538,15 @@ namespace Plugin_altalix
             [DebuggerNonUserCode()]
             get { return _ToolStripButton3换行; }
             [MethodImpl(MethodImplOptions.Synchronized), DebuggerNonUserCode()]
-            set { _ToolStripButton3换行 = value; }
+            set
+            {
+                EventHandler value2 = new EventHandler(Button1_Click);
+                if (_ToolStripButton3换行 != null)
+                    _ToolStripButton3换行.Click -= value2;
+                _ToolStripButton3换行 = value;
+                if (_ToolStripButton3换行 != null)
+                    _ToolStripButton3换行.Click += value2;
+            }
         }
 
         internal virtual ToolStripButton ToolStripButton1确定
@@ -811,11 +819,12 @@ namespace Plugin_altalix
         }
 
         /// <summary>
-        /// pb确定 becomes true only when both the keyword and the FCTB code are non-empty. The exit
-        /// call below runs in all three branches, whichever field was empty.
+        /// pb确定 becomes true only when both the keyword and the FCTB code are non-empty, and only
+        /// then the editor is left; an empty field gets the focus instead.
         /// </summary>
         private void sub确定()
         {
+            pb确定 = false;
             if (Operators.CompareString(TextBox1.Text, "", false) == 0)
                 TextBox1.Select();
             else if (Operators.CompareString(((FastColoredTextBox)altalixPlugin.pc片段编辑框.FCTB).Text, "", false) == 0)
@@ -823,8 +832,8 @@ namespace Plugin_altalix
             else
             {
                 pb确定 = true;
+                altalixPlugin.sub退出片段编辑器();
             }
-            altalixPlugin.sub退出片段编辑器();
         }
 
         private void sub取消()

@@ -105,7 +105,7 @@ namespace Plugin_AutoCode
 
         void DocumentManager_DocumentCreated(object sender, DocumentCollection.DocumentCollectionEventArgs e)
         {
-            e.Document.FCTB.KeyDown += new KeyEventHandler(FCTB_KeyDown);
+            e.Document.Editor.KeyDown += new KeyEventHandler(FCTB_KeyDown);
         }
 
         void item_Click(object sender, EventArgs e)

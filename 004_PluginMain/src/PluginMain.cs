@@ -27,8 +27,7 @@ namespace PluginMain
                     // The host's dock panel is looked up by the control name dockPanel1; the as
                     // cast gives null if that control is not a DockPanel.
                     DockPanel dockPanel = EditApp.Controls["dockPanel1"] as DockPanel;
-                    ProjectManage form = new ProjectManage();
-                    form.Show(dockPanel, DockState.DockRight);
+                    projectForm.Show(dockPanel, DockState.DockRight);
                 }
                 else
                 {

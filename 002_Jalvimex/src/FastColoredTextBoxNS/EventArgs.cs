@@ -14,6 +14,13 @@ namespace FastColoredTextBoxNS
         /// </summary>
         public Style Style { get; private set; }
         public StyleVisualMarker Marker { get; private set; }
+
+        public VisualMarkerEventArgs(Style style, StyleVisualMarker marker, MouseEventArgs args)
+            : base(args.Button, args.Clicks, args.X, args.Y, args.Delta)
+        {
+            Style = style;
+            Marker = marker;
+        }
     }
 
     /// <summary>
@@ -25,5 +32,11 @@ namespace FastColoredTextBoxNS
         /// Only this class can set the marker, so handlers cannot reassign it.
         /// </summary>
         public VisualMarker Marker { get; private set; }
+
+        public MarkerEventArgs(VisualMarker marker, MouseEventArgs args)
+            : base(args.Button, args.Clicks, args.X, args.Y, args.Delta)
+        {
+            Marker = marker;
+        }
     }
 }

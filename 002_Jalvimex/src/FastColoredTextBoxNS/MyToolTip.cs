@@ -22,6 +22,8 @@ namespace FastColoredTextBoxNS
 		private EventHandler clickAction;
 		private string toolTipTitle;
 		private ToolTipIcon toolTipIcon;
+		/// <summary>Mode word of the tooltip; while it is "拾取" (picking) DocLisp shows no hover tooltip.</summary>
+		public string Tog { get; set; }
 		public string ToolTipText
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]

@@ -45,8 +45,8 @@ namespace Jalvimex.LispEdit
             InitializeComponent();
             this.Text = text;
             fctb.Doc = this;
-            highlightStyleIndex = fctb.AddStyle(MainForm.Instance.Theme.markerStyle_1);
-            bookmarkStyleIndex = fctb.AddStyle(MainForm.Instance.Theme.markerStyle_2);
+            highlightStyleIndex = fctb.AddStyle(MainForm.Instance.Theme.sameWordMarkerStyle);
+            bookmarkStyleIndex = fctb.AddStyle(MainForm.Instance.Theme.disBreakMarkerStyle);
             this.Disposed += DocLisp_Disposed;
         }
 
@@ -93,7 +93,7 @@ namespace Jalvimex.LispEdit
                 // Collects the lines that start hidden blocks. The list is not used after the
                 // loop.
                 for (int l = 0; l < fctb.LinesCount; ++l)
-                    if (fctb[l].LineInfo.VisibleState == VisibleState.StartOfHiddenBlock)
+                    if (fctb[l].LineInfo.VisibleState == FastColoredTextBoxNS.VisibleState.StartOfHiddenBlock)
                         list.Add(l);
                 // FileName is set only after the write succeeds. A failed write leaves the name,
                 // the dirty flag and the info file unchanged.
@@ -200,10 +200,9 @@ namespace Jalvimex.LispEdit
                 // backslash added in front of each quote.
                 text = text.Replace("\\", "\\\\");
                 text = text.Replace("\"", "\\\"");
-                // The patterns are verbatim strings, so they match the literal two-character text
-                // "\r\n" and "\n" in the clipboard, not real line breaks.
-                text = text.Replace(@"\r\n", "");
-                text = text.Replace(@"\n", "\\n");
+                // Line breaks become the two-character escape "\n".
+                text = text.Replace("\r\n", "\n");
+                text = text.Replace("\n", "\\n");
                 text = "\"" + text + "\"";
             }
             else if (type == 1)
@@ -241,6 +240,13 @@ namespace Jalvimex.LispEdit
             if (list.Count > 0)
                 fctb.RemoveLines(list);
         }
+        /// <summary>
+        /// The line end state inside an open string (state 1 of LispParser's regions).
+        /// </summary>
+        private static class File
+        {
+            public const int NewLine = 1;
+        }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void CleanEndBlank()
         {
@@ -259,7 +265,7 @@ namespace Jalvimex.LispEdit
                     builder.AppendLine(fctb[l].Text);
                 }
             }
-            fctb.Text = builder.ToString();
+            fctb.Text = builder.ToString(0, builder.Length - Environment.NewLine.Length);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void InsertPinYin()
@@ -924,7 +930,7 @@ namespace Jalvimex.LispEdit
                 string text = fctb.Selection.Text;
                 if (text.Length < 50)
                 {
-                    string wordPattern = fctb.WordPattern;
+                    string wordPattern = Regex.Replace(fctb.WordPattern, @"[\[\]*]", "");
                     // The word-character class keeps matches on whole words. Case is ignored,
                     // matching Lisp symbol rules.
                     IEnumerable<Range> ranges = visibleRange.GetRanges(@"(^|[^" + wordPattern + @"])(" + Regex.Escape(text) + @")(?=$|[^" + wordPattern + @"])", RegexOptions.IgnoreCase);
@@ -1145,32 +1151,23 @@ namespace Jalvimex.LispEdit
                 {
                     Place prev;
                     Range rs = GetBracketRange(range.Start, out prev);
-                    if (rs != null)
+                    // The wrapper is the form around "(_b t)".
+                    Range outer = rs == null ? null : GetBracketRange(prev, out prev);
+                    if (outer != null)
                     {
                         fctb.BeginUpdate();
                         range.BeginUpdate();
                         fctb.BeginAutoUndo();
                         Range tmp = range;
                         Place end;
-                        // Removes the wrapper in reverse order. First the closing ")" just before
-                        // the form end, then the "_b" word and one following space, then the
-                        // character at the opening bracket position. Deleting from the end first
-                        // keeps the earlier positions valid.
-                        tmp.End = end = rs.End;
+                        // Removes the wrapper in reverse order. First its closing ")" just before
+                        // its end, then "((_b t)" from its opening bracket. Deleting from the end
+                        // first keeps the earlier positions valid.
+                        tmp.End = end = outer.End;
                         tmp.Start = end;
                         this.fctb.ProcessKey(Keys.Back);
-                        this.fctb.Selection = fragment;
+                        this.fctb.Selection = new Range(fctb, prev, rs.End);
                         this.fctb.ClearSelected();
-                        try
-                        {
-                            if (this.fctb[this.fctb.Selection.Start].c == ' ')
-                            {
-                                this.fctb.ProcessKey(Keys.Delete);
-                            }
-                        }
-                        catch { }
-                        this.fctb.Selection.Start = this.fctb.Selection.End = prev;
-                        this.fctb.ProcessKey(Keys.Delete);
                         this.fctb.EndAutoUndo();
                         this.fctb.Selection.EndUpdate();
                         this.fctb.EndUpdate();
@@ -1274,7 +1271,7 @@ namespace Jalvimex.LispEdit
                             {
                                 Range ra = (s as ToolStripMenuItem).Tag as Range;
                                 string tarWord = Regex.Escape(ra.Text);
-                                string test = fctb.WordPattern;
+                                string test = Regex.Replace(fctb.WordPattern, @"[\[\]*]", "");
                                 tarWord = @"(^|[^" + test + @"])(" + tarWord + @")(?=$|[^" + test + @"])";
                                 Regex regex = new Regex(tarWord, RegexOptions.IgnoreCase);
                                 FrmMultiSearch.MultiSearch(ra.Text, regex, true, Project.Files);

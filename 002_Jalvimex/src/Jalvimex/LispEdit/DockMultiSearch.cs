@@ -41,7 +41,7 @@ namespace Jalvimex.LispEdit
                 bool flag = false;
                 // Opens the target file with the caret at the hit's start, then stretches the
                 // selection to its end on the same line.
-                if (Function.OpenTarget(match.owner.string_0, new FastColoredTextBoxNS.Place(match.startIndex, match.lineIndex)))
+                if (Function.OpenTarget(match.owner.FilePath, new FastColoredTextBoxNS.Place(match.startIndex, match.lineIndex)))
                 {
                     try
                     {

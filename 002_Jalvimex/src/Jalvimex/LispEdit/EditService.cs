@@ -23,7 +23,7 @@ namespace Jalvimex.LispEdit
                 // The editor control is touched only through Invoke because service calls arrive
                 // off the UI thread.
                 MainForm.Instance.Invoke((Action)delegate {
-                    MainForm.Instance.ActivateDoc.FCTB.InsertText(text);
+                    MainForm.Instance.ActivateDoc.Editor.InsertText(text);
                 });
             }
         }
@@ -32,7 +32,7 @@ namespace Jalvimex.LispEdit
         {
             if (MainForm.IsRegistered() && (MainForm.Instance.ActivateDoc != null))
             {
-                return MainForm.Instance.ActivateDoc.FCTB.Selection.Text;
+                return MainForm.Instance.ActivateDoc.Editor.Selection.Text;
             }
             // Null, not an empty string, means no registered form or no active document.
             return null;

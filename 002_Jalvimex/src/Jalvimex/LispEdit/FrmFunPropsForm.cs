@@ -67,8 +67,8 @@ namespace Jalvimex.LispEdit
         if (position >= this.argumentNames.Count)
         {
           ListViewItem listViewItem = new ListViewItem(keyValuePair.Key);
-          // Values 0 and 1 go to group 1, values 2 and 3 to group 2. Group 0 is never used here.
-          listViewItem.Group = this.listView1.Groups[keyValuePair.Value < 2 ? 1 : 2];
+          // Value 0 goes to group 0, 1 to group 1, values 2 and 3 to group 2.
+          listViewItem.Group = this.listView1.Groups[keyValuePair.Value < 2 ? keyValuePair.Value : 2];
           listViewItem.ImageIndex = keyValuePair.Value < 2 ? 0 : 1;
           // Odd values (1, 3) are names already in the list, so they start checked.
           listViewItem.Checked = keyValuePair.Value % 2 == 1;
@@ -135,19 +135,18 @@ namespace Jalvimex.LispEdit
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     private void buttonYes_Click(object sender, EventArgs e)
     {
-      string str = "(setq";
+      string str = "(";
       str += string.Join(" ", this.argumentNames.ToArray());
-      // Parameters come first, then the checked items on a new line, or after a single space when
-      // there are no parameters.
+      // Parameters come first, then "/" and the checked items as local variables.
       if (this.listView1.CheckedItems.Count > 0)
       {
         if (this.argumentNames.Count == 0)
         {
-          str += " ";
+          str += "/ ";
         }
         else
         {
-          str += "\n ";
+          str += " / ";
         }
         IEnumerable<ListViewItem> source = this.listView1.CheckedItems.Cast<ListViewItem>();
         if (FrmFunPropsForm.textSelector == null)

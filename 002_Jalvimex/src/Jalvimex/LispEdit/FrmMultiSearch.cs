@@ -116,7 +116,7 @@ namespace Jalvimex.LispEdit
             {
                 // Collects .lsp and .txt files under the folder, passing 200 as a limit and
                 // counting into num.
-                Options.GetDirFiles(tbMultiSearchDir, ref num, 200, files, new[] { ".lsp", ".txt" });
+                Options.GetDirFiles(tbMultiSearchDir, ref num, 200, files, new[] { "*.lsp", "*.txt" });
                 // Exceeding 500 only shows a warning, and the search still runs.
                 if (num > 500)
                 {
@@ -175,7 +175,7 @@ namespace Jalvimex.LispEdit
             if (shs != null && shs.Count > 0)
             {
                 var result = new DockMultiSearch();
-                result.Text += "：" + title + ")";
+                result.Text += "：" + title;
                 result.Show(MainForm.Instance.dockPanel1, WeifenLuo.WinFormsUI.Docking.DockState.DockBottom);
                 var fctb = result.searchBox;
                 fctb.BeginUpdate();
@@ -185,14 +185,14 @@ namespace Jalvimex.LispEdit
                 // the Count check above rules out.
                 var num = shs.Select(x => x.matches.Count).Aggregate((x, y) => x + y);
 
-                fctb.InsertText("一共找到结果：" + shs.Count + " 次，源文件结果：" + num + " 处。");
+                fctb.InsertText("一共找到结果：" + shs.Count + " 次，源文件结果：" + num + " 处。\n");
                 
                 foreach (var sh in shs)
                 {
                     // Each file header opens a fold, and the last result line of that file closes
                     // it.
                     fctb[fctb.Selection.Start.iLine].FoldingMarker = 1;
-                    fctb.InsertText("在源文件：" + sh.source + "中，找到" + sh.matches.Count + "处。");
+                    fctb.InsertText("在源文件：" + sh.source + "中，找到" + sh.matches.Count + "处。\n");
                     foreach (var r in sh.matches)
                     {
                         // The line index is recorded before the text is inserted, so AddResult

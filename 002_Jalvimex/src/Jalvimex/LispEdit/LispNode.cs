@@ -149,7 +149,7 @@ namespace Jalvimex.LispEdit
             {
                 comNode.Value = comNode.Value.Substring(0, 200);
             }
-            if (comNode.Value.StartsWith("#|"))
+            if (comNode.Value.StartsWith(";|"))
             {
                 // A block comment of four characters or fewer has no inner text and is rejected.
                 if (comNode.Value.Length <= 4)

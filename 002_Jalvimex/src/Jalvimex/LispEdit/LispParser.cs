@@ -20,6 +20,32 @@ namespace Jalvimex.LispEdit
         /// </summary>
         public static Dictionary<string, Dictionary<string, TextStyleIndex>> FunsList = new Dictionary<string, Dictionary<string, TextStyleIndex>>(StringComparer.OrdinalIgnoreCase);
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public LispParser(DocLisp doc) : base(doc.Editor)
+        {
+            this.FilePath = doc.Key;
+            // The regions are added first and in this order, so their states are 1 (string,
+            // DocLisp's File.NewLine), 2 (block comment, EndState.MultiComment) and 3 (line
+            // comment); ";|" has to come before ";".
+            this.functionRegionParser = new RegionParser("\"", "\"", '\\', false, true, TextStyleIndex.SQL_CMD);
+            this.braceRegionParser = new RegionParser(";\\|", "\\|;", '\0', false, true, TextStyleIndex.Defun);
+            this.parenRegionParser = new RegionParser(";", "", '\0', false, false, TextStyleIndex.Defun);
+            // Only real brackets move a line's FoldingMarker, which bracket matching counts, so
+            // the multi-line regions open no fold.
+            this.functionRegionParser.StartParser.Folding = this.functionRegionParser.StopParser.Folding = 0;
+            this.braceRegionParser.StartParser.Folding = this.braceRegionParser.StopParser.Folding = 0;
+            this.AddMatch(this.functionRegionParser);
+            this.AddMatch(this.braceRegionParser);
+            this.AddMatch(this.parenRegionParser);
+            this.foldingParser = new FoldingParser("\\(", "\\)", false, TextStyleIndex.SpecialChar);
+            this.AddMatch(this.foldingParser);
+            // A number ends where a symbol would: "1+" is a symbol.
+            this.itemParser = new ItemParser(@"[-+]?(\d+\.?\d*|\.\d+)([eE][-+]?\d+)?(?=[\s()'"";]|$)", false, TextStyleIndex.NUMBER1);
+            this.AddMatch(this.itemParser);
+            this.keyWordParser = new KeyWordParser(@"[^\s()'"";]+", true, TextStyleIndex.DEFAULT, doc.LastRead);
+            this.AddMatch(this.keyWordParser);
+        }
+
         public KeyIsMatch KeyCheckClass
         {
             [MethodImpl(MethodImplOptions.NoInlining)]

@@ -116,7 +116,7 @@ namespace Jalvimex.LispEdit
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static ToolStripMenuItem AddMenuItem(string label, Action fun)
+        public static ToolStripMenuItem AddMenuItem(string label, Action fun = null)
         {
             // A null or empty label adds a separator instead of an item and returns null, so
             // callers must allow for a null result.

@@ -64,7 +64,9 @@ namespace Jalvimex.LispEdit
         }
         public void RemoveInAll()
         {
-            AllPublicUsers.Remove(allName);
+            // Before the first AddToAll there is nothing to remove.
+            if (allName != null)
+                AllPublicUsers.Remove(allName);
         }
         void AddErr(string str, LispNode node)
         {
@@ -332,6 +334,7 @@ namespace Jalvimex.LispEdit
                             node = new LispBlock(ElementType.Brackets, "(", source.lineNumber, source.charIndex);
                             HandleNode(node);
                             if (HandleLineMove()) return;
+                            break;
                         }
 
                         //右括号
@@ -340,6 +343,7 @@ namespace Jalvimex.LispEdit
                             node = new LispNode(ElementType.RightBrackets, ")", source.lineNumber, source.charIndex);
                             HandleNode(node);
                             if (HandleLineMove()) return;
+                            break;
                         }
 
                         //单引号
@@ -347,6 +351,7 @@ namespace Jalvimex.LispEdit
                         {
                             hasMove = true;
                             if (HandleLineMove()) return;
+                            break;
                         }
 
                         //字符串
@@ -383,6 +388,7 @@ namespace Jalvimex.LispEdit
                             node = new LispNode(ElementType.Comment, commment, source.lineNumber, source.charIndex);
                             HandleNode(node);
                             if (HandleLineMove(commment.Length)) return;
+                            break;
                         }
 
                         //元素（数字，变量，函数）
@@ -393,7 +399,8 @@ namespace Jalvimex.LispEdit
                             if (stringSearch.Success)
                             {
                                 source.textBuffer = new StringBuilder(stringSearch.Value);
-                                if (HandleLineMove(stringSearch.Length)) return;
+                                if (HandleLineMove(stringSearch.Length - 1)) return;
+                                break;
                             }
 
                             var elementSearch = elementmSearch.MatchAt(Text, source.charIndex);
@@ -430,6 +437,12 @@ namespace Jalvimex.LispEdit
                         var end1Search = endStringSearch.MatchAt(Text, source.charIndex);
                         while (!end1Search.Success)
                         {
+                            // A backslash escapes the next character, so \" does not end the string.
+                            if (Text[source.charIndex] == '\\')
+                            {
+                                source.textBuffer.Append('\\');
+                                if (HandleLineMove()) return;
+                            }
                             source.textBuffer.Append(Text[source.charIndex]);
                             if (HandleLineMove()) return;
                             end1Search = endStringSearch.MatchAt(Text, source.charIndex);

@@ -27,9 +27,9 @@ namespace Jalvimex.LispEdit
             {
                 Directory.CreateDirectory(snippetFolder);
             }
-            // The typed text is used as a file-name prefix, so "de" matches every file whose name
-            // starts with "de".
-            string[] snippetFiles = Directory.GetFiles(snippetFolder, text + "*");
+            // The typed text is used as a file-name prefix, so "de" matches every .lsp file whose
+            // name starts with "de".
+            string[] snippetFiles = Directory.GetFiles(snippetFolder, text + "*.lsp");
             foreach (string currentFile in snippetFiles)
             {
                 string snippetTitle;

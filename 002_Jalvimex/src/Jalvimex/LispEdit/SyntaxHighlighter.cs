@@ -202,6 +202,10 @@ namespace Jalvimex.LispEdit
         /// </summary>
         public TextStyleIndex Style;
         /// <summary>
+        /// 状态(StateTransition 设置的目标状态)
+        /// </summary>
+        public int State;
+        /// <summary>
         /// 匹配索引
         /// </summary>
         internal int MatchIndex;

@@ -89,6 +89,7 @@ namespace Jalvimex.Net
 		protected override void OnClosing(ToolStripDropDownClosingEventArgs e)
 		{
 			this.content.RegionChanged -= new EventHandler(this.Content_RegionChanged);
+			base.OnClosing(e);
 		}
 
 		protected override void OnSizeChanged(EventArgs e)

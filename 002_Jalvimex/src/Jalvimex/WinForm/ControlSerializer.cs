@@ -33,7 +33,7 @@ namespace Jalvimex.WinForm
             }
             else
             {
-                this.filePath = PathHelp.GetObjPath(ctl, ctl.GetType().FullName + ".xml");
+                this.filePath = PathHelp.GetObjPath(ctl, @"Xml\" + ctl.GetType().FullName + ".xml");
             }
             // Serialize uses the first entry whose type the control is an instance of. TabPage and
             // Panel fall under ScrollableControl, and controls matching no entry are not saved.
@@ -68,6 +68,7 @@ namespace Jalvimex.WinForm
             {
                 XElement element;
                 element = this.Serialize(this.control);
+                Directory.CreateDirectory(this.filePath.Substring(0, this.filePath.LastIndexOf('\\')));
                 element.Save(this.filePath);
             }
             catch
@@ -182,7 +183,7 @@ namespace Jalvimex.WinForm
                 if (!box.Items.Contains(box.Text))
                 {
                     box.Items.Insert(0, target.Text);
-                    int num = Math.Max(box.Items.Count, 5);
+                    int num = Math.Max(box.MaxDropDownItems, 5);
                     if (box.Items.Count > num)
                     {
                         box.Items.RemoveAt(box.Items.Count - 1);

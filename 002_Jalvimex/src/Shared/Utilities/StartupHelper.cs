@@ -303,7 +303,15 @@ namespace FastColoredTextBoxNS
         SUBLAN,
         OPERATOR,
         IGNORE,
-        CONCEAL
+        CONCEAL,
+        Not,
+        POI1,
+        POI2,
+        /// <summary>
+        /// Other names of the styles above, as the callers use them; they take no new number.
+        /// </summary>
+        const_23 = Reserved23, const_24 = Reserved24, const_33 = Reserved33, const_34 = Reserved34,
+        None = DEFAULT, Default = DEFAULT, SpecialChar = BRACKET1, SQL_CMD = STRING1, Defun = COMMENT1, Func = WORD2
     }
 
     /// <summary>

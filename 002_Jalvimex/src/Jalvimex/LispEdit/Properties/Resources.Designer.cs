@@ -164,5 +164,29 @@ namespace Jalvimex.LispEdit.Properties {
             object obj = ResourceManagerInstance.GetObject("sKEMnS6", resourceCulture);
             return ((System.Drawing.Bitmap)(obj));
         }
+
+        internal static System.Drawing.Bitmap _256色_56_比奇 {
+            get { return ((System.Drawing.Bitmap)(ResourceManagerInstance.GetObject("_256色_56_比奇", resourceCulture))); }
+        }
+
+        internal static System.Drawing.Bitmap _16__1_ {
+            get { return ((System.Drawing.Bitmap)(ResourceManagerInstance.GetObject("_16__1_", resourceCulture))); }
+        }
+
+        internal static System.Drawing.Bitmap _16__3_ {
+            get { return ((System.Drawing.Bitmap)(ResourceManagerInstance.GetObject("_16__3_", resourceCulture))); }
+        }
+
+        internal static System.Drawing.Bitmap _16__14_ {
+            get { return ((System.Drawing.Bitmap)(ResourceManagerInstance.GetObject("_16__14_", resourceCulture))); }
+        }
+
+        internal static System.Drawing.Bitmap _16__15_ {
+            get { return ((System.Drawing.Bitmap)(ResourceManagerInstance.GetObject("_16__15_", resourceCulture))); }
+        }
+
+        internal static System.Drawing.Bitmap Folder {
+            get { return ((System.Drawing.Bitmap)(ResourceManagerInstance.GetObject("Folder", resourceCulture))); }
+        }
     }
 }

@@ -1,0 +1,2 @@
+// 插件类
+[assembly: Jalvimex.LispEdit.PluginClass(typeof(PluginMain.PluginMain))]

@@ -1,0 +1,141 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using Jalvimex.LispEdit;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace LispEdit.Tests
+{
+    [CollectionDefinition("App")]
+    public class AppCollection : ICollectionFixture<AppFixture>
+    {
+    }
+
+    /// <summary>
+    /// One main window for all tests of the "App" collection, owned by a UI thread of its own that
+    /// runs its message loop; tests run their steps on that thread through Ui.
+    /// </summary>
+    public class AppFixture : IDisposable
+    {
+        private readonly Thread thread;
+        private Exception stopError;
+        private Exception uiError;
+        public MainForm Main { get; private set; }
+        public string Folder { get; } = Path.Combine(Path.GetTempPath(), "lispedit-tests-" + Guid.NewGuid().ToString("N"));
+
+        public AppFixture()
+        {
+            Directory.CreateDirectory(Folder);
+            var ready = new ManualResetEvent(false);
+            Exception error = null;
+            thread = new Thread(() =>
+            {
+                try
+                {
+                    // An exception that escapes a window message reaches the next Ui call instead of
+                    // Mono's exception dialog, which would leave the window unusable.
+                    Application.ThreadException += (s, e) => uiError = e.Exception;
+                    Main = new MainForm();
+                    Main.Shown += (s, e) => ready.Set();
+                    Application.Run(Main);
+                }
+                catch (Exception ex)
+                {
+                    error = stopError = ex;
+                    ready.Set();
+                }
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.IsBackground = true;
+            thread.Start();
+            ready.WaitOne(TimeSpan.FromSeconds(60));
+            if (error != null)
+                throw new InvalidOperationException("MainForm did not start", error);
+            Ui(() => Pump(200));
+        }
+
+        /// <summary>Runs a step on the UI thread; its exception reaches the test.</summary>
+        public void Ui(Action action)
+        {
+            Ui<object>(() => { action(); return null; });
+        }
+
+        public T Ui<T>(Func<T> func)
+        {
+            T result = default(T);
+            Exception error = null;
+            if (stopError != null)
+                throw new InvalidOperationException("MainForm stopped", stopError);
+            Main.Invoke(new Action(() =>
+            {
+                try { result = func(); }
+                catch (Exception ex) { error = ex; }
+            }));
+            if (error == null && uiError != null)
+            {
+                error = uiError;
+                uiError = null;
+            }
+            if (error != null)
+                throw new AggregateException(error.Message, error);
+            return result;
+        }
+
+        /// <summary>Processes window messages and timers for a while (call it on the UI thread).</summary>
+        public static void Pump(int milliseconds = 100)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
+            do
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            while (DateTime.Now < end);
+        }
+
+        /// <summary>The text that MainForm.ShowMessage last put into the status bar.</summary>
+        public string Message
+        {
+            get { return Ui(() => Main.Controls.OfType<StatusStrip>().First().Items["toolStripStatusLabelMessage"].Text); }
+        }
+
+        /// <summary>Writes a new .lsp file with the text into the test folder and returns its path.</summary>
+        public string WriteFile(string text, string name = null)
+        {
+            string path = Path.Combine(Folder, (name ?? Guid.NewGuid().ToString("N")) + (name != null && Path.HasExtension(name) ? "" : ".lsp"));
+            File.WriteAllText(path, text, Encoding.Default);
+            return path;
+        }
+
+        /// <summary>Opens the text as a new file through MainForm.OpenFile and waits for its parse (call it on the UI thread).</summary>
+        public DocLisp OpenText(string text, string name = null)
+        {
+            DocLisp doc = Main.OpenFile(WriteFile(text, name));
+            Pump(300);
+            return doc;
+        }
+
+        public void Dispose()
+        {
+            try
+            {
+                Ui(() =>
+                {
+                    foreach (DocLisp doc in System.Linq.Enumerable.ToArray(Main.DocumentManager))
+                    {
+                        doc.Editor.IsChanged = false;
+                    }
+                    Main.Close();
+                });
+            }
+            catch (Exception)
+            {
+            }
+        }
+    }
+}

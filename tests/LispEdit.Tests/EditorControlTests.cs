@@ -1,0 +1,174 @@
+using System;
+using System.Drawing;
+using System.Reflection;
+using System.Windows.Forms;
+using FastColoredTextBoxNS;
+using Jalvimex.LispEdit;
+using Xunit;
+
+namespace LispEdit.Tests
+{
+    // Issues 5 and 6: the editor control (stubs/FastColoredTextBox) as DocLisp and LispTextBox use it.
+    [Collection("App")]
+    public class EditorControlTests
+    {
+        private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+        private readonly AppFixture fx;
+
+        public EditorControlTests(AppFixture fx)
+        {
+            this.fx = fx;
+        }
+
+        private static void Select(LispTextBox tb, int c1, int l1, int c2, int l2)
+        {
+            tb.Selection = new Range(tb, new Place(c1, l1), new Place(c2, l2));
+        }
+
+        // A key as the keyboard gives it: KeyDown, then KeyPress for a character.
+        private static void Press(LispTextBox tb, Keys key, char c = '\0')
+        {
+            var down = new KeyEventArgs(key);
+            typeof(Control).GetMethod("OnKeyDown", Private).Invoke(tb, new object[] { down });
+            if (c != '\0')
+                typeof(Control).GetMethod("OnKeyPress", Private).Invoke(tb, new object[] { new KeyPressEventArgs(c) });
+        }
+
+        // Lets the delayed background parse of the last change finish before the tab closes.
+        private static void Close(DocLisp doc)
+        {
+            AppFixture.Pump(400);
+            doc.WaitRead();
+            doc.Editor.IsChanged = false;
+            doc.Close();
+        }
+
+        [Fact]
+        public void CommentBlockTogglesAndEachToggleIsOneUndoStep()
+        {
+            fx.Ui(() =>
+            {
+                DocLisp doc = fx.OpenText("(a b)\n(c)");
+                LispTextBox tb = doc.Editor;
+                Select(tb, 0, 0, 5, 0);
+                doc.CommentBlock();
+                Assert.Equal(";|(a b)|;", tb.Lines[0]);
+                Assert.Equal(";|(a b)|;", tb.Selection.Text);
+                doc.CommentBlock();
+                Assert.Equal("(a b)", tb.Lines[0]);
+                Assert.True(tb.ProcessKey(Keys.Control | Keys.Z));
+                Assert.Equal(";|(a b)|;", tb.Lines[0]);
+                tb.ProcessKey(Keys.Control | Keys.Z);
+                Assert.Equal("(a b)", tb.Lines[0]);
+                Close(doc);
+            });
+        }
+
+        [Fact]
+        public void InsertSnippetReindentsAndPutsTheCaretAtTheMark()
+        {
+            fx.Ui(() =>
+            {
+                DocLisp doc = fx.OpenText("(defun f ()\n)");
+                LispTextBox tb = doc.Editor;
+                Select(tb, 11, 0, 11, 0);
+                tb.InsertSnippet("\n(if ^\nx)");
+                Assert.Equal("  (if ", tb.Lines[1]);
+                Assert.Equal("    x)", tb.Lines[2]);
+                Assert.Equal(new Place(6, 1), tb.Selection.Start);
+                Assert.True(tb.Selection.IsEmpty);
+                Close(doc);
+            });
+        }
+
+        [Fact]
+        public void CleanBlankLineRemovesEmptyAndBlankLines()
+        {
+            fx.Ui(() =>
+            {
+                DocLisp doc = fx.OpenText("(a)\n\n   \n(b)");
+                doc.CleanBlankLine();
+                Assert.Equal(new[] { "(a)", "(b)" }, doc.Editor.Lines);
+                Close(doc);
+            });
+        }
+
+        [Fact]
+        public void MouseRangeIsTheWordOfWordPatternOrNullPastTheText()
+        {
+            fx.Ui(() =>
+            {
+                DocLisp doc = fx.OpenText("(setq $abc_1 2)");
+                LispTextBox tb = doc.Editor;
+                Point inWord = tb.PlaceToPoint(new Place(8, 0));
+                Assert.Equal("$abc_1", tb.GetMouseRange(inWord).Text);
+                Assert.Null(tb.GetMouseRange(new Point(inWord.X + 40 * tb.CharWidth, inWord.Y)));
+                Close(doc);
+            });
+        }
+
+        [Fact]
+        public void TypingEnterIndentsUnderTheBracketAndCtrlZUndoes()
+        {
+            fx.Ui(() =>
+            {
+                DocLisp doc = fx.OpenText("(setq a");
+                LispTextBox tb = doc.Editor;
+                Select(tb, 7, 0, 7, 0);
+                Press(tb, Keys.Enter);
+                Assert.Equal("  ", tb.Lines[1]);
+                Press(tb, Keys.D9 | Keys.Shift, '(');
+                Assert.Equal("  ()", tb.Lines[1]);
+                Assert.Equal(new Place(3, 1), tb.Selection.Start);
+                Press(tb, Keys.B, 'b');
+                Assert.Equal("  (b)", tb.Lines[1]);
+                Press(tb, Keys.Control | Keys.Z);
+                Press(tb, Keys.Control | Keys.Z);
+                Press(tb, Keys.Control | Keys.Z);
+                Assert.Equal(new[] { "(setq a" }, tb.Lines);
+                Close(doc);
+            });
+        }
+
+        [Fact]
+        public void PointToPlaceInvertsPlaceToPointWrappedAndUnwrapped()
+        {
+            fx.Ui(() =>
+            {
+                DocLisp doc = fx.OpenText("(princ \"" + new string('x', 300) + "\")\n\t(a\t中文 b)");
+                LispTextBox tb = doc.Editor;
+                foreach (bool wrap in new[] { true, false })
+                {
+                    tb.WordWrap = wrap;
+                    for (int y = 0; y < tb.LinesCount; y++)
+                        for (int x = 0; x <= tb[y].Count; x++)
+                            Assert.Equal(new Place(x, y), tb.PointToPlace(tb.PlaceToPoint(new Place(x, y))));
+                }
+                tb.WordWrap = true;
+                Assert.True(tb.PlaceToPoint(new Place(300, 0)).Y > tb.PlaceToPoint(new Place(0, 0)).Y);
+                Close(doc);
+            });
+        }
+
+        [Fact]
+        public void ClickOnTheFoldingMarkerHidesTheBlockFromVisibleRange()
+        {
+            fx.Ui(() =>
+            {
+                var text = new System.Text.StringBuilder("(defun f ()\n");
+                for (int i = 0; i < 200; i++)
+                    text.Append("  (princ " + i + ")\n");
+                text.Append(")\n(defun g ()\n)");
+                DocLisp doc = fx.OpenText(text.ToString());
+                LispTextBox tb = doc.Editor;
+                Assert.True(tb.VisibleRange.End.iLine < 200);
+                Point marker = new Point(tb.LeftOffset - 8, tb.PlaceToPoint(new Place(0, 0)).Y + tb.CharHeight / 2);
+                typeof(Control).GetMethod("OnMouseDown", Private).Invoke(tb, new object[] { new MouseEventArgs(MouseButtons.Left, 1, marker.X, marker.Y, 0) });
+                Assert.Equal(VisibleState.StartOfHiddenBlock, tb[0].LineInfo.VisibleState);
+                Assert.Equal(tb.LinesCount - 1, tb.VisibleRange.End.iLine);
+                Assert.Equal(202, tb.PointToPlace(tb.PlaceToPoint(new Place(0, 0)) + new Size(0, tb.CharHeight)).iLine);
+                Close(doc);
+            });
+        }
+    }
+}

@@ -1,0 +1,129 @@
+using FastColoredTextBoxNS;
+using Jalvimex.LispEdit;
+using Xunit;
+
+namespace LispEdit.Tests
+{
+    // Issue 8: the Lisp grammar that LispParser builds, as an open document shows it.
+    [Collection("App")]
+    public class GrammarTests
+    {
+        private readonly AppFixture fx;
+
+        public GrammarTests(AppFixture fx)
+        {
+            this.fx = fx;
+        }
+
+        // Opens the text and waits for the background read, which hands its keys to the parser
+        // and has it parse the visible lines.
+        private DocLisp Open(string text)
+        {
+            DocLisp doc = fx.OpenText(text);
+            for (int i = 0; i < 50 && doc.LastRead.Root.Count == 0; i++)
+                AppFixture.Pump(100);
+            doc.WaitRead();
+            AppFixture.Pump(100);
+            return doc;
+        }
+
+        private static TextStyleIndex At(DocLisp doc, int iLine, int iChar)
+        {
+            return doc.Editor[iLine][iChar].textStyle;
+        }
+
+        [Fact]
+        public void BracketsAreSpecialChars()
+        {
+            fx.Ui(() =>
+            {
+                DocLisp doc = Open("(princ)");
+                Assert.Equal(TextStyleIndex.SpecialChar, At(doc, 0, 0));
+                Assert.Equal(TextStyleIndex.SpecialChar, At(doc, 0, 6));
+            });
+        }
+
+        [Fact]
+        public void BracketInAStringIsString()
+        {
+            fx.Ui(() =>
+            {
+                DocLisp doc = Open("(princ \"a(b\")");
+                Assert.Equal(TextStyleIndex.SQL_CMD, At(doc, 0, 9));
+                Assert.Equal(TextStyleIndex.SpecialChar, At(doc, 0, 12));
+            });
+        }
+
+        [Fact]
+        public void EscapedQuoteDoesNotEndTheString()
+        {
+            fx.Ui(() =>
+            {
+                DocLisp doc = Open("(princ \"a\\\"b\")");
+                Assert.Equal(TextStyleIndex.SQL_CMD, At(doc, 0, 10));
+                Assert.Equal(TextStyleIndex.SQL_CMD, At(doc, 0, 12));
+                Assert.Equal(TextStyleIndex.SpecialChar, At(doc, 0, 13));
+            });
+        }
+
+        [Fact]
+        public void LineCommentEndsAtTheLineEnd()
+        {
+            fx.Ui(() =>
+            {
+                DocLisp doc = Open("(a) ; (b\n(c)");
+                Assert.Equal(TextStyleIndex.Defun, At(doc, 0, 6));
+                Assert.Equal(0, doc.Editor[0].FoldingMarker);
+                Assert.Equal(TextStyleIndex.SpecialChar, At(doc, 1, 0));
+            });
+        }
+
+        [Fact]
+        public void BlockCommentRunsOverLinesUntilItsEnd()
+        {
+            fx.Ui(() =>
+            {
+                DocLisp doc = Open("(a) ;| (b\nc) |; (d)");
+                Assert.Equal(EndState.MultiComment, doc.Editor[0].EndState);
+                Assert.Equal(TextStyleIndex.Defun, At(doc, 0, 7));
+                Assert.Equal(TextStyleIndex.Defun, At(doc, 1, 1));
+                Assert.Equal(0, doc.Editor[1].FoldingMarker);
+                Assert.Equal(TextStyleIndex.SpecialChar, At(doc, 1, 6));
+            });
+        }
+
+        [Fact]
+        public void NumbersAreNumbersButOnePlusIsASymbol()
+        {
+            fx.Ui(() =>
+            {
+                DocLisp doc = Open("(1+ -2.5)");
+                Assert.Equal(TextStyleIndex.NUMBER1, At(doc, 0, 4));
+                Assert.Equal(TextStyleIndex.NUMBER1, At(doc, 0, 7));
+                Assert.NotEqual(TextStyleIndex.NUMBER1, At(doc, 0, 1));
+            });
+        }
+
+        [Fact]
+        public void DefunNameTakesItsStyleFromTheRead()
+        {
+            fx.Ui(() =>
+            {
+                DocLisp doc = Open("(defun c:grammar8 () (princ))\n(c:grammar8)");
+                Assert.Equal(TextStyleIndex.WORD2, At(doc, 1, 1));
+                Assert.Equal(TextStyleIndex.WORD2, At(doc, 0, 7));
+            });
+        }
+
+        [Fact]
+        public void FoldingMarkerCountsOpenMinusClosedBrackets()
+        {
+            fx.Ui(() =>
+            {
+                DocLisp doc = Open("(defun f (x)\n  x)");
+                Assert.Equal(1, doc.Editor[0].FoldingMarker);
+                Assert.Equal(-1, doc.Editor[1].FoldingMarker);
+            });
+        }
+    }
+}
