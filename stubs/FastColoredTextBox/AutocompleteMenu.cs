@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 
 namespace FastColoredTextBoxNS
@@ -409,14 +408,7 @@ namespace FastColoredTextBoxNS
 
         protected override void OnOpened(EventArgs e)
         {
-            // Mono gives the keyboard to an opened drop-down (ToolStrip.KeyboardActive); the keys
-            // belong to the editor, so they are given back.
-            if (Type.GetType("Mono.Runtime") != null)
-            {
-                PropertyInfo keyboardActive = typeof(ToolStrip).GetProperty("KeyboardActive", BindingFlags.NonPublic | BindingFlags.Instance);
-                if (keyboardActive != null)
-                    keyboardActive.SetValue(this, false);
-            }
+            FastColoredTextBox.ReleaseKeyboard(this);
             base.OnOpened(e);
         }
 

@@ -2,6 +2,7 @@
 // serves: the visible half of the editor control (layout, painting, scrolling, keyboard, mouse,
 // hover tooltips). Written from the callers in this repository.
 using System;
+using System.Reflection;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
@@ -77,7 +78,22 @@ namespace FastColoredTextBoxNS
                         host.Control.Size = host.Control.PreferredSize;
                 }
             };
+            ToolTip.Opened += (s, e) => ReleaseKeyboard(ToolTip);
             RecalcMetrics();
+        }
+
+        /// <summary>
+        /// Mono gives the keyboard to an opened drop-down (ToolStrip.KeyboardActive); the keys belong
+        /// to the editor, so they are given back.
+        /// </summary>
+        internal static void ReleaseKeyboard(ToolStrip strip)
+        {
+            if (Type.GetType("Mono.Runtime") != null)
+            {
+                PropertyInfo keyboardActive = typeof(ToolStrip).GetProperty("KeyboardActive", BindingFlags.NonPublic | BindingFlags.Instance);
+                if (keyboardActive != null)
+                    keyboardActive.SetValue(strip, false);
+            }
         }
 
         #region Appearance properties

@@ -136,6 +136,9 @@ namespace LispEdit.Tests
             catch (Exception)
             {
             }
+            // The UI thread ends with its message loop; the run must not end while it is inside
+            // the window system.
+            thread.Join(TimeSpan.FromSeconds(10));
         }
     }
 }

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using FastColoredTextBoxNS;
 using Jalvimex.LispEdit;
@@ -154,6 +156,37 @@ namespace LispEdit.Tests
                 Assert.NotNull(fx.Main.GetDocByFile(first.Text));
                 Close(fx.Main.GetDocByFile(first.Text));
             });
+        }
+
+        [Fact]
+        public void CopyDataMessageTagged100OpensTheFilesItNames()
+        {
+            string first = fx.WriteFile("(setq m 1)\n");
+            string second = fx.WriteFile("(setq n 2)\n", "with space.lsp");
+            var data = new Jalvimex.LispEdit.Program.COPYDATASTRUCT { dwData = (IntPtr)100, lpData = first + " " + second };
+            data.cbData = data.lpData.Length * 4;
+            IntPtr lParam = Marshal.AllocHGlobal(Marshal.SizeOf(data));
+            try
+            {
+                Marshal.StructureToPtr(data, lParam, false);
+                fx.Ui(() =>
+                {
+                    Message m = Message.Create(fx.Main.Handle, Jalvimex.LispEdit.Program.WM_COPYDATA, IntPtr.Zero, lParam);
+                    typeof(Form).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(fx.Main, new object[] { m });
+                    AppFixture.Pump(200);
+                    DocLisp a = fx.Main.GetDocByFile(first);
+                    DocLisp b = fx.Main.GetDocByFile(second);
+                    Assert.NotNull(a);
+                    Assert.NotNull(b);
+                    Close(a);
+                    Close(b);
+                });
+            }
+            finally
+            {
+                Marshal.DestroyStructure(lParam, typeof(Jalvimex.LispEdit.Program.COPYDATASTRUCT));
+                Marshal.FreeHGlobal(lParam);
+            }
         }
 
         [Fact]

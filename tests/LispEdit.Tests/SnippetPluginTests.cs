@@ -224,7 +224,8 @@ namespace LispEdit.Tests
             {
                 Form3 editor = altalixPlugin.pf代码片段编辑器;
                 bool before = altalixPlugin.pc片段编辑框.FCTB.WordWrap;
-                Press(editor, "ToolStripButton3换行");
+                Button wrap = (Button)editor.Controls.Find("Button1", true)[0];
+                typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(wrap, new object[] { EventArgs.Empty });
                 Assert.NotEqual(before, altalixPlugin.pc片段编辑框.FCTB.WordWrap);
             });
         }

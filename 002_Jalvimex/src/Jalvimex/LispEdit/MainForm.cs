@@ -221,8 +221,10 @@ namespace Jalvimex.LispEdit
         }
 
         /// <summary>
-        /// Opens the files named in a text whose names are joined by single spaces; a name with
-        /// spaces is joined again until it names an existing file.
+        /// Opens the named files. With a separator the parts come from one text whose names were
+        /// joined by it (WM_COPYDATA), so a name holding spaces is joined again until it names an
+        /// existing file; without one each part is a name (the command line) and a missing file
+        /// is reported.
         /// </summary>
         private void OpenFiles(IEnumerable<string> parts, string separator)
         {

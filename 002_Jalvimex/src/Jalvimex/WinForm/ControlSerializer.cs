@@ -191,7 +191,7 @@ namespace Jalvimex.WinForm
                 }
                 if (box.Items.Count > 0)
                 {
-                    XElement element2 = new XElement(XName.Get("ItemsList"));
+                    XElement element2 = new XElement(XName.Get("Items"));
                     element.Add(element2);
                     foreach (object obj2 in box.Items)
                     {
