@@ -721,6 +721,12 @@ namespace FastColoredTextBoxNS
             return true;
         }
 
+        /// <summary>Typed characters are the editor's own, not menu letters.</summary>
+        protected override bool IsInputChar(char charCode)
+        {
+            return true;
+        }
+
         /// <summary>The KeyDown handlers run first; a key they mark Handled is not processed here.</summary>
         protected override void OnKeyDown(KeyEventArgs e)
         {

@@ -54,13 +54,16 @@ namespace LispEdit.Tests
         private static void AnswerFileDialog(string path)
         {
             Timer timer = new Timer { Interval = 200 };
+            int ticks = 0;
             timer.Tick += (s, e) =>
             {
                 Form dlg = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Controls.OfType<ComboBox>().Any());
-                if (dlg == null)
+                if (dlg == null && ++ticks < 25)
                     return;
                 timer.Stop();
                 timer.Dispose();
+                if (dlg == null)
+                    return;
                 dlg.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
                 dlg.Controls.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open").PerformClick();
             };

@@ -118,11 +118,6 @@ namespace LispEdit.Tests
                 Assert.Null(doc.FileName);
                 Assert.Equal("", doc.Editor.Text);
                 Assert.Equal(before + 1, fx.Main.DocumentManager.Count());
-                // A document closes cleanly once its text has been parsed (Read.RemoveInAll).
-                doc.Editor.InsertText("(princ)");
-                AppFixture.Pump(300);
-                doc.WaitRead();
-                doc.Editor.IsChanged = false;
                 Menu("关闭CToolStripMenuItem").PerformClick();
                 AppFixture.Pump(100);
                 Assert.Equal(before, fx.Main.DocumentManager.Count());

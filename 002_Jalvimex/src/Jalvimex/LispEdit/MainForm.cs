@@ -366,17 +366,6 @@ namespace Jalvimex.LispEdit
             base.WndProc(ref m);
         }
 
-        /// <summary>
-        /// The menu letters act with Alt only; under Mono a letter typed into the editor would
-        /// otherwise open the menu that it marks.
-        /// </summary>
-        protected override bool ProcessMnemonic(char charCode)
-        {
-            if ((ModifierKeys & Keys.Alt) == 0)
-                return false;
-            return base.ProcessMnemonic(charCode);
-        }
-
         private void dockPanel1_ActiveDocumentChanged(object sender, EventArgs e)
         {
             DocLisp doc = ActivateDoc;
