@@ -230,7 +230,7 @@ namespace Plugin_altalix
             ToolStripButton3换行.Name = "ToolStripButton3换行";
             ToolStripButton3换行.Size = new Size(52, 22);
             ToolStripButton3换行.Text = "换行";
-            ToolStripButton3换行.Visible = false;
+            ToolStripButton3换行.Visible = true;
             // 
             // ToolStripButton1确定
             // 
@@ -538,7 +538,15 @@ namespace Plugin_altalix
             [DebuggerNonUserCode()]
             get { return _ToolStripButton3换行; }
             [MethodImpl(MethodImplOptions.Synchronized), DebuggerNonUserCode()]
-            set { _ToolStripButton3换行 = value; }
+            set
+            {
+                EventHandler value2 = new EventHandler(Button1_Click);
+                if (_ToolStripButton3换行 != null)
+                    _ToolStripButton3换行.Click -= value2;
+                _ToolStripButton3换行 = value;
+                if (_ToolStripButton3换行 != null)
+                    _ToolStripButton3换行.Click += value2;
+            }
         }
 
         internal virtual ToolStripButton ToolStripButton1确定
@@ -689,15 +697,7 @@ namespace Plugin_altalix
             [DebuggerNonUserCode()]
             get { return _Button1; }
             [MethodImpl(MethodImplOptions.Synchronized), DebuggerNonUserCode()]
-            set
-            {
-                EventHandler value2 = new EventHandler(Button1_Click);
-                if (_Button1 != null)
-                    _Button1.Click -= value2;
-                _Button1 = value;
-                if (_Button1 != null)
-                    _Button1.Click += value2;
-            }
+            set { _Button1 = value; }
         }
 
         internal virtual Button bt取消

@@ -301,8 +301,11 @@ namespace FastColoredTextBoxNS
             }
             host.Size = listView.Size;
             Point point = tb.PlaceToPoint(Fragment.Start);
-            point.Offset(0, tb.CharHeight + 2);
-            Show(tb, point);
+            // Above the line when the screen has no room for the list under it.
+            if (tb.PointToScreen(point).Y + tb.CharHeight + 2 + host.Height > Screen.FromControl(tb).WorkingArea.Bottom)
+                Show(tb, point, ToolStripDropDownDirection.AboveRight);
+            else
+                Show(tb, new Point(point.X, point.Y + tb.CharHeight + 2));
             ShowToolTip();
         }
 

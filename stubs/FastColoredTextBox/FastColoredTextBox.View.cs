@@ -68,14 +68,18 @@ namespace FastColoredTextBoxNS
             Cursor = Cursors.IBeam;
             hoverTimer.Tick += HoverTimer_Tick;
             // Mono leaves a control in a drop-down host at its first size: the tooltip's label is
-            // sized to its text each time the tooltip opens.
+            // sized to its text each time the tooltip opens, and kept at the top left (Mono centres
+            // it by its first size, which pushes a longer text out of the tooltip).
             ToolTip.Opening += (s, e) =>
             {
                 foreach (ToolStripItem item in ToolTip.Items)
                 {
                     ToolStripControlHost host = item as ToolStripControlHost;
                     if (host != null)
+                    {
+                        host.ControlAlign = ContentAlignment.TopLeft;
                         host.Control.Size = host.Control.PreferredSize;
+                    }
                 }
             };
             ToolTip.Opened += (s, e) => ReleaseKeyboard(ToolTip);

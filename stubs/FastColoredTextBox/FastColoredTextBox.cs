@@ -624,7 +624,10 @@ namespace FastColoredTextBoxNS
             DoAutoIndent(iLine, int.MaxValue);
         }
 
-        /// <summary>Sets the line's leading blanks to CalcAutoIndent spaces (at most maxIndent); the caret moves with the text.</summary>
+        /// <summary>
+        /// Sets the line's leading blanks to CalcAutoIndent spaces (at most maxIndent). A caret on
+        /// the line moves with the text; a caret elsewhere goes to the end of the line's indent.
+        /// </summary>
         public void DoAutoIndent(int iLine, int maxIndent)
         {
             if (iLine < 0 || iLine >= lines.Count)
@@ -634,9 +637,15 @@ namespace FastColoredTextBoxNS
                 return;
             Line line = lines[iLine];
             int current = line.GetStartSpacesCount();
-            if (line.Text.Substring(0, current) == new string(' ', needed))
-                return;
             Place s = selection.Start, e = selection.End;
+            if (s.iLine != iLine)
+                s = e = new Place(current, iLine);
+            if (line.Text.Substring(0, current) == new string(' ', needed))
+            {
+                if (s != selection.Start || e != selection.End)
+                    selection.Set(s, e);
+                return;
+            }
             BeginUpdate();
             selection.BeginUpdate();
             BeginAutoUndo();

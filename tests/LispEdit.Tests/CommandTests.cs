@@ -260,6 +260,24 @@ namespace LispEdit.Tests
         }
 
         [Fact]
+        public void SystemLibraryFailsOnItsHiddenSqlAndTheEditorGoesOn()
+        {
+            // Mono hands an exception that escapes a click to Application.OnThreadException; the
+            // fixture sees it too.
+            Assert.Throws<AggregateException>(() => fx.Ui(() =>
+            {
+                fx.Main.Controls.OfType<StatusStrip>().First().Items["toolStripStatusLabelMessage"].Text = "";
+                Click("选项OToolStripMenuItem");
+                FrmOptionsForm options = OpenForm<FrmOptionsForm>();
+                Exception error = Record.Exception(() => Child<Button>(options, "buttonEditSysLib").PerformClick());
+                options.Close();
+                typeof(Application).GetMethod("OnThreadException", BindingFlags.Public | BindingFlags.Static).Invoke(null, new object[] { error });
+            }));
+            Assert.Contains("5374", fx.Message);
+            Assert.True(fx.Ui(() => fx.Main.Visible));
+        }
+
+        [Fact]
         public void ThemesDialogChangesTheOpenEditorsColours()
         {
             fx.Ui(() =>

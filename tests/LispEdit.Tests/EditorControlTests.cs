@@ -131,6 +131,21 @@ namespace LispEdit.Tests
         }
 
         [Fact]
+        public void EnterBeforeAClosingBracketOpensAnIndentedLineForTheCaret()
+        {
+            fx.Ui(() =>
+            {
+                DocLisp doc = fx.OpenText("(progn)");
+                LispTextBox tb = doc.Editor;
+                Select(tb, 6, 0, 6, 0);
+                Press(tb, Keys.Enter);
+                Assert.Equal(new[] { "(progn", "  ", ")" }, tb.Lines);
+                Assert.Equal(new Place(2, 1), tb.Selection.Start);
+                Close(doc);
+            });
+        }
+
+        [Fact]
         public void PointToPlaceInvertsPlaceToPointWrappedAndUnwrapped()
         {
             fx.Ui(() =>

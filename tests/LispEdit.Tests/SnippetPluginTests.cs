@@ -224,8 +224,9 @@ namespace LispEdit.Tests
             {
                 Form3 editor = altalixPlugin.pf代码片段编辑器;
                 bool before = altalixPlugin.pc片段编辑框.FCTB.WordWrap;
-                Button wrap = (Button)editor.Controls.Find("Button1", true)[0];
-                typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(wrap, new object[] { EventArgs.Empty });
+                ToolStripItem wrap = ((ToolStrip)editor.Controls.Find("ToolStrip1", true)[0]).Items["ToolStripButton3换行"];
+                Assert.True(wrap.Available);
+                wrap.PerformClick();
                 Assert.NotEqual(before, altalixPlugin.pc片段编辑框.FCTB.WordWrap);
             });
         }

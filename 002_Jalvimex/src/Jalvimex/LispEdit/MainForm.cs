@@ -48,6 +48,9 @@ namespace Jalvimex.LispEdit
         public MainForm()
         {
             Instance = this;
+            // An exception that escapes a command (编辑系统库 on the hidden SQL) is shown and the
+            // editor goes on, as .NET's own dialog lets it; Mono's default ends the program.
+            Application.ThreadException += (s, e) => ShowMessage(e.Exception.Message);
             InitializeComponent();
             DocumentManager = new DocumentCollection(this);
             // The theme packages of the dock panel are not served: every Options.Theme value uses
