@@ -22,7 +22,6 @@ namespace Plugin_altalix
         public static string pInFilenameSnippet = "";
         public static Form3 pf代码片段编辑器;
         public static 片段编辑框 pc片段编辑框;
-        private static Form1 pf代码片段;
 
         public override void Start()
         {
@@ -35,7 +34,7 @@ namespace Plugin_altalix
             // The code box takes the place of the hidden TextBox3.
             pf代码片段编辑器.GroupBox3.Controls.Add(pc片段编辑框);
 
-            pf代码片段 = new Form1();
+            Form1 pf代码片段 = new Form1();
             pf代码片段.Text = "代码片段";
             AddMenuItem("代码片段", delegate
             {

@@ -14,7 +14,7 @@ namespace WeifenLuo.WinFormsUI.Docking
 {
     public class StandInTheme : ThemeBase
     {
-        internal static readonly bool IsMono = Type.GetType("Mono.Runtime") != null;
+        private static readonly bool IsMono = Type.GetType("Mono.Runtime") != null;
 
         public StandInTheme()
         {
@@ -49,6 +49,12 @@ namespace WeifenLuo.WinFormsUI.Docking
             public DockOutlineBase CreateDockOutline() { return new Outline(); }
             public DockPanel.IPaneIndicator CreatePaneIndicator(ThemeBase theme) { return new Indicator(); }
             public DockPanel.IPanelIndicator CreatePanelIndicator(DockStyle style, ThemeBase theme) { return new Indicator(); }
+        }
+
+        // The length of a tab along its strip: its text and a margin.
+        private static int TabLength(IDockContent content, Font font)
+        {
+            return TextRenderer.MeasureText(content.DockHandler.TabText ?? "", font).Width + 12;
         }
 
         private class Window : DockWindow
@@ -89,7 +95,7 @@ namespace WeifenLuo.WinFormsUI.Docking
                 int x = offset_;
                 foreach (Tab t in Tabs)
                 {
-                    int width = TextRenderer.MeasureText(t.Content.DockHandler.TabText ?? "", Font).Width + 12;
+                    int width = TabLength(t.Content, Font);
                     if (t == tab)
                         return new Rectangle(x, 0, width, Height);
                     x += width;
@@ -240,7 +246,7 @@ namespace WeifenLuo.WinFormsUI.Docking
                     foreach (Pane pane in GetPanes(state))
                         foreach (Tab tab in pane.AutoHideTabs)
                         {
-                            int length = TextRenderer.MeasureText(tab.Content.DockHandler.TabText ?? "", Font).Width + 12;
+                            int length = TabLength(tab.Content, Font);
                             yield return new KeyValuePair<Tab, Rectangle>(tab, vertical
                                 ? new Rectangle(strip.Left, pos, strip.Width, length)
                                 : new Rectangle(pos, strip.Top, length, strip.Height));

@@ -42,7 +42,8 @@ namespace FastColoredTextBoxNS
         public virtual string ToolTipText { get; set; }
 
         /// <summary>
-        /// Shown and selected when the text begins with the fragment and is longer than it.
+        /// Shown and selected when the text begins with the fragment (in any case) and is not the
+        /// fragment itself.
         /// </summary>
         public virtual CompareResult Compare(string fragmentText)
         {
@@ -85,7 +86,7 @@ namespace FastColoredTextBoxNS
     {
         internal const int MaxVisibleItems = 10;
         private readonly AutocompleteMenu menu;
-        private List<AutocompleteItem> sourceItems = new List<AutocompleteItem>();
+        private List<AutocompleteItem> allItems = new List<AutocompleteItem>();
         private readonly List<AutocompleteItem> visibleItems = new List<AutocompleteItem>();
         private int selectedIndex = -1;
 
@@ -101,10 +102,10 @@ namespace FastColoredTextBoxNS
 
         public void SetAutocompleteItems(IEnumerable<AutocompleteItem> items)
         {
-            sourceItems = items.ToList();
+            allItems = items.ToList();
         }
 
-        private int ItemHeight
+        private int RowHeight
         {
             get { return Math.Max(Font.Height, 16) + 2; }
         }
@@ -116,7 +117,7 @@ namespace FastColoredTextBoxNS
 
         internal Rectangle SelectedRectangle
         {
-            get { return new Rectangle(0, AutoScrollPosition.Y + Math.Max(selectedIndex, 0) * ItemHeight, ClientSize.Width, ItemHeight); }
+            get { return new Rectangle(0, AutoScrollPosition.Y + Math.Max(selectedIndex, 0) * RowHeight, ClientSize.Width, RowHeight); }
         }
 
         /// <summary>
@@ -127,7 +128,7 @@ namespace FastColoredTextBoxNS
         {
             visibleItems.Clear();
             selectedIndex = -1;
-            foreach (AutocompleteItem item in sourceItems)
+            foreach (AutocompleteItem item in allItems)
             {
                 CompareResult result = item.Compare(fragmentText);
                 if (result == CompareResult.Hidden)
@@ -140,8 +141,8 @@ namespace FastColoredTextBoxNS
             foreach (AutocompleteItem item in visibleItems)
                 width = Math.Max(width, TextRenderer.MeasureText(RowText(item), Font).Width);
             width = Math.Min(width + TextLeft + SystemInformation.VerticalScrollBarWidth + 6, 500);
-            AutoScrollMinSize = new Size(0, visibleItems.Count * ItemHeight);
-            Size = new Size(width, Math.Min(visibleItems.Count, MaxVisibleItems) * ItemHeight);
+            AutoScrollMinSize = new Size(0, visibleItems.Count * RowHeight);
+            Size = new Size(width, Math.Min(visibleItems.Count, MaxVisibleItems) * RowHeight);
             AutoScrollPosition = Point.Empty;
             Invalidate();
             return visibleItems.Count;
@@ -150,17 +151,17 @@ namespace FastColoredTextBoxNS
         /// <summary>
         /// Moves the selection by delta rows, within the list, and scrolls it into view.
         /// </summary>
-        internal void SelectNext(int delta)
+        internal void MoveSelection(int delta)
         {
             if (visibleItems.Count == 0)
                 return;
             selectedIndex = Math.Max(0, Math.Min(visibleItems.Count - 1, selectedIndex + delta));
-            int top = selectedIndex * ItemHeight;
+            int top = selectedIndex * RowHeight;
             int scroll = -AutoScrollPosition.Y;
             if (top < scroll)
                 scroll = top;
-            else if (top + ItemHeight > scroll + ClientSize.Height)
-                scroll = top + ItemHeight - ClientSize.Height;
+            else if (top + RowHeight > scroll + ClientSize.Height)
+                scroll = top + RowHeight - ClientSize.Height;
             AutoScrollPosition = new Point(0, scroll);
             Invalidate();
         }
@@ -178,7 +179,7 @@ namespace FastColoredTextBoxNS
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            int h = ItemHeight;
+            int h = RowHeight;
             int y0 = AutoScrollPosition.Y;
             ImageList images = menu.ImageList;
             int left = TextLeft;
@@ -214,7 +215,7 @@ namespace FastColoredTextBoxNS
         protected override void OnMouseDown(MouseEventArgs e)
         {
             base.OnMouseDown(e);
-            int index = (e.Y - AutoScrollPosition.Y) / ItemHeight;
+            int index = (e.Y - AutoScrollPosition.Y) / RowHeight;
             if (index >= 0 && index < visibleItems.Count)
             {
                 selectedIndex = index;
@@ -226,7 +227,7 @@ namespace FastColoredTextBoxNS
         protected override void OnMouseDoubleClick(MouseEventArgs e)
         {
             base.OnMouseDoubleClick(e);
-            menu.OnSelecting();
+            menu.InsertSelected();
         }
     }
 
@@ -332,7 +333,7 @@ namespace FastColoredTextBoxNS
         /// Replaces the fragment with the selected item's text and lets the item finish. False
         /// when no item is selected.
         /// </summary>
-        internal bool OnSelecting()
+        internal bool InsertSelected()
         {
             AutocompleteItem item = listView.SelectedItem;
             if (item == null)
@@ -359,27 +360,27 @@ namespace FastColoredTextBoxNS
             switch (e.KeyCode)
             {
                 case Keys.Up:
-                    listView.SelectNext(-1);
+                    listView.MoveSelection(-1);
                     ShowToolTip();
                     break;
                 case Keys.Down:
-                    listView.SelectNext(1);
+                    listView.MoveSelection(1);
                     ShowToolTip();
                     break;
                 case Keys.PageUp:
-                    listView.SelectNext(-AutocompleteListView.MaxVisibleItems);
+                    listView.MoveSelection(-AutocompleteListView.MaxVisibleItems);
                     ShowToolTip();
                     break;
                 case Keys.PageDown:
-                    listView.SelectNext(AutocompleteListView.MaxVisibleItems);
+                    listView.MoveSelection(AutocompleteListView.MaxVisibleItems);
                     ShowToolTip();
                     break;
                 case Keys.Enter:
-                    if (!OnSelecting())
+                    if (!InsertSelected())
                         return;
                     break;
                 case Keys.Tab:
-                    if (!AllowTabKey || !OnSelecting())
+                    if (!AllowTabKey || !InsertSelected())
                         return;
                     break;
                 case Keys.Escape:

@@ -22,7 +22,6 @@ namespace FastColoredTextBoxNS
         public int iLine { get; private set; }
         public int TabLength { get; private set; }
         public string LineText { get; private set; }
-        public string PrevLineText { get; private set; }
         public int Shift { get; set; }
         public int AbsoluteIndentation { get; set; }
 
@@ -30,7 +29,6 @@ namespace FastColoredTextBoxNS
         {
             this.iLine = iLine;
             LineText = lineText;
-            PrevLineText = prevLineText;
             TabLength = tabLength;
             AbsoluteIndentation = currentIndentation;
         }
@@ -57,12 +55,6 @@ namespace FastColoredTextBoxNS
 
     public class HintClickEventArgs : EventArgs
     {
-        public Hint Hint { get; private set; }
-
-        public HintClickEventArgs(Hint hint)
-        {
-            Hint = hint;
-        }
     }
 
     public class ToolTipNeededEventArgs : EventArgs

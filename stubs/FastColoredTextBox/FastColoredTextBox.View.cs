@@ -42,6 +42,8 @@ namespace FastColoredTextBoxNS
         private Padding paddings;
         private bool showLineNumbers = true;
         private bool showFoldingLines = true;
+        /// <summary>Width of the folding markers' column at the right of the left margin.</summary>
+        private const int FoldingMarginWidth = 14;
 
         private void InitView()
         {
@@ -202,7 +204,7 @@ namespace FastColoredTextBoxNS
                 if (ShowLineNumbers)
                     w += (int)(Math.Max(2, LinesCount.ToString().Length) * charW) + 8;
                 if (ShowFoldingLines)
-                    w += 14;
+                    w += FoldingMarginWidth;
                 return w;
             }
         }
@@ -342,9 +344,7 @@ namespace FastColoredTextBoxNS
         private int RowOf(ref Place p)
         {
             EnsureLayout();
-            int y = Math.Max(0, Math.Min(p.iLine, lines.Count - 1));
-            while (y > 0 && firstRowOfLine[y] < 0)
-                y--;
+            int y = ShownLine(Math.Max(0, Math.Min(p.iLine, lines.Count - 1)));
             if (y != p.iLine)
                 p = new Place(lines[y].Count, y);
             p.iChar = Math.Max(0, Math.Min(p.iChar, lines[y].Count));
@@ -569,7 +569,7 @@ namespace FastColoredTextBoxNS
             HashSet<int> marks = new HashSet<int>();
             foreach (Bookmark b in Bookmarks)
                 marks.Add(b.LineIndex);
-            int numbersWidth = left - (ShowFoldingLines ? 14 : 0);
+            int numbersWidth = left - (ShowFoldingLines ? FoldingMarginWidth : 0);
             using (Brush numBrush = new SolidBrush(LineNumberColor))
             using (Brush markBrush = new SolidBrush(BookmarkColor))
             using (Pen foldPen = new Pen(FoldingIndicatorColor))
@@ -664,6 +664,7 @@ namespace FastColoredTextBoxNS
             }
             using (Brush defaultBrush = new SolidBrush(ForeColor))
             {
+                string text = line.Text;
                 col = e.StartColumn;
                 int x = e.FirstChar;
                 while (x < e.LastChar)
@@ -689,7 +690,7 @@ namespace FastColoredTextBoxNS
                     TextStyle ts = textStyles[(byte)ch.textStyle];
                     Brush brush = ts != null && ts.ForeBrush != null ? ts.ForeBrush : defaultBrush;
                     Font font = GetFont(ts != null ? ts.FontStyle : baseFont.Style);
-                    g.DrawString(line.Text.Substring(from, x - from), font, brush, PixelX(startCol), y, Format);
+                    g.DrawString(text.Substring(from, x - from), font, brush, PixelX(startCol), y, Format);
                 }
                 if (e.LastChar == line.Count && line.LineInfo.VisibleState == VisibleState.StartOfHiddenBlock)
                 {
@@ -769,7 +770,7 @@ namespace FastColoredTextBoxNS
                 {
                     if (pairs[k + 1] == c && p.iChar < line.Count && line[p.iChar].c == c)
                     {
-                        selection.GoRight(false);
+                        selection.Start = new Place(p.iChar + 1, p.iLine);
                         return;
                     }
                 }
@@ -903,7 +904,8 @@ namespace FastColoredTextBoxNS
                     if (ReadOnly || shift)
                         return true;
                     {
-                        int column = lines[p.iLine].GetWithTabLen(0, 0, Math.Min(selection.Min.iChar, lines[p.iLine].Count), TabLength);
+                        Place m = selection.Min;
+                        int column = lines[m.iLine].GetWithTabLen(0, 0, m.iChar, TabLength);
                         int tab = Math.Max(1, TabLength);
                         InsertText(new string(' ', tab - column % tab));
                         DoCaretVisible();
@@ -915,10 +917,7 @@ namespace FastColoredTextBoxNS
 
         private void MoveCaret(Place p, bool shift)
         {
-            if (shift)
-                selection.Set(p, selection.End);
-            else
-                selection.Start = p;
+            selection.MoveTo(p, shift);
             DoCaretVisible();
         }
 
@@ -936,8 +935,7 @@ namespace FastColoredTextBoxNS
                     return new Place(0, y);
                 y = lines.Count - 1;
             }
-            while (y > 0 && lines[y].LineInfo.VisibleState == VisibleState.Hidden)
-                y--;
+            y = ShownLine(y);
             return new Place(lines[y].Count, y);
         }
 
@@ -970,7 +968,7 @@ namespace FastColoredTextBoxNS
                 if (hint.Bounds.Contains(e.Location))
                 {
                     if (HintClick != null)
-                        HintClick(this, new HintClickEventArgs(hint));
+                        HintClick(this, new HintClickEventArgs());
                     return;
                 }
             }
@@ -978,7 +976,7 @@ namespace FastColoredTextBoxNS
             {
                 // A click on a folding marker folds or unfolds its block.
                 Place p = PointToPlace(e.Location, false);
-                if (ShowFoldingLines && e.X >= LeftOffset - 14 && FoldingEnd(p.iLine) > p.iLine)
+                if (ShowFoldingLines && e.X >= LeftOffset - FoldingMarginWidth && FoldingEnd(p.iLine) > p.iLine)
                 {
                     if (lines[p.iLine].LineInfo.VisibleState == VisibleState.StartOfHiddenBlock)
                         ExpandFoldedBlock(p.iLine);
@@ -987,11 +985,7 @@ namespace FastColoredTextBoxNS
                 }
                 return;
             }
-            Place place = PointToPlace(e.Location, true);
-            if ((ModifierKeys & Keys.Shift) != 0)
-                selection.Set(place, selection.End);
-            else
-                selection.Start = place;
+            selection.MoveTo(PointToPlace(e.Location, true), (ModifierKeys & Keys.Shift) != 0);
             mouseSelecting = true;
         }
 

@@ -117,18 +117,14 @@ namespace FastColoredTextBoxNS
                     value = "";
                 // The file's own line breaks are kept when the text is read back.
                 lineBreak = value.Contains("\r\n") || !value.Contains("\n") ? "\r\n" : "\n";
-                BeginUpdate();
-                selection.BeginUpdate();
-                BeginAutoUndo();
-                ExpandAllFoldingBlocks();
-                DeleteAt(Place.Empty, new Place(lines[lines.Count - 1].Count, lines.Count - 1));
-                InsertAt(Place.Empty, value);
-                selection.Set(Place.Empty, Place.Empty);
-                Changed(0, lines.Count - 1);
-                EndAutoUndo();
-                FlushChanged();
-                selection.EndUpdate();
-                EndUpdate();
+                Edit(() =>
+                {
+                    ExpandAllFoldingBlocks();
+                    DeleteAt(Place.Empty, new Place(lines[lines.Count - 1].Count, lines.Count - 1));
+                    InsertAt(Place.Empty, value);
+                    selection.Set(Place.Empty, Place.Empty);
+                    Changed(0, lines.Count - 1);
+                });
             }
         }
 
@@ -243,8 +239,6 @@ namespace FastColoredTextBoxNS
 
         public event EventHandler<CustomActionEventArgs> CustomAction;
         public event EventHandler<HintClickEventArgs> HintClick;
-        /// <summary>Raised at once after each change of the selection (outside update blocks).</summary>
-        public event EventHandler SelectionChanged;
         public event EventHandler SelectionChangedDelayed;
         public new event EventHandler<TextChangedEventArgs> TextChanged;
         public event EventHandler<TextChangedEventArgs> TextChangedDelayed;
@@ -256,58 +250,48 @@ namespace FastColoredTextBoxNS
         {
             if (text == null)
                 return;
-            BeginUpdate();
-            selection.BeginUpdate();
-            BeginAutoUndo();
-            if (!selection.IsEmpty)
+            Edit(() =>
             {
-                Place a = selection.Min;
-                DeleteAt(a, selection.Max);
-                selection.Start = a;
-            }
-            selection.Start = InsertAt(selection.Start, text);
-            EndAutoUndo();
-            FlushChanged();
-            selection.EndUpdate();
-            EndUpdate();
+                if (!selection.IsEmpty)
+                {
+                    Place a = selection.Min;
+                    DeleteAt(a, selection.Max);
+                    selection.Start = a;
+                }
+                selection.Start = InsertAt(selection.Start, text);
+            });
         }
 
         public void ClearSelected()
         {
             if (selection.IsEmpty)
                 return;
-            BeginUpdate();
-            selection.BeginUpdate();
-            Place a = selection.Min;
-            DeleteAt(a, selection.Max);
-            selection.Start = a;
-            FlushChanged();
-            selection.EndUpdate();
-            EndUpdate();
+            Edit(() =>
+            {
+                Place a = selection.Min;
+                DeleteAt(a, selection.Max);
+                selection.Start = a;
+            });
         }
 
         /// <summary>Removes the lines with their line breaks, as one undo step.</summary>
         public void RemoveLines(List<int> iLines)
         {
-            BeginUpdate();
-            selection.BeginUpdate();
-            BeginAutoUndo();
-            foreach (int i in iLines.Distinct().OrderByDescending(i => i))
+            Edit(() =>
             {
-                if (i < 0 || i >= lines.Count)
-                    continue;
-                if (i > 0)
-                    DeleteAt(new Place(lines[i - 1].Count, i - 1), new Place(lines[i].Count, i));
-                else if (lines.Count > 1)
-                    DeleteAt(Place.Empty, new Place(0, 1));
-                else
-                    DeleteAt(Place.Empty, new Place(lines[0].Count, 0));
-            }
-            selection.Set(selection.Start, selection.End);
-            EndAutoUndo();
-            FlushChanged();
-            selection.EndUpdate();
-            EndUpdate();
+                foreach (int i in iLines.Distinct().OrderByDescending(i => i))
+                {
+                    if (i < 0 || i >= lines.Count)
+                        continue;
+                    if (i > 0)
+                        DeleteAt(new Place(lines[i - 1].Count, i - 1), new Place(lines[i].Count, i));
+                    else if (lines.Count > 1)
+                        DeleteAt(Place.Empty, new Place(0, 1));
+                    else
+                        DeleteAt(Place.Empty, new Place(lines[0].Count, 0));
+                }
+                selection.Set(selection.Start, selection.End);
+            });
         }
 
         public void Copy()
@@ -355,7 +339,10 @@ namespace FastColoredTextBoxNS
             selection.Set(new Place(lines[lines.Count - 1].Count, lines.Count - 1), Place.Empty);
         }
 
-        /// <summary>Toggles CommentPrefix at the start of each selected line.</summary>
+        /// <summary>
+        /// Puts CommentPrefix before the first non-blank char of each selected line that is not
+        /// blank, or takes it away there when all those lines have it.
+        /// </summary>
         public void CommentSelected()
         {
             string prefix = CommentPrefix;
@@ -370,24 +357,20 @@ namespace FastColoredTextBoxNS
                 if (t.Length > 0 && !t.StartsWith(prefix))
                     uncomment = false;
             }
-            BeginUpdate();
-            selection.BeginUpdate();
-            BeginAutoUndo();
-            for (int y = a.iLine; y <= last; y++)
+            Edit(() =>
             {
-                int x = lines[y].GetStartSpacesCount();
-                if (x == lines[y].Count)
-                    continue;
-                if (uncomment)
-                    DeleteAt(new Place(x, y), new Place(x + prefix.Length, y));
-                else
-                    InsertAt(new Place(x, y), prefix);
-            }
-            selection.Set(new Place(lines[last].Count, last), new Place(0, a.iLine));
-            EndAutoUndo();
-            FlushChanged();
-            selection.EndUpdate();
-            EndUpdate();
+                for (int y = a.iLine; y <= last; y++)
+                {
+                    int x = lines[y].GetStartSpacesCount();
+                    if (x == lines[y].Count)
+                        continue;
+                    if (uncomment)
+                        DeleteAt(new Place(x, y), new Place(x + prefix.Length, y));
+                    else
+                        InsertAt(new Place(x, y), prefix);
+                }
+                selection.Set(new Place(lines[last].Count, last), new Place(0, a.iLine));
+            });
         }
 
         private Place InsertAt(Place p, string text)
@@ -463,7 +446,23 @@ namespace FastColoredTextBoxNS
             return new Range(this, new Place(0, from), new Place(lines[to].Count, to));
         }
 
-        /// <summary>Raises TextChanged for the lines changed since the last call (selection already in place).</summary>
+        /// <summary>
+        /// Makes a change of the text as one undo step, then raises TextChanged for the changed
+        /// lines with the selection already in place; the view follows at the outermost EndUpdate.
+        /// </summary>
+        private void Edit(Action change)
+        {
+            BeginUpdate();
+            selection.BeginUpdate();
+            BeginAutoUndo();
+            change();
+            EndAutoUndo();
+            FlushChanged();
+            selection.EndUpdate();
+            EndUpdate();
+        }
+
+        /// <summary>Raises TextChanged for the lines changed since the last call.</summary>
         private void FlushChanged()
         {
             if (changedFrom < 0)
@@ -474,8 +473,6 @@ namespace FastColoredTextBoxNS
                 TextChanged(this, new TextChangedEventArgs(range));
             textTimer.Stop();
             textTimer.Start();
-            if (updating == 0)
-                UpdateView();
         }
 
         private void TextTimer_Tick(object sender, EventArgs e)
@@ -503,8 +500,6 @@ namespace FastColoredTextBoxNS
                 selectionChangedWhileUpdating = true;
                 return;
             }
-            if (SelectionChanged != null)
-                SelectionChanged(this, EventArgs.Empty);
             selectionTimer.Stop();
             selectionTimer.Start();
             Invalidate();
@@ -562,25 +557,23 @@ namespace FastColoredTextBoxNS
             if (undoList.Count == 0)
                 return;
             int group = undoList[undoList.Count - 1].Group;
-            BeginUpdate();
-            selection.BeginUpdate();
-            UndoItem item = null;
-            while (undoList.Count > 0 && undoList[undoList.Count - 1].Group == group)
+            Edit(() =>
             {
-                item = undoList[undoList.Count - 1];
-                undoList.RemoveAt(undoList.Count - 1);
                 ExpandAllFoldingBlocks();
-                if (item.Insert)
-                    RemoveCore(item.Start, item.End);
-                else
-                    InsertCore(item.Start, item.Text);
-                Changed(item.Start.iLine, item.Insert ? item.Start.iLine : item.End.iLine);
-                redoList.Add(item);
-            }
-            selection.Set(item.SelStart, item.SelEnd);
-            FlushChanged();
-            selection.EndUpdate();
-            EndUpdate();
+                UndoItem item = null;
+                while (undoList.Count > 0 && undoList[undoList.Count - 1].Group == group)
+                {
+                    item = undoList[undoList.Count - 1];
+                    undoList.RemoveAt(undoList.Count - 1);
+                    if (item.Insert)
+                        RemoveCore(item.Start, item.End);
+                    else
+                        InsertCore(item.Start, item.Text);
+                    Changed(item.Start.iLine, item.Insert ? item.Start.iLine : item.End.iLine);
+                    redoList.Add(item);
+                }
+                selection.Set(item.SelStart, item.SelEnd);
+            });
         }
 
         private void Redo()
@@ -588,28 +581,26 @@ namespace FastColoredTextBoxNS
             if (redoList.Count == 0)
                 return;
             int group = redoList[redoList.Count - 1].Group;
-            BeginUpdate();
-            selection.BeginUpdate();
-            Place caret = selection.Start;
-            while (redoList.Count > 0 && redoList[redoList.Count - 1].Group == group)
+            Edit(() =>
             {
-                UndoItem item = redoList[redoList.Count - 1];
-                redoList.RemoveAt(redoList.Count - 1);
                 ExpandAllFoldingBlocks();
-                if (item.Insert)
-                    caret = InsertCore(item.Start, item.Text);
-                else
+                Place caret = selection.Start;
+                while (redoList.Count > 0 && redoList[redoList.Count - 1].Group == group)
                 {
-                    RemoveCore(item.Start, item.End);
-                    caret = item.Start;
+                    UndoItem item = redoList[redoList.Count - 1];
+                    redoList.RemoveAt(redoList.Count - 1);
+                    if (item.Insert)
+                        caret = InsertCore(item.Start, item.Text);
+                    else
+                    {
+                        RemoveCore(item.Start, item.End);
+                        caret = item.Start;
+                    }
+                    Changed(item.Start.iLine, item.Insert ? item.End.iLine : item.Start.iLine);
+                    undoList.Add(item);
                 }
-                Changed(item.Start.iLine, item.Insert ? item.End.iLine : item.Start.iLine);
-                undoList.Add(item);
-            }
-            selection.Start = caret;
-            FlushChanged();
-            selection.EndUpdate();
-            EndUpdate();
+                selection.Start = caret;
+            });
         }
         #endregion
 
@@ -646,17 +637,13 @@ namespace FastColoredTextBoxNS
                     selection.Set(s, e);
                 return;
             }
-            BeginUpdate();
-            selection.BeginUpdate();
-            BeginAutoUndo();
-            DeleteAt(new Place(0, iLine), new Place(current, iLine));
-            InsertAt(new Place(0, iLine), new string(' ', needed));
             Func<Place, Place> shift = p => p.iLine != iLine ? p : new Place(p.iChar <= current ? needed : p.iChar - current + needed, iLine);
-            selection.Set(shift(s), shift(e));
-            EndAutoUndo();
-            FlushChanged();
-            selection.EndUpdate();
-            EndUpdate();
+            Edit(() =>
+            {
+                DeleteAt(new Place(0, iLine), new Place(current, iLine));
+                InsertAt(new Place(0, iLine), new string(' ', needed));
+                selection.Set(shift(s), shift(e));
+            });
         }
 
         /// <summary>Called after Enter: indents the caret line.</summary>
@@ -707,7 +694,7 @@ namespace FastColoredTextBoxNS
             Func<Place, Place> outside = p => p.iLine > iLine && p.iLine <= end ? new Place(lines[iLine].Count, iLine) : p;
             if (outside(selection.Start) != selection.Start || outside(selection.End) != selection.End)
                 selection.Set(outside(selection.Start), outside(selection.End));
-            FoldingChanged();
+            Relayout();
         }
 
         internal void ExpandFoldedBlock(int iLine)
@@ -715,11 +702,12 @@ namespace FastColoredTextBoxNS
             lines[iLine].LineInfo.VisibleState = VisibleState.Visible;
             for (int i = iLine + 1; i < lines.Count && lines[i].LineInfo.VisibleState == VisibleState.Hidden; i++)
                 lines[i].LineInfo.VisibleState = VisibleState.Visible;
-            FoldingChanged();
+            Relayout();
         }
 
         public void CollapseAllFoldingBlocks()
         {
+            BeginUpdate();
             for (int i = 0; i < lines.Count; i++)
             {
                 int end = FoldingEnd(i);
@@ -729,6 +717,7 @@ namespace FastColoredTextBoxNS
                     i = end;
                 }
             }
+            EndUpdate();
         }
 
         public void ExpandAllFoldingBlocks()
@@ -740,24 +729,23 @@ namespace FastColoredTextBoxNS
                 line.LineInfo.VisibleState = VisibleState.Visible;
             }
             if (any)
-                FoldingChanged();
+                Relayout();
+        }
+
+        /// <summary>The line itself, or the first line of the folded block that hides it.</summary>
+        private int ShownLine(int iLine)
+        {
+            while (iLine > 0 && lines[iLine].LineInfo.VisibleState == VisibleState.Hidden)
+                iLine--;
+            return iLine;
         }
 
         /// <summary>An edit inside a folded block opens it.</summary>
         private void UnfoldLine(int iLine)
         {
-            int y = iLine;
-            while (y > 0 && lines[y].LineInfo.VisibleState == VisibleState.Hidden)
-                y--;
+            int y = ShownLine(iLine);
             if (lines[y].LineInfo.VisibleState != VisibleState.Visible)
                 ExpandFoldedBlock(y);
-        }
-
-        private void FoldingChanged()
-        {
-            layoutValid = false;
-            if (updating == 0)
-                UpdateView();
         }
 
         public void BookmarkLine(int iLine)

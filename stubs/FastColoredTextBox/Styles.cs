@@ -53,7 +53,7 @@ namespace FastColoredTextBoxNS
             if ((FontStyle & FontStyle.Bold) != 0)
                 css += "font-weight:bold;";
             if ((FontStyle & FontStyle.Italic) != 0)
-                css += "font-style:oblique;";
+                css += "font-style:italic;";
             if ((FontStyle & FontStyle.Underline) != 0)
                 css += "text-decoration:underline;";
             return css;
@@ -195,7 +195,6 @@ namespace FastColoredTextBoxNS
     {
         public Range Range { get; private set; }
         public string Text { get; private set; }
-        internal readonly bool Inline;
         internal readonly bool Dock;
         internal Rectangle Bounds;
 
@@ -203,7 +202,6 @@ namespace FastColoredTextBoxNS
         {
             Range = range;
             Text = text;
-            Inline = inline;
             Dock = dock;
         }
     }
@@ -258,6 +256,7 @@ namespace FastColoredTextBoxNS
                 if (IncludeLineNumbers)
                     body.Append("<span style=\"color:gray\">" + Encode((y + 1).ToString().PadLeft(digits) + " ") + "</span>");
                 Line line = tb[y];
+                string lineText = line.Text;
                 int x = 0;
                 while (x < line.Count)
                 {
@@ -265,7 +264,7 @@ namespace FastColoredTextBoxNS
                     int from = x;
                     while (x < line.Count && line[x].textStyle == ts)
                         x++;
-                    string text = Encode(line.Text.Substring(from, x - from));
+                    string text = Encode(lineText.Substring(from, x - from));
                     TextStyle style = tb.GetTextStyle(ts);
                     string css = style == null ? "" : style.GetCss();
                     if (css == "")

@@ -334,20 +334,7 @@ namespace FastColoredTextBoxNS
 
         public void GoLeft(bool shift)
         {
-            Place p = tb.StepLeft(start);
-            if (shift)
-                Set(p, end);
-            else
-                Start = p;
-        }
-
-        internal void GoRight(bool shift)
-        {
-            Place p = tb.StepRight(start);
-            if (shift)
-                Set(p, end);
-            else
-                Start = p;
+            MoveTo(tb.StepLeft(start), shift);
         }
 
         /// <summary>Moves the caret one character right (over folded lines too); false at the end of the text.</summary>
@@ -362,16 +349,17 @@ namespace FastColoredTextBoxNS
 
         public void GoHome(bool shift)
         {
-            Place p = new Place(0, start.iLine);
-            if (shift)
-                Set(p, end);
-            else
-                Start = p;
+            MoveTo(new Place(0, start.iLine), shift);
         }
 
         public void GoEnd(bool shift)
         {
-            Place p = new Place(tb[start.iLine].Count, start.iLine);
+            MoveTo(new Place(tb[start.iLine].Count, start.iLine), shift);
+        }
+
+        /// <summary>Moves Start to the place: with shift End stays where it is, otherwise the range collapses there.</summary>
+        internal void MoveTo(Place p, bool shift)
+        {
             if (shift)
                 Set(p, end);
             else
@@ -428,11 +416,6 @@ namespace FastColoredTextBoxNS
         IEnumerator IEnumerable.GetEnumerator()
         {
             return GetEnumerator();
-        }
-
-        public override string ToString()
-        {
-            return "Start" + start + " End" + end;
         }
     }
 }

@@ -1,9 +1,11 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
+using FastColoredTextBoxNS;
 using Jalvimex.LispEdit;
 using Xunit;
 
@@ -32,7 +34,6 @@ namespace LispEdit.Tests
         {
             Directory.CreateDirectory(Folder);
             var ready = new ManualResetEvent(false);
-            Exception error = null;
             thread = new Thread(() =>
             {
                 try
@@ -46,7 +47,7 @@ namespace LispEdit.Tests
                 }
                 catch (Exception ex)
                 {
-                    error = stopError = ex;
+                    stopError = ex;
                     ready.Set();
                 }
             });
@@ -54,8 +55,8 @@ namespace LispEdit.Tests
             thread.IsBackground = true;
             thread.Start();
             ready.WaitOne(TimeSpan.FromSeconds(60));
-            if (error != null)
-                throw new InvalidOperationException("MainForm did not start", error);
+            if (stopError != null)
+                throw new InvalidOperationException("MainForm did not start", stopError);
             Ui(() => Pump(200));
         }
 
@@ -98,10 +99,35 @@ namespace LispEdit.Tests
             while (DateTime.Now < end);
         }
 
+        /// <summary>The text of the status bar's label with the name.</summary>
+        public string Status(string name)
+        {
+            return Ui(() => Main.Controls.OfType<StatusStrip>().First().Items[name].Text);
+        }
+
         /// <summary>The text that MainForm.ShowMessage last put into the status bar.</summary>
         public string Message
         {
-            get { return Ui(() => Main.Controls.OfType<StatusStrip>().First().Items["toolStripStatusLabelMessage"].Text); }
+            get { return Status("toolStripStatusLabelMessage"); }
+        }
+
+        /// <summary>The main menu's item with the name, at any depth (call it on the UI thread).</summary>
+        public ToolStripMenuItem Menu(string name)
+        {
+            return Find(Main.MainMenuStrip.Items, name);
+        }
+
+        private static ToolStripMenuItem Find(ToolStripItemCollection items, string name)
+        {
+            foreach (ToolStripMenuItem item in items.OfType<ToolStripMenuItem>())
+            {
+                if (item.Name == name)
+                    return item;
+                ToolStripMenuItem found = Find(item.DropDownItems, name);
+                if (found != null)
+                    return found;
+            }
+            return null;
         }
 
         /// <summary>Writes a new .lsp file with the text into the test folder and returns its path.</summary>
@@ -118,6 +144,51 @@ namespace LispEdit.Tests
             DocLisp doc = Main.OpenFile(WriteFile(text, name));
             Pump(300);
             return doc;
+        }
+
+        /// <summary>
+        /// Opens the text as OpenText does and waits for its background read, which hands its keys
+        /// to the parser and has it parse the visible lines (call it on the UI thread).
+        /// </summary>
+        public DocLisp OpenRead(string text)
+        {
+            DocLisp doc = OpenText(text);
+            for (int i = 0; i < 50 && doc.LastRead.Root.Count == 0; i++)
+                Pump(100);
+            doc.WaitRead();
+            Pump(100);
+            return doc;
+        }
+
+        /// <summary>
+        /// Closes the document without asking, once the delayed background parse of its last change
+        /// is done (call it on the UI thread).
+        /// </summary>
+        public static void Close(DocLisp doc)
+        {
+            Pump(400);
+            doc.WaitRead();
+            doc.Editor.IsChanged = false;
+            doc.Close();
+        }
+
+        /// <summary>Selects from (c1, l1) to (c2, l2), as a drag of the mouse would.</summary>
+        public static void Select(FastColoredTextBox tb, int c1, int l1, int c2, int l2)
+        {
+            tb.Selection = new Range(tb, new Place(c1, l1), new Place(c2, l2));
+        }
+
+        /// <summary>
+        /// A key as the keyboard gives it: KeyDown, then KeyPress for a character. Returns the
+        /// KeyDown arguments.
+        /// </summary>
+        public static KeyEventArgs Press(Control control, Keys key, char c = '\0')
+        {
+            var down = new KeyEventArgs(key);
+            typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { down });
+            if (c != '\0')
+                typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { new KeyPressEventArgs(c) });
+            return down;
         }
 
         public void Dispose()

@@ -38,11 +38,6 @@ namespace LispEdit.Tests
             return rows.Select(a => a.ToString()).ToArray();
         }
 
-        private static void PressKey(DocLisp doc, Keys key)
-        {
-            typeof(Control).GetMethod("OnKeyDown", Private).Invoke(doc.Editor, new object[] { new KeyEventArgs(key) });
-        }
-
         [Fact]
         public void HeadPositionOffersDefunAndEnterReplacesTheFragment()
         {
@@ -50,10 +45,9 @@ namespace LispEdit.Tests
             {
                 DocLisp doc = fx.OpenText("(defun mytest (a) (+ a 1))\n(my");
                 Assert.Contains("mytest", Offered(doc, 3, 1));
-                PressKey(doc, Keys.Enter);
+                AppFixture.Press(doc.Editor, Keys.Enter);
                 Assert.Equal("(mytest", doc.Editor.Lines[1]);
-                doc.Editor.IsChanged = false;
-                doc.Close();
+                AppFixture.Close(doc);
             });
         }
 
@@ -62,10 +56,9 @@ namespace LispEdit.Tests
         {
             fx.Ui(() =>
             {
-                DocLisp doc = fx.OpenText("(defun foo (alpha beta)\n  (+ al 1))");
-                AppFixture.Pump(1000); // the background parse of the whole text
+                DocLisp doc = fx.OpenRead("(defun foo (alpha beta)\n  (+ al 1))");
                 Assert.Contains("alpha", Offered(doc, 7, 1));
-                doc.Close();
+                AppFixture.Close(doc);
             });
         }
 
@@ -82,11 +75,10 @@ namespace LispEdit.Tests
                 {
                     DocLisp doc = fx.OpenText("zql");
                     Assert.Equal(new[] { "(foreachx^lst)" }, Offered(doc, 3, 0));
-                    PressKey(doc, Keys.Tab);
+                    AppFixture.Press(doc.Editor, Keys.Tab);
                     Assert.Equal("(foreach x  lst)", doc.Editor.Lines[0]);
                     Assert.Equal(new Place(11, 0), doc.Editor.Selection.Start);
-                    doc.Editor.IsChanged = false;
-                    doc.Close();
+                    AppFixture.Close(doc);
                 });
             }
             finally

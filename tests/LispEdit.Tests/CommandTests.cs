@@ -24,20 +24,7 @@ namespace LispEdit.Tests
 
         private void Click(string name)
         {
-            MainFormTests.Find(fx.Main.MainMenuStrip.Items, name).PerformClick();
-        }
-
-        private static void Select(DocLisp doc, int c1, int l1, int c2, int l2)
-        {
-            doc.Editor.Selection = new Range(doc.Editor, new Place(c1, l1), new Place(c2, l2));
-        }
-
-        private static void Close(DocLisp doc)
-        {
-            AppFixture.Pump(300);
-            doc.WaitRead();
-            doc.Editor.IsChanged = false;
-            doc.Close();
+            fx.Menu(name).PerformClick();
         }
 
         private static T OpenForm<T>() where T : Form
@@ -91,7 +78,7 @@ namespace LispEdit.Tests
                 Match span = Regex.Match(page, "<span class=\"(fctb\\d+)\">\"s\"</span>");
                 Assert.True(span.Success, page);
                 Assert.Matches("\\." + span.Groups[1].Value + "\\{[^}]*color:", page);
-                Close(doc);
+                AppFixture.Close(doc);
             });
         }
 
@@ -110,7 +97,7 @@ namespace LispEdit.Tests
                 doc.Editor.Text = "";
                 Click("逐行字符串ToolStripMenuItem");
                 Assert.Equal(new[] { "\"a\\\"b\"", "\"c\\\\d\"" }, doc.Editor.Lines.ToArray());
-                Close(doc);
+                AppFixture.Close(doc);
             });
         }
 
@@ -124,7 +111,7 @@ namespace LispEdit.Tests
                 Assert.Equal(new[] { "(a)", "", "", "(b)", "(c)" }, doc.Editor.Lines.ToArray());
                 Click("删除空行ToolStripMenuItem");
                 Assert.Equal(new[] { "(a)", "(b)", "(c)" }, doc.Editor.Lines.ToArray());
-                Close(doc);
+                AppFixture.Close(doc);
             });
         }
 
@@ -134,13 +121,13 @@ namespace LispEdit.Tests
             fx.Ui(() =>
             {
                 DocLisp doc = fx.OpenText("(princ \"中文\")\n");
-                Select(doc, 8, 0, 10, 0);
+                AppFixture.Select(doc.Editor, 8, 0, 10, 0);
                 Click("转拼音ToolStripMenuItem");
                 Assert.Equal("(princ \"ZhongWen\")", doc.Editor.Lines[0]);
-                Select(doc, 0, 0, 18, 0);
+                AppFixture.Select(doc.Editor, 0, 0, 18, 0);
                 Click("块注释ToolStripMenuItem");
                 Assert.Equal(";|(princ \"ZhongWen\")|;", doc.Editor.Lines[0]);
-                Close(doc);
+                AppFixture.Close(doc);
             });
         }
 
@@ -155,7 +142,7 @@ namespace LispEdit.Tests
                 ListViewItem row = fx.Main.errorWindow.Controls.OfType<ListView>().Single().Items.Cast<ListViewItem>().Single();
                 Assert.Equal("f 参数个数不正确。", row.Text);
                 Assert.Equal("3", row.SubItems[1].Text);
-                Close(doc);
+                AppFixture.Close(doc);
             });
         }
 
@@ -182,11 +169,11 @@ namespace LispEdit.Tests
                 DocLisp doc = fx.OpenText("(princ 1)\n");
                 Click("运行ToolStripMenuItem");
                 Assert.Equal("Autocad 未打开", fx.Message);
-                fx.Main.Controls.OfType<StatusStrip>().First().Items["toolStripStatusLabelMessage"].Text = "";
-                Select(doc, 7, 0, 8, 0);
+                MainForm.ShowMessage("");
+                AppFixture.Select(doc.Editor, 7, 0, 8, 0);
                 Click("表达式监视ToolStripMenuItem");
                 Assert.Equal("Autocad 未打开", fx.Message);
-                Close(doc);
+                AppFixture.Close(doc);
             });
         }
 
@@ -216,15 +203,15 @@ namespace LispEdit.Tests
                     frozen = doc.Editor.ReadOnly;
                     active = fx.Main.ActivateDoc;
                     // Escape resumes, as the user does.
-                    typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(doc.Editor, new object[] { new KeyEventArgs(Keys.Escape) });
+                    AppFixture.Press(doc.Editor, Keys.Escape);
                 };
                 timer.Start();
                 fx.Main.EnterBreak("断点", fileIndex, 1, 1);
                 Assert.True(frozen);
                 Assert.Same(doc, active);
                 Assert.False(doc.Editor.ReadOnly);
-                Close(doc);
-                Close(other);
+                AppFixture.Close(doc);
+                AppFixture.Close(other);
             });
         }
 
@@ -234,12 +221,12 @@ namespace LispEdit.Tests
             fx.Ui(() =>
             {
                 DocLisp doc = fx.OpenText("(setq abc 1)\n");
-                Select(doc, 6, 0, 9, 0);
+                AppFixture.Select(doc.Editor, 6, 0, 9, 0);
                 Click("多文件查找ToolStripMenuItem");
                 FrmMultiSearch search = OpenForm<FrmMultiSearch>();
                 Assert.Equal("abc", Child<TextBox>(search, "tbFind").Text);
                 search.Close();
-                Close(doc);
+                AppFixture.Close(doc);
             });
         }
 
@@ -266,7 +253,7 @@ namespace LispEdit.Tests
             // fixture sees it too.
             Assert.Throws<AggregateException>(() => fx.Ui(() =>
             {
-                fx.Main.Controls.OfType<StatusStrip>().First().Items["toolStripStatusLabelMessage"].Text = "";
+                MainForm.ShowMessage("");
                 Click("选项OToolStripMenuItem");
                 FrmOptionsForm options = OpenForm<FrmOptionsForm>();
                 Exception error = Record.Exception(() => Child<Button>(options, "buttonEditSysLib").PerformClick());
@@ -294,7 +281,7 @@ namespace LispEdit.Tests
                 Assert.True(File.Exists(file));
                 themes.Close();
                 fx.Main.Theme = fx.Main.Theme;
-                Close(doc);
+                AppFixture.Close(doc);
             });
         }
 
@@ -333,8 +320,8 @@ namespace LispEdit.Tests
                 DocLisp libDoc = fx.Main.OpenFile(lib);
                 Click("移除当前文件ToolStripMenuItem");
                 Assert.False(Project.IsInPrject(lib));
-                Close(libDoc);
-                Close(doc);
+                AppFixture.Close(libDoc);
+                AppFixture.Close(doc);
             });
         }
     }

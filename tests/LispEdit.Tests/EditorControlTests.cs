@@ -20,29 +20,6 @@ namespace LispEdit.Tests
             this.fx = fx;
         }
 
-        private static void Select(LispTextBox tb, int c1, int l1, int c2, int l2)
-        {
-            tb.Selection = new Range(tb, new Place(c1, l1), new Place(c2, l2));
-        }
-
-        // A key as the keyboard gives it: KeyDown, then KeyPress for a character.
-        private static void Press(LispTextBox tb, Keys key, char c = '\0')
-        {
-            var down = new KeyEventArgs(key);
-            typeof(Control).GetMethod("OnKeyDown", Private).Invoke(tb, new object[] { down });
-            if (c != '\0')
-                typeof(Control).GetMethod("OnKeyPress", Private).Invoke(tb, new object[] { new KeyPressEventArgs(c) });
-        }
-
-        // Lets the delayed background parse of the last change finish before the tab closes.
-        private static void Close(DocLisp doc)
-        {
-            AppFixture.Pump(400);
-            doc.WaitRead();
-            doc.Editor.IsChanged = false;
-            doc.Close();
-        }
-
         [Fact]
         public void CommentBlockTogglesAndEachToggleIsOneUndoStep()
         {
@@ -50,7 +27,7 @@ namespace LispEdit.Tests
             {
                 DocLisp doc = fx.OpenText("(a b)\n(c)");
                 LispTextBox tb = doc.Editor;
-                Select(tb, 0, 0, 5, 0);
+                AppFixture.Select(tb, 0, 0, 5, 0);
                 doc.CommentBlock();
                 Assert.Equal(";|(a b)|;", tb.Lines[0]);
                 Assert.Equal(";|(a b)|;", tb.Selection.Text);
@@ -60,7 +37,7 @@ namespace LispEdit.Tests
                 Assert.Equal(";|(a b)|;", tb.Lines[0]);
                 tb.ProcessKey(Keys.Control | Keys.Z);
                 Assert.Equal("(a b)", tb.Lines[0]);
-                Close(doc);
+                AppFixture.Close(doc);
             });
         }
 
@@ -71,13 +48,13 @@ namespace LispEdit.Tests
             {
                 DocLisp doc = fx.OpenText("(defun f ()\n)");
                 LispTextBox tb = doc.Editor;
-                Select(tb, 11, 0, 11, 0);
+                AppFixture.Select(tb, 11, 0, 11, 0);
                 tb.InsertSnippet("\n(if ^\nx)");
                 Assert.Equal("  (if ", tb.Lines[1]);
                 Assert.Equal("    x)", tb.Lines[2]);
                 Assert.Equal(new Place(6, 1), tb.Selection.Start);
                 Assert.True(tb.Selection.IsEmpty);
-                Close(doc);
+                AppFixture.Close(doc);
             });
         }
 
@@ -89,7 +66,7 @@ namespace LispEdit.Tests
                 DocLisp doc = fx.OpenText("(a)\n\n   \n(b)");
                 doc.CleanBlankLine();
                 Assert.Equal(new[] { "(a)", "(b)" }, doc.Editor.Lines);
-                Close(doc);
+                AppFixture.Close(doc);
             });
         }
 
@@ -103,7 +80,7 @@ namespace LispEdit.Tests
                 Point inWord = tb.PlaceToPoint(new Place(8, 0));
                 Assert.Equal("$abc_1", tb.GetMouseRange(inWord).Text);
                 Assert.Null(tb.GetMouseRange(new Point(inWord.X + 40 * tb.CharWidth, inWord.Y)));
-                Close(doc);
+                AppFixture.Close(doc);
             });
         }
 
@@ -114,19 +91,19 @@ namespace LispEdit.Tests
             {
                 DocLisp doc = fx.OpenText("(setq a");
                 LispTextBox tb = doc.Editor;
-                Select(tb, 7, 0, 7, 0);
-                Press(tb, Keys.Enter);
+                AppFixture.Select(tb, 7, 0, 7, 0);
+                AppFixture.Press(tb, Keys.Enter);
                 Assert.Equal("  ", tb.Lines[1]);
-                Press(tb, Keys.D9 | Keys.Shift, '(');
+                AppFixture.Press(tb, Keys.D9 | Keys.Shift, '(');
                 Assert.Equal("  ()", tb.Lines[1]);
                 Assert.Equal(new Place(3, 1), tb.Selection.Start);
-                Press(tb, Keys.B, 'b');
+                AppFixture.Press(tb, Keys.B, 'b');
                 Assert.Equal("  (b)", tb.Lines[1]);
-                Press(tb, Keys.Control | Keys.Z);
-                Press(tb, Keys.Control | Keys.Z);
-                Press(tb, Keys.Control | Keys.Z);
+                AppFixture.Press(tb, Keys.Control | Keys.Z);
+                AppFixture.Press(tb, Keys.Control | Keys.Z);
+                AppFixture.Press(tb, Keys.Control | Keys.Z);
                 Assert.Equal(new[] { "(setq a" }, tb.Lines);
-                Close(doc);
+                AppFixture.Close(doc);
             });
         }
 
@@ -137,11 +114,11 @@ namespace LispEdit.Tests
             {
                 DocLisp doc = fx.OpenText("(progn)");
                 LispTextBox tb = doc.Editor;
-                Select(tb, 6, 0, 6, 0);
-                Press(tb, Keys.Enter);
+                AppFixture.Select(tb, 6, 0, 6, 0);
+                AppFixture.Press(tb, Keys.Enter);
                 Assert.Equal(new[] { "(progn", "  ", ")" }, tb.Lines);
                 Assert.Equal(new Place(2, 1), tb.Selection.Start);
-                Close(doc);
+                AppFixture.Close(doc);
             });
         }
 
@@ -161,7 +138,7 @@ namespace LispEdit.Tests
                 }
                 tb.WordWrap = true;
                 Assert.True(tb.PlaceToPoint(new Place(300, 0)).Y > tb.PlaceToPoint(new Place(0, 0)).Y);
-                Close(doc);
+                AppFixture.Close(doc);
             });
         }
 
@@ -182,7 +159,7 @@ namespace LispEdit.Tests
                 Assert.Equal(VisibleState.StartOfHiddenBlock, tb[0].LineInfo.VisibleState);
                 Assert.Equal(tb.LinesCount - 1, tb.VisibleRange.End.iLine);
                 Assert.Equal(202, tb.PointToPlace(tb.PlaceToPoint(new Place(0, 0)) + new Size(0, tb.CharHeight)).iLine);
-                Close(doc);
+                AppFixture.Close(doc);
             });
         }
     }

@@ -15,18 +15,6 @@ namespace LispEdit.Tests
             this.fx = fx;
         }
 
-        // Opens the text and waits for the background read, which hands its keys to the parser
-        // and has it parse the visible lines.
-        private DocLisp Open(string text)
-        {
-            DocLisp doc = fx.OpenText(text);
-            for (int i = 0; i < 50 && doc.LastRead.Root.Count == 0; i++)
-                AppFixture.Pump(100);
-            doc.WaitRead();
-            AppFixture.Pump(100);
-            return doc;
-        }
-
         private static TextStyleIndex At(DocLisp doc, int iLine, int iChar)
         {
             return doc.Editor[iLine][iChar].textStyle;
@@ -37,7 +25,7 @@ namespace LispEdit.Tests
         {
             fx.Ui(() =>
             {
-                DocLisp doc = Open("(princ)");
+                DocLisp doc = fx.OpenRead("(princ)");
                 Assert.Equal(TextStyleIndex.SpecialChar, At(doc, 0, 0));
                 Assert.Equal(TextStyleIndex.SpecialChar, At(doc, 0, 6));
             });
@@ -48,7 +36,7 @@ namespace LispEdit.Tests
         {
             fx.Ui(() =>
             {
-                DocLisp doc = Open("(princ \"a(b\")");
+                DocLisp doc = fx.OpenRead("(princ \"a(b\")");
                 Assert.Equal(TextStyleIndex.SQL_CMD, At(doc, 0, 9));
                 Assert.Equal(TextStyleIndex.SpecialChar, At(doc, 0, 12));
             });
@@ -59,7 +47,7 @@ namespace LispEdit.Tests
         {
             fx.Ui(() =>
             {
-                DocLisp doc = Open("(princ \"a\\\"b\")");
+                DocLisp doc = fx.OpenRead("(princ \"a\\\"b\")");
                 Assert.Equal(TextStyleIndex.SQL_CMD, At(doc, 0, 10));
                 Assert.Equal(TextStyleIndex.SQL_CMD, At(doc, 0, 12));
                 Assert.Equal(TextStyleIndex.SpecialChar, At(doc, 0, 13));
@@ -71,7 +59,7 @@ namespace LispEdit.Tests
         {
             fx.Ui(() =>
             {
-                DocLisp doc = Open("(a) ; (b\n(c)");
+                DocLisp doc = fx.OpenRead("(a) ; (b\n(c)");
                 Assert.Equal(TextStyleIndex.Defun, At(doc, 0, 6));
                 Assert.Equal(0, doc.Editor[0].FoldingMarker);
                 Assert.Equal(TextStyleIndex.SpecialChar, At(doc, 1, 0));
@@ -83,7 +71,7 @@ namespace LispEdit.Tests
         {
             fx.Ui(() =>
             {
-                DocLisp doc = Open("(a) ;| (b\nc) |; (d)");
+                DocLisp doc = fx.OpenRead("(a) ;| (b\nc) |; (d)");
                 Assert.Equal(EndState.MultiComment, doc.Editor[0].EndState);
                 Assert.Equal(TextStyleIndex.Defun, At(doc, 0, 7));
                 Assert.Equal(TextStyleIndex.Defun, At(doc, 1, 1));
@@ -97,7 +85,7 @@ namespace LispEdit.Tests
         {
             fx.Ui(() =>
             {
-                DocLisp doc = Open("(1+ -2.5)");
+                DocLisp doc = fx.OpenRead("(1+ -2.5)");
                 Assert.Equal(TextStyleIndex.NUMBER1, At(doc, 0, 4));
                 Assert.Equal(TextStyleIndex.NUMBER1, At(doc, 0, 7));
                 Assert.NotEqual(TextStyleIndex.NUMBER1, At(doc, 0, 1));
@@ -109,7 +97,7 @@ namespace LispEdit.Tests
         {
             fx.Ui(() =>
             {
-                DocLisp doc = Open("(defun c:grammar8 () (princ))\n(c:grammar8)");
+                DocLisp doc = fx.OpenRead("(defun c:grammar8 () (princ))\n(c:grammar8)");
                 Assert.Equal(TextStyleIndex.WORD2, At(doc, 1, 1));
                 Assert.Equal(TextStyleIndex.WORD2, At(doc, 0, 7));
             });
@@ -120,7 +108,7 @@ namespace LispEdit.Tests
         {
             fx.Ui(() =>
             {
-                DocLisp doc = Open("(defun f (x)\n  x)");
+                DocLisp doc = fx.OpenRead("(defun f (x)\n  x)");
                 Assert.Equal(1, doc.Editor[0].FoldingMarker);
                 Assert.Equal(-1, doc.Editor[1].FoldingMarker);
             });

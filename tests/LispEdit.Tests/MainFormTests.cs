@@ -23,37 +23,6 @@ namespace LispEdit.Tests
             this.fx = fx;
         }
 
-        private ToolStripMenuItem Menu(string name)
-        {
-            return Find(fx.Main.MainMenuStrip.Items, name);
-        }
-
-        internal static ToolStripMenuItem Find(ToolStripItemCollection items, string name)
-        {
-            foreach (ToolStripMenuItem item in items.OfType<ToolStripMenuItem>())
-            {
-                if (item.Name == name)
-                    return item;
-                ToolStripMenuItem found = Find(item.DropDownItems, name);
-                if (found != null)
-                    return found;
-            }
-            return null;
-        }
-
-        private string Status(string name)
-        {
-            return fx.Main.Controls.OfType<StatusStrip>().First().Items[name].Text;
-        }
-
-        private static void Close(DocLisp doc)
-        {
-            AppFixture.Pump(300);
-            doc.WaitRead();
-            doc.Editor.IsChanged = false;
-            doc.Close();
-        }
-
         [Fact]
         public void TwoOpenFilesSwitchSaveAndClose()
         {
@@ -81,20 +50,20 @@ namespace LispEdit.Tests
                     Assert.Same(a, fx.Main.ActivateDoc);
                     Assert.Same(a, activated.Last());
 
-                    a.Editor.Selection = new Range(a.Editor, new Place(0, 1), new Place(0, 1));
+                    AppFixture.Select(a.Editor, 0, 1, 0, 1);
                     a.Editor.InsertText("(princ)");
-                    Menu("保存SToolStripMenuItem").PerformClick();
+                    fx.Menu("保存SToolStripMenuItem").PerformClick();
                     Assert.False(a.Editor.IsChanged);
                     Assert.Equal("(setq a 1)\n(princ)", File.ReadAllText(a.FileName).TrimStart('\uFEFF').Replace("\r\n", "\n"));
 
                     AppFixture.Pump(300);
                     a.WaitRead();
-                    Menu("关闭CToolStripMenuItem").PerformClick();
+                    fx.Menu("关闭CToolStripMenuItem").PerformClick();
                     AppFixture.Pump(100);
                     Assert.Equal(new[] { a }, closed);
                     Assert.DoesNotContain(a, fx.Main.DocumentManager);
                     Assert.Same(b, fx.Main.ActivateDoc);
-                    Close(b);
+                    AppFixture.Close(b);
                 }
                 finally
                 {
@@ -111,14 +80,14 @@ namespace LispEdit.Tests
             fx.Ui(() =>
             {
                 int before = fx.Main.DocumentManager.Count();
-                Menu("新建NToolStripMenuItem").PerformClick();
+                fx.Menu("新建NToolStripMenuItem").PerformClick();
                 AppFixture.Pump(200);
                 DocLisp doc = fx.Main.ActivateDoc;
                 Assert.NotNull(doc);
                 Assert.Null(doc.FileName);
                 Assert.Equal("", doc.Editor.Text);
                 Assert.Equal(before + 1, fx.Main.DocumentManager.Count());
-                Menu("关闭CToolStripMenuItem").PerformClick();
+                fx.Menu("关闭CToolStripMenuItem").PerformClick();
                 AppFixture.Pump(100);
                 Assert.Equal(before, fx.Main.DocumentManager.Count());
             });
@@ -133,7 +102,7 @@ namespace LispEdit.Tests
                 Assert.Same(doc, fx.Main.GetDocByFile(doc.FileName));
                 Assert.Same(doc, fx.Main.OpenFile(doc.FileName));
                 Assert.Null(fx.Main.GetDocByFile(fx.WriteFile("(setq y 2)\n")));
-                Close(doc);
+                AppFixture.Close(doc);
             });
         }
 
@@ -143,13 +112,13 @@ namespace LispEdit.Tests
             fx.Ui(() =>
             {
                 DocLisp doc = fx.OpenText("(setq r 1)\n");
-                ToolStripItem first = Menu("最近打开的文件RToolStripMenuItem").DropDownItems[0];
+                ToolStripItem first = fx.Menu("最近打开的文件RToolStripMenuItem").DropDownItems[0];
                 Assert.Equal(doc.FileName, first.Text);
-                Close(doc);
+                AppFixture.Close(doc);
                 first.PerformClick();
                 AppFixture.Pump(200);
                 Assert.NotNull(fx.Main.GetDocByFile(first.Text));
-                Close(fx.Main.GetDocByFile(first.Text));
+                AppFixture.Close(fx.Main.GetDocByFile(first.Text));
             });
         }
 
@@ -173,8 +142,8 @@ namespace LispEdit.Tests
                     DocLisp b = fx.Main.GetDocByFile(second);
                     Assert.NotNull(a);
                     Assert.NotNull(b);
-                    Close(a);
-                    Close(b);
+                    AppFixture.Close(a);
+                    AppFixture.Close(b);
                 });
             }
             finally
@@ -198,18 +167,18 @@ namespace LispEdit.Tests
                 b.GoTo(new Place(2, 0));
                 MainForm.AddCursor(b);
 
-                Menu("后退BToolStripMenuItem").PerformClick();
+                fx.Menu("后退BToolStripMenuItem").PerformClick();
                 AppFixture.Pump(100);
                 Assert.Same(a, fx.Main.ActivateDoc);
                 Assert.Equal(new Place(3, 1), a.Editor.Selection.Start);
                 Assert.True(MainForm.isRecording);
 
-                Menu("前进FToolStripMenuItem").PerformClick();
+                fx.Menu("前进FToolStripMenuItem").PerformClick();
                 AppFixture.Pump(100);
                 Assert.Same(b, fx.Main.ActivateDoc);
                 Assert.Equal(new Place(2, 0), b.Editor.Selection.Start);
-                Close(a);
-                Close(b);
+                AppFixture.Close(a);
+                AppFixture.Close(b);
             });
         }
 
@@ -219,12 +188,12 @@ namespace LispEdit.Tests
             fx.Ui(() =>
             {
                 DocLisp doc = fx.OpenText("(setq a 1)\n(setq bb 2)\n");
-                doc.Editor.Selection = new Range(doc.Editor, new Place(2, 1), new Place(6, 1));
+                AppFixture.Select(doc.Editor, 2, 1, 6, 1);
                 AppFixture.Pump(300);
-                Assert.Equal("行: 2 列: 3", Status("toolStripStatusLabelPlace"));
-                Assert.Equal("选中: 1 行 4 字符", Status("toolStripStatusLabelSelection"));
-                Assert.Equal("共 3 行", Status("toolStripStatusLabelLines"));
-                Close(doc);
+                Assert.Equal("行: 2 列: 3", fx.Status("toolStripStatusLabelPlace"));
+                Assert.Equal("选中: 1 行 4 字符", fx.Status("toolStripStatusLabelSelection"));
+                Assert.Equal("共 3 行", fx.Status("toolStripStatusLabelLines"));
+                AppFixture.Close(doc);
             });
         }
 
@@ -259,7 +228,7 @@ namespace LispEdit.Tests
                     MainForm.isInitializing = false;
                 }
                 Assert.Contains(doc, fx.Main.DocumentManager);
-                Close(doc);
+                AppFixture.Close(doc);
             });
         }
 
@@ -275,13 +244,13 @@ namespace LispEdit.Tests
                 try
                 {
                     DocLisp doc = fx.OpenText("(defun f (a) a)\n");
-                    doc.Editor.Selection = new Range(doc.Editor, new Place(0, 1), new Place(0, 1));
+                    AppFixture.Select(doc.Editor, 0, 1, 0, 1);
                     doc.Editor.InsertText("(f 1)");
-                    Menu("保存SToolStripMenuItem").PerformClick();
+                    fx.Menu("保存SToolStripMenuItem").PerformClick();
                     // The suffix of the view-state file is a hidden string ("40" here).
                     Assert.True(File.Exists(doc.FileName + "40"));
                     Assert.Equal("(defun f (a) a)\n(f 1)", File.ReadAllText(doc.FileName).TrimStart('\uFEFF').Replace("\r\n", "\n"));
-                    Close(doc);
+                    AppFixture.Close(doc);
                 }
                 finally
                 {

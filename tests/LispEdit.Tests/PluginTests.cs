@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using FastColoredTextBoxNS;
 using Jalvimex.LispEdit;
@@ -87,20 +86,15 @@ namespace LispEdit.Tests
             fx.Ui(() =>
             {
                 StartAutoCode();
-                DocLisp doc = fx.OpenText(";;\n" + defun + "\n");
-                for (int i = 0; i < 50 && doc.LastRead.Root.Count == 0; i++)
-                    AppFixture.Pump(100);
-                doc.WaitRead();
+                DocLisp doc = fx.OpenRead(";;\n" + defun + "\n");
                 LispTextBox editor = doc.Editor;
                 editor.Selection = new Range(editor, 2, 0, 2, 0);
-                KeyEventArgs key = new KeyEventArgs(Keys.OemSemicolon | modifier);
-                typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(editor, new object[] { key });
+                KeyEventArgs key = AppFixture.Press(editor, Keys.OemSemicolon | modifier);
                 string[] lines = template.Split('|');
                 Assert.True(key.Handled);
                 Assert.Equal(lines.Concat(new[] { defun }), Enumerable.Range(0, lines.Length + 1).Select(i => editor[i].Text));
                 Assert.Equal(new Place(lines[0].Length, 0), editor.Selection.Start);
-                editor.IsChanged = false;
-                doc.Close();
+                AppFixture.Close(doc);
             });
         }
 

@@ -131,8 +131,7 @@ namespace LispEdit.Tests
                 d.Checked = true;
                 Click(form, "buttonYes");
                 Assert.Equal("(defun f (a b / c d) (setq c 1 d 2))", doc.Editor.Text);
-                doc.Editor.IsChanged = false;
-                doc.Close();
+                AppFixture.Close(doc);
             });
         }
 
@@ -144,7 +143,7 @@ namespace LispEdit.Tests
                 DocLisp doc = fx.OpenText("(setq slipref 1)\n(setq y (+ slipref 1) z slipref2)");
                 doc.WaitRead();
                 LispTextBox box = doc.Editor;
-                box.Selection = new FastColoredTextBoxNS.Range(box, new Place(6, 0), new Place(13, 0));
+                AppFixture.Select(box, 6, 0, 13, 0);
                 AppFixture.Pump(300);
                 var same = (StyleIndex)typeof(DocLisp).GetField("highlightStyleIndex", Private).GetValue(doc);
                 Assert.Equal("slipref", Marked(box[1], ch => (ch.style & same) != 0));
@@ -223,8 +222,7 @@ namespace LispEdit.Tests
                 doc.Editor.Text = "";
                 doc.PasteAsString(1);
                 Assert.Equal(new[] { "\"a", "b\"" }, doc.Editor.Lines);
-                doc.Editor.IsChanged = false;
-                doc.Close();
+                AppFixture.Close(doc);
             });
         }
 
@@ -234,15 +232,14 @@ namespace LispEdit.Tests
             fx.Ui(() =>
             {
                 DocLisp doc = fx.OpenText("(princ x)");
-                doc.Editor.Selection = new FastColoredTextBoxNS.Range(doc.Editor, new Place(7, 0), new Place(8, 0));
+                AppFixture.Select(doc.Editor, 7, 0, 8, 0);
                 doc.AddBreckPoint();
                 AppFixture.Pump(100);
                 Assert.Equal("(princ ((_b t)x))", doc.Editor.Text);
-                doc.Editor.Selection = new FastColoredTextBoxNS.Range(doc.Editor, new Place(10, 0), new Place(10, 0));
+                AppFixture.Select(doc.Editor, 10, 0, 10, 0);
                 doc.AddBreckPoint();
                 Assert.Equal("(princ x)", doc.Editor.Text);
-                doc.Editor.IsChanged = false;
-                doc.Close();
+                AppFixture.Close(doc);
             });
         }
 
@@ -254,8 +251,7 @@ namespace LispEdit.Tests
                 DocLisp doc = fx.OpenText("(princ)  \n(setq a 1)\t");
                 doc.CleanEndBlank();
                 Assert.Equal(new[] { "(princ)", "(setq a 1)" }, doc.Editor.Lines);
-                doc.Editor.IsChanged = false;
-                doc.Close();
+                AppFixture.Close(doc);
             });
         }
 

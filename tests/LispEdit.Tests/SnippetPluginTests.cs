@@ -212,8 +212,7 @@ namespace LispEdit.Tests
                 typeof(Form1).GetMethod("DataGridView1_CellDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance)
                     .Invoke(list, new object[] { Grid(list), new DataGridViewCellEventArgs(0, Grid(list).CurrentCell.RowIndex) });
                 Assert.Equal("(princ )", doc.Editor.Text);
-                doc.Editor.IsChanged = false;
-                doc.Close();
+                AppFixture.Close(doc);
             });
         }
 

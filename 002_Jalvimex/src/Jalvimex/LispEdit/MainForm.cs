@@ -226,8 +226,8 @@ namespace Jalvimex.LispEdit
         /// <summary>
         /// Opens the named files. With a separator the parts come from one text whose names were
         /// joined by it (WM_COPYDATA), so a name holding spaces is joined again until it names an
-        /// existing file; without one each part is a name (the command line) and a missing file
-        /// is reported.
+        /// existing file; without one each part is a name (the command line, a recent file) and a
+        /// missing file is reported.
         /// </summary>
         private void OpenFiles(IEnumerable<string> parts, string separator)
         {
@@ -263,14 +263,7 @@ namespace Jalvimex.LispEdit
             foreach (string file in history)
             {
                 ToolStripItem item = 最近打开的文件RToolStripMenuItem.DropDownItems.Add(file);
-                item.Click += (s, e) =>
-                {
-                    string path = ((ToolStripItem)s).Text;
-                    if (File.Exists(path))
-                        OpenFile(path);
-                    else
-                        ShowMessage(string.Format("文件不存在{0}", path));
-                };
+                item.Click += (s, e) => OpenFiles(new[] { file }, null);
             }
         }
 
@@ -294,29 +287,17 @@ namespace Jalvimex.LispEdit
         #region 窗口事件
         private void MainForm_Load(object sender, EventArgs e)
         {
-            try
+            // A step that fails is shown and the next one still runs.
+            foreach (Action step in new Action[] { ClientEdit.Open, FrmEditSysFuns.LoadSysLib, Plugin.LoadPlugins })
             {
-                ClientEdit.Open();
-            }
-            catch (Exception ex)
-            {
-                ShowMessage(ex.Message);
-            }
-            try
-            {
-                FrmEditSysFuns.LoadSysLib();
-            }
-            catch (Exception ex)
-            {
-                ShowMessage(ex.Message);
-            }
-            try
-            {
-                Plugin.LoadPlugins();
-            }
-            catch (Exception ex)
-            {
-                ShowMessage(ex.Message);
+                try
+                {
+                    step();
+                }
+                catch (Exception ex)
+                {
+                    ShowMessage(ex.Message);
+                }
             }
             // Only LispEdit.exe's own command line names files; a host that starts this window
             // has arguments of its own.
