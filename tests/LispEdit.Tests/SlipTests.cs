@@ -69,6 +69,31 @@ namespace LispEdit.Tests
                 File.Delete(file + ".txt");
             }
         }
+
+        // Documents parse on their own threads and all register in Read.AllPublicUsers.
+        [Fact]
+        public void ParsesOnSeveralThreadsShareThePublicTable()
+        {
+            Exception error = null;
+            var threads = Enumerable.Range(0, 4).Select(t => new System.Threading.Thread(() =>
+            {
+                try
+                {
+                    for (int i = 0; i < 20000; i++)
+                    {
+                        string key = "race" + t + "_" + i % 50;
+                        var read = new Read(key, null);
+                        read.AddToAll(key);
+                        read.GetFunction("race");
+                        read.RemoveInAll();
+                    }
+                }
+                catch (Exception e) { error = e; }
+            })).ToList();
+            threads.ForEach(t => t.Start());
+            Assert.All(threads, t => Assert.True(t.Join(60000)));
+            Assert.Null(error);
+        }
     }
 
     [Collection("App")]

@@ -465,11 +465,12 @@ namespace Jalvimex.LispEdit
                         LispParser.FunsList[value] = LispParser.FunsList[Key];
                         LispParser.FunsList.Remove(Key);
                     }
-                    if (Read.AllPublicUsers.ContainsKey(Key))
-                    {
-                        Read.AllPublicUsers[value] = Read.AllPublicUsers[Key];
-                        Read.AllPublicUsers.Remove(Key);
-                    }
+                    lock (Read.AllPublicUsers)
+                        if (Read.AllPublicUsers.ContainsKey(Key))
+                        {
+                            Read.AllPublicUsers[value] = Read.AllPublicUsers[Key];
+                            Read.AllPublicUsers.Remove(Key);
+                        }
                 }
                 stFsName = value;
                 // Sets the tab title. This drops any "*" dirty marker until the next delayed

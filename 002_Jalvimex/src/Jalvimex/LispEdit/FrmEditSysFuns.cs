@@ -116,7 +116,7 @@ namespace Jalvimex.LispEdit
                 // already holds every function name.
                 styles.Add(StringResources.Strings.Get(5610), (TextStyleIndex)24);
                 LispParser.FunsList[StringResources.Strings.Get(5618)] = styles;
-                Read.AllPublicUsers[StringResources.Strings.Get(5618)] = functions;
+                lock (Read.AllPublicUsers) Read.AllPublicUsers[StringResources.Strings.Get(5618)] = functions;
             }
         }
 

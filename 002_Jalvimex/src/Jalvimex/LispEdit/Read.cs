@@ -60,13 +60,14 @@ namespace Jalvimex.LispEdit
             this.allName = key;
             // The same dictionary is shared, not copied, so later reads into DocPublicUsers show
             // up under this key until RemoveInAll.
-            AllPublicUsers[allName] = DocPublicUsers;
+            // Documents parse on their own threads: one thread at a time on AllPublicUsers.
+            lock (AllPublicUsers) AllPublicUsers[allName] = DocPublicUsers;
         }
         public void RemoveInAll()
         {
             // Before the first AddToAll there is nothing to remove.
             if (allName != null)
-                AllPublicUsers.Remove(allName);
+                lock (AllPublicUsers) AllPublicUsers.Remove(allName);
         }
         void AddErr(string str, LispNode node)
         {
@@ -90,8 +91,9 @@ namespace Jalvimex.LispEdit
             Function fun = null;
             // Public definitions from every registered document win over this document's private
             // ones.
-            if (AllPublicUsers.Values.Any(a => a.TryGetValue(key, out fun)))
-                return fun;
+            lock (AllPublicUsers)
+                if (AllPublicUsers.Values.Any(a => a.TryGetValue(key, out fun)))
+                    return fun;
             if (DocPrivateUsers.TryGetValue(key, out Function _fun))
                 return _fun;
             return null;
@@ -104,8 +106,10 @@ namespace Jalvimex.LispEdit
             key = key.ToLower();
             list = list.Concat(
                 DocPrivateUsers.Values.Where(a => a.Name.ToLower().Contains(key) && a.Name.ToLower() != key && a.style == TextStyleIndex.WORD2).Select(a => new FunItem(a)));
-            list = list.Concat(
-                AllPublicUsers.Values.SelectMany(dir => dir.Values.Where(a => (a.Name.ToLower().Contains(key) && a.Name.ToLower() != key) && (a.style == TextStyleIndex.WORD1 || a.style == TextStyleIndex.WORD2)).Select(a => new FunItem(a))));
+            // Taken as a list under the lock, so no lazy walk runs over AllPublicUsers later.
+            lock (AllPublicUsers)
+                list = list.Concat(
+                    AllPublicUsers.Values.SelectMany(dir => dir.Values.Where(a => (a.Name.ToLower().Contains(key) && a.Name.ToLower() != key) && (a.style == TextStyleIndex.WORD1 || a.style == TextStyleIndex.WORD2)).Select(a => new FunItem(a))).ToList());
             // Names that begin with the typed text come before those that only contain it, then
             // shorter names first.
             return list.OrderByDescending(a => a.Text.ToLower().StartsWith(key))/*开头的内容最上*/.ThenBy(a => a.Text.Length);
@@ -129,15 +133,16 @@ namespace Jalvimex.LispEdit
                     items.Add(new FunItem(v));
             }
 
-            foreach (var dir in AllPublicUsers.Values)
-            {
-                foreach (var v in dir.Values)
+            lock (AllPublicUsers)
+                foreach (var dir in AllPublicUsers.Values)
                 {
-                    string name = v.Name.ToLower();
-                    if ((v.style == TextStyleIndex.DEFAULT || v.style == TextStyleIndex.WORD1 || v.style == TextStyleIndex.WORD2) && name.Contains(key) && name != key)
-                        items.Add(new FunItem(v));
+                    foreach (var v in dir.Values)
+                    {
+                        string name = v.Name.ToLower();
+                        if ((v.style == TextStyleIndex.DEFAULT || v.style == TextStyleIndex.WORD1 || v.style == TextStyleIndex.WORD2) && name.Contains(key) && name != key)
+                            items.Add(new FunItem(v));
+                    }
                 }
-            }
             var ordered = items.OrderByDescending(a => a.Text.ToLower().StartsWith(key))/*开头的内容最上*/.ThenBy(a => a.Text.Length);
 
             //同名的内容只保留一个
