@@ -188,7 +188,7 @@ namespace LispEdit.Tests
                 doc.Activate();
                 AppFixture.Pump(100);
                 Click("调试ToolStripMenuItem");
-                Match m = Regex.Match(fx.Message, "#debug 0x#id 0x([0-9A-F]+) 0x1 \\(princ 1\\)");
+                Match m = Regex.Match(fx.Message, "#debug 0x#id 0x([0-9A-F]+) 0x1 0x1 \\(princ 1\\)");
                 Assert.True(m.Success, fx.Message);
                 int fileIndex = Convert.ToInt32(m.Groups[1].Value, 16);
 

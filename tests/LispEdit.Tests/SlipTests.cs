@@ -94,6 +94,28 @@ namespace LispEdit.Tests
             Assert.All(threads, t => Assert.True(t.Join(60000)));
             Assert.Null(error);
         }
+
+        [Fact]
+        public void DebugWrapperWritesFileLineAndColumn()
+        {
+            var read = new Read("debug.lsp", new[] { "(setq a 1)", "  (cond (a (princ a)))" });
+            read.ReadToEnd();
+            Assert.Equal("(#debug 0x#id 0x2 0x0 0x1 (setq a 1))\n(#debug 0x#id 0x2 0x1 0x3 (cond ( a (#debug 0x#id 0x2 0x1 0xC (princ a)))))\n",
+                read.Root.GetCode(2));
+        }
+
+        [Fact]
+        public void CopyFolderCopiesSubfoldersAndFiles()
+        {
+            string from = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            string to = from + "copy";
+            Directory.CreateDirectory(Path.Combine(from, "sub"));
+            File.WriteAllText(Path.Combine(from, "a.lsp"), "(princ)");
+            File.WriteAllText(Path.Combine(from, "sub", "b.lsp"), "(princ 2)");
+            DirFile.CopyFolder(from, to);
+            Assert.Equal("(princ)", File.ReadAllText(Path.Combine(to, "a.lsp")));
+            Assert.Equal("(princ 2)", File.ReadAllText(Path.Combine(to, "sub", "b.lsp")));
+        }
     }
 
     [Collection("App")]
@@ -332,12 +354,13 @@ namespace LispEdit.Tests
         public class SavedPanel : UserControl
         {
             public TextBox box = new TextBox { Name = "box" };
+            public CheckBox check = new CheckBox { Name = "check" };
             public ComboBox history = new ComboBox { Name = "history" };
-            public SavedPanel() { Name = "panel"; Controls.Add(box); Controls.Add(history); }
+            public SavedPanel() { Name = "panel"; Controls.Add(box); Controls.Add(check); Controls.Add(history); }
         }
 
         [Fact]
-        public void ControlStateIsReadBackFromWhereItIsSavedAndHistoryIsCapped()
+        public void ControlStateWithACheckBoxIsReadBackFromWhereItIsSavedAndHistoryIsCapped()
         {
             fx.Ui(() =>
             {
@@ -347,6 +370,7 @@ namespace LispEdit.Tests
                 panel.CreateControl();
                 IntPtr handle = panel.Handle;
                 panel.box.Text = "saved";
+                panel.check.Checked = true;
                 int cap = Math.Max(panel.history.MaxDropDownItems, 5);
                 for (int i = 0; i < cap; i++)
                     panel.history.Items.Add("old" + i);
@@ -358,6 +382,7 @@ namespace LispEdit.Tests
                 var again = new SavedPanel();
                 new ControlSerializer(again, false);
                 IntPtr handle2 = again.Handle;
+                Assert.True(again.check.Checked);
                 Assert.Equal("new", again.history.Items[0]);
                 again.Dispose();
             });

@@ -41,7 +41,7 @@ namespace Jalvimex.LispEdit {
                     // Opens the debug wrapper, e.g. file 2, line 10, column 4 gives "(#debug 0x#id
                     // 0x2 0xA 0x4 ", so the call reads as the last argument; the matching ')' is
                     // added after the call.
-                    sb.Append(string.Format("({0} 0x{1} 0x{2:X} 0x{3:X} ", DEBUGFUN, LOCATION, fileIndex, tree.First.Data.StartLine, tree.First.Data.StartChar));
+                    sb.Append(string.Format("({0} 0x{1} 0x{2:X} 0x{3:X} 0x{4:X} ", DEBUGFUN, LOCATION, fileIndex, tree.First.Data.StartLine, tree.First.Data.StartChar));
                 }
                 if (tree.Data.IsQuote) {
                     sb.Append('\'');
@@ -133,7 +133,7 @@ namespace Jalvimex.LispEdit {
         public static void WriteCond(this Tree<LispNode> tree, int fileIndex, StringBuilder sb, bool debug) {
             // The whole cond form is wrapped once, at the location of its keyword.
             if (debug) {
-                sb.Append(string.Format("({0} 0x{1} 0x{2:X} 0x{3:X} ", DEBUGFUN, LOCATION, fileIndex, tree.First.Data.StartLine, tree.First.Data.StartChar, tree.First.Data.Value));
+                sb.Append(string.Format("({0} 0x{1} 0x{2:X} 0x{3:X} 0x{4:X} ", DEBUGFUN, LOCATION, fileIndex, tree.First.Data.StartLine, tree.First.Data.StartChar, tree.First.Data.Value));
             }
             if (tree.Data.IsQuote) {
                 sb.Append('\'');

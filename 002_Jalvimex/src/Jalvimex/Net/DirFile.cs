@@ -22,9 +22,8 @@ namespace Jalvimex.Net
             {
                 foreach (string d in directories)
                 {
-                    // The tail from the last backslash, separator included, is appended, so the
-                    // target keeps each subfolder's name without adding another separator.
-                    CopyFolder(d, varToDirectory + d.Substring(d.LastIndexOf("\\")));
+                    // Each subfolder keeps its name in the target, whichever separator the path uses.
+                    CopyFolder(d, Path.Combine(varToDirectory, Path.GetFileName(d)));
                 }
             }
             string[] files = Directory.GetFiles(varFromDirectory);
@@ -33,7 +32,7 @@ namespace Jalvimex.Net
                 foreach (string s in files)
                 {
                     // Existing files of the same name in the target are overwritten.
-                    File.Copy(s, varToDirectory + s.Substring(s.LastIndexOf("\\")), true);
+                    File.Copy(s, Path.Combine(varToDirectory, Path.GetFileName(s)), true);
                 }
             }
         }

@@ -150,7 +150,7 @@ namespace Jalvimex.WinForm
             CheckBox box = (CheckBox)target;
             XElement element = this.CreateElement(target);
             XElement element2 = new XElement(XName.Get("Checked"));
-            element2.Value = box.CheckState.ToString();
+            element2.Value = box.Checked.ToString();
             element.Add(element2);
             return element;
         }
