@@ -47,7 +47,8 @@ internal class ResizableSharedMemory : Jalvimex.Net.SharedMemory
 
    public override void Dispose()
    {
-      lpBaseAddressSharedMemory.Dispose();
+      // The side block exists only after a Create or Open.
+      lpBaseAddressSharedMemory?.Dispose();
       base.Dispose();
    }
 

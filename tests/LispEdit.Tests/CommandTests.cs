@@ -225,6 +225,12 @@ namespace LispEdit.Tests
                 Click("多文件查找ToolStripMenuItem");
                 FrmMultiSearch search = OpenForm<FrmMultiSearch>();
                 Assert.Equal("abc", Child<TextBox>(search, "tbFind").Text);
+                // A pattern that is no regex is reported, and the dialog stays for the user to mend it.
+                Child<TextBox>(search, "tbFind").Text = "(a";
+                Child<CheckBox>(search, "cbRegex").Checked = true;
+                Child<Button>(search, "buttonOpenFiles").PerformClick();
+                Assert.StartsWith("正则表达式有误", fx.Message);
+                Assert.True(search.Visible);
                 search.Close();
                 AppFixture.Close(doc);
             });

@@ -1,3 +1,4 @@
+using System.Reflection;
 using FastColoredTextBoxNS;
 using Jalvimex.LispEdit;
 using Xunit;
@@ -112,6 +113,15 @@ namespace LispEdit.Tests
                 Assert.Equal(1, doc.Editor[0].FoldingMarker);
                 Assert.Equal(-1, doc.Editor[1].FoldingMarker);
             });
+        }
+
+        [Fact]
+        public void EveryAlternativeOfARegionEndStartsAtTheCursor()
+        {
+            var region = new RegionParser("<", "a|b", '\0', false, false, TextStyleIndex.DEFAULT);
+            var stop = (EndParser)typeof(RegionParser).GetField("StopParser", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(region);
+            Assert.True(stop.Reg.Match("bx", 0).Success);
+            Assert.False(stop.Reg.Match("xb", 0).Success);
         }
     }
 }

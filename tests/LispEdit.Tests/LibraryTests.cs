@@ -52,5 +52,11 @@ namespace LispEdit.Tests
             Assert.Equal(new[] { "(setq a 1)", "(setq b 2)" }, DirFile.ReadTextFileByLine(path, Encoding.UTF8).ToArray());
             Assert.Equal("(setq", DirFile.ReadTextFileLen(path, 5, Encoding.UTF8));
         }
+
+        [Fact]
+        public void RelativePathKeepsSpacesAndPlusSigns()
+        {
+            Assert.Equal("..\\c d\\a+b.lsp", PathHelp.MakeRelativePath("/a/b/", "/a/c d/a+b.lsp"));
+        }
     }
 }

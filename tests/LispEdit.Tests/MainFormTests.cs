@@ -63,7 +63,24 @@ namespace LispEdit.Tests
                     Assert.Equal(new[] { a }, closed);
                     Assert.DoesNotContain(a, fx.Main.DocumentManager);
                     Assert.Same(b, fx.Main.ActivateDoc);
-                    AppFixture.Close(b);
+
+                    // OK on the close prompt of a changed document saves it first.
+                    AppFixture.Select(b.Editor, 0, 1, 0, 1);
+                    b.Editor.InsertText("(princ)");
+                    AppFixture.Pump(300);
+                    b.WaitRead();
+                    Timer timer = new Timer { Interval = 200 };
+                    timer.Tick += (s, e) =>
+                    {
+                        Form prompt = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+                        timer.Stop();
+                        prompt?.Controls.OfType<Button>().First(button => button.Text == "OK").PerformClick();
+                    };
+                    timer.Start();
+                    fx.Menu("关闭CToolStripMenuItem").PerformClick();
+                    timer.Dispose();
+                    Assert.Equal(new[] { a, b }, closed);
+                    Assert.Equal("(setq b 2)\n(princ)", File.ReadAllText(b.FileName).TrimStart('\uFEFF').Replace("\r\n", "\n"));
                 }
                 finally
                 {

@@ -79,6 +79,8 @@ namespace LispEdit.Tests
                 reader.Dispose();
                 writer.Dispose();
             }
+            // One that was never created or opened disposes too.
+            ((SharedMemory)Activator.CreateInstance(type)).Dispose();
         }
 
         [Fact]

@@ -38,10 +38,12 @@ namespace LispEdit.Tests
         [Fact]
         public void ReaderReadsTheCharacterAfterBracketsQuotesAndComments()
         {
-            var read = new Read("brackets.lsp", new[] { "(setq l '(1 2)) ; c", "(setq n ((lambda (x) x) 1))" });
+            var read = new Read("brackets.lsp", new[] { "(setq l '(1 2)) ; c", "(setq n ((lambda (x) x) 1))", "(setq m (list(car l)))" });
             read.ReadToEnd();
             Assert.Empty(read.Errors);
             Assert.Contains("n", read.DocPublicUsers.Keys);
+            // A bracket right after a name opens a list of its own.
+            Assert.Equal(2, read.Root.Last[2].Count);
         }
 
         [Fact]

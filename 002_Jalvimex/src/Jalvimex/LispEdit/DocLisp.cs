@@ -1205,9 +1205,15 @@ namespace Jalvimex.LispEdit
             {
                 this.Activate();
                 DialogResult dr = MessageBox.Show("是否需要保存？", "保存文档", MessageBoxButtons.OKCancel, MessageBoxIcon.Question);
-                // Any answer other than OK cancels the close. OK closes without saving.
+                // Any answer other than OK cancels the close. OK saves first, and the close goes
+                // on only when the text was written.
                 if (dr != DialogResult.OK)
                     e.Cancel = true;
+                else
+                {
+                    Save();
+                    e.Cancel = fctb.IsChanged;
+                }
             }
         }
 

@@ -32,7 +32,8 @@ namespace Jalvimex.LispEdit
         {
             if (MainForm.IsRegistered() && (MainForm.Instance.ActivateDoc != null))
             {
-                return MainForm.Instance.ActivateDoc.Editor.Selection.Text;
+                // Read on the UI thread, as Insert writes there.
+                return (string)MainForm.Instance.Invoke((Func<string>)(() => MainForm.Instance.ActivateDoc.Editor.Selection.Text));
             }
             // Null, not an empty string, means no registered form or no active document.
             return null;

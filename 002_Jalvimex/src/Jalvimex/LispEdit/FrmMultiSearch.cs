@@ -59,8 +59,16 @@ namespace Jalvimex.LispEdit
                 pattern = @"\b" + pattern + @"\b";
             }
 
-            // In regex mode an invalid pattern makes this constructor throw.
-            return new Regex(pattern, options);
+            // In regex mode an invalid pattern is reported, and null leaves the dialog open.
+            try
+            {
+                return new Regex(pattern, options);
+            }
+            catch (ArgumentException ex)
+            {
+                MainForm.ShowMessage("正则表达式有误：" + ex.Message);
+                return null;
+            }
         }
 
         private void buttonOpenFiles_Click(object sender, EventArgs e)
@@ -72,6 +80,10 @@ namespace Jalvimex.LispEdit
             }
 
             var reg = GetRegex();
+            if (reg == null)
+            {
+                return;
+            }
             list = new List<FileResult>();
             foreach (var doc in MainForm.Instance.DocumentManager)
             {
@@ -95,6 +107,10 @@ namespace Jalvimex.LispEdit
                 return;
             }
             Regex reg = GetRegex();
+            if (reg == null)
+            {
+                return;
+            }
 
             // Open documents are searched first, so their unsaved text takes priority over the
             // files on disk.
@@ -123,6 +139,10 @@ namespace Jalvimex.LispEdit
                     MainForm.ShowMessage("当前文件夹下的文件过多！！！");
                 }
                 Regex reg = GetRegex();
+                if (reg == null)
+                {
+                    return;
+                }
                 MultiSearch(tbFind.Text, reg, false, files);
                 this.Close();
             }

@@ -200,7 +200,8 @@ namespace Jalvimex.LispEdit
 			{
 				endPattern = ".*";
 			}
-			endRegex = new Regex("\\G" + endPattern, regexOptions);
+			// The group keeps every alternative of the end pattern anchored at the cursor.
+			endRegex = new Regex("\\G(?:" + endPattern + ")", regexOptions);
 			Style = style;
 			StartParser = new ItemParser(startRegex, Style);
 			StopParser = new EndParser(endRegex, Style)

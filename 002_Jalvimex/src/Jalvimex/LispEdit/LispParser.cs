@@ -82,20 +82,19 @@ namespace Jalvimex.LispEdit
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Dispose()
         {
-            // The key check runs outside the lock, so if the file has no entry the lock is never
-            // taken.
-            if (FunsList.ContainsKey(this.FilePath))
+            // The key check and the removal run under the lock that UpdateKeys writes under.
+            Dictionary<string, Dictionary<string, TextStyleIndex>> funsList;
+            Monitor.Enter(funsList = FunsList);
+            try
             {
-                Dictionary<string, Dictionary<string, TextStyleIndex>> funsList;
-                Monitor.Enter(funsList = FunsList);
-                try
+                if (FunsList.ContainsKey(this.FilePath))
                 {
                     LispParser.FunsList.Remove(this.FilePath);
                 }
-                finally
-                {
-                    Monitor.Exit(funsList);
-                }
+            }
+            finally
+            {
+                Monitor.Exit(funsList);
             }
         }
         

@@ -67,10 +67,9 @@ namespace Jalvimex.LispEdit
                             // message from other WM_COPYDATA traffic.
                             cOPYDATASTRUCT.dwData = (IntPtr)100;
                             cOPYDATASTRUCT.lpData = text;
-                            // The byte count is four per character, which is more than the ANSI
-                            // string marshalled by LPStr needs; the receiver must not rely on
-                            // cbData as the exact length.
-                            cOPYDATASTRUCT.cbData = text.Length * 4;
+                            // The byte count is that of the ANSI string that LPStr marshals, with
+                            // its terminating zero.
+                            cOPYDATASTRUCT.cbData = System.Text.Encoding.Default.GetByteCount(text) + 1;
                             SendMessage(process.MainWindowHandle, WM_COPYDATA, 0, ref cOPYDATASTRUCT);
                         }
                     }

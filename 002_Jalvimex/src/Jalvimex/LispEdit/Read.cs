@@ -491,7 +491,7 @@ namespace Jalvimex.LispEdit
         static RegexMatcher commentSearch = new RegexMatcher(";|", false);
         static RegexMatcher endCommentSearch = new RegexMatcher("|;", false);
         static RegexMatcher startStringSearch = new RegexMatcher("\\s*\"", true);
-        static RegexMatcher elementmSearch = new RegexMatcher("[^\\s)';\"]+", true);
+        static RegexMatcher elementmSearch = new RegexMatcher("[^\\s()';\"]+", true);
 
         //当前文本行
         string Text => source.CurrentLine;

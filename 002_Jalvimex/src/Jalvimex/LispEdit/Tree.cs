@@ -59,10 +59,10 @@ namespace Jalvimex.LispEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                // The new child's Parent is set before the old one is detached, so assigning the
-                // same node at its own index leaves Parent null.
-                value.Parent = this;
+                // The old child is detached before the new one's Parent is set, so assigning the
+                // same node at its own index keeps its Parent.
                 Items[index].Parent = null;
+                value.Parent = this;
                 Items[index] = value;
             }
         }

@@ -93,9 +93,11 @@ namespace Jalvimex.Net
 			MethodBase method = new StackFrame(1).GetMethod();
 			Assembly assembly = method.DeclaringType.Assembly;
 			string name = method.DeclaringType.Namespace;
+			// The bitmap is copied, so it does not rest on the stream that is closed here.
 			using (Stream stream = assembly.GetManifestResourceStream(name + "." + resPath))
+			using (Bitmap bitmap = new Bitmap(stream))
 			{
-				return new Bitmap(stream);
+				return new Bitmap(bitmap);
 			}
 		}
 	}
@@ -164,9 +166,9 @@ namespace Jalvimex.Net
 			Uri uri = new Uri(basePath);
 			Uri uri2 = new Uri(targetPath);
 			string text = uri.MakeRelativeUri(uri2).ToString();
-			// Uri escapes characters such as spaces ("%20"), so decoding restores them before
-			// slashes are turned into backslashes.
-			return HttpUtility.UrlDecode(text, Encoding.UTF8).Replace("/", "\\");
+			// Uri escapes characters such as spaces ("%20"), so unescaping restores them before
+			// slashes are turned into backslashes; a "+" stays a "+".
+			return Uri.UnescapeDataString(text).Replace("/", "\\");
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -13,7 +13,7 @@ namespace Jalvimex.Net
         {
             try
             {
-                using (FileStream stm = new FileStream(path, FileMode.Open))
+                using (FileStream stm = new FileStream(path, FileMode.Open, FileAccess.Read))
                 {
                     XmlSerializer x = new XmlSerializer(typeof(T));
                     return (T)x.Deserialize(stm);

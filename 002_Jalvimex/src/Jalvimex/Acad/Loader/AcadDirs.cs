@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Runtime.CompilerServices;
 using Microsoft.Win32;
@@ -36,7 +37,7 @@ namespace Jalvimex.Acad.Loader
             {
               string productName = registryKey2.GetValue("ProductName").ToString();
               string[] versionParts = registryKey2.GetValue("CurrentVersion").ToString().Split('.');
-              AcadDirs.AcadProductKey acadProductKey = new AcadDirs.AcadProductKey() {ProductKey = registryKey2, Location = location, ProductName = productName, Version = double.Parse(versionParts[0] + "." + versionParts[1])};
+              AcadDirs.AcadProductKey acadProductKey = new AcadDirs.AcadProductKey() {ProductKey = registryKey2, Location = location, ProductName = productName, Version = double.Parse(versionParts[0] + "." + versionParts[1], CultureInfo.InvariantCulture)};
               acadProductKeyList.Add(acadProductKey);
             }
           }
