@@ -100,10 +100,10 @@ namespace Plugin_altalix
                 DataGridView1.Rows.Add();
                 key = vFile.Name;
                 // Strips the 4-character ".lsp" extension; only the text before the first "~"
-                // shows as the keyword, and the part after it goes into the hidden column, so any
-                // further "~" parts are not shown.
+                // shows as the keyword, and all after it, further "~" parts included, goes into
+                // the hidden column.
                 key = key.Substring(0, key.Length - 4);
-                string[] keyStr = key.Split('~');
+                string[] keyStr = key.Split(new[] { '~' }, 2);
                 DataGridView1[0, i].Value = keyStr[0];
                 if (keyStr.Count() > 1)
                     DataGridView1[2, i].Value = keyStr[1];

@@ -749,8 +749,9 @@ namespace Plugin_altalix
         {
             string str = "";
             // With a binary comparison, CompareString treats a null Text the same as "". An empty
-            // keyword then clears both labels instead of listing every snippet.
-            if (Operators.CompareString(TextBox1.Text, "", false) == 0)
+            // keyword, or one that no file name can hold, then clears both labels instead of
+            // listing every snippet.
+            if (Operators.CompareString(TextBox1.Text, "", false) == 0 || TextBox1.Text.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0)
             {
                 Label1.Text = "";
                 ToolStripStatusLabel1.Text = "";

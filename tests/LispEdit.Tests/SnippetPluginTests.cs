@@ -124,12 +124,17 @@ namespace LispEdit.Tests
             fx.Ui(() =>
             {
                 Form1 list = ShowList();
+                string listed = null;
                 OnEditor(editor =>
                 {
+                    // A keyword that no file name can hold lists no snippet.
+                    editor.Controls.Find("TextBox1", true)[0].Text = "co/nd";
+                    listed = Record.Exception(() => editor.sub设置label1())?.Message ?? editor.Controls.Find("Label1", true)[0].Text;
                     Fill(editor, "cond", "new note", "(cond (t ^))");
                     Press(editor, "ToolStripButton1确定");
                 });
                 Command(list, "添加ToolStripMenuItem");
+                Assert.Equal("", listed);
                 Assert.Equal("(cond (t ^))", Read("cond~1.lsp"));
                 Assert.Equal("new note", Read("cond~1.txt"));
                 Assert.Equal("(cond)", Read("cond.lsp"));
