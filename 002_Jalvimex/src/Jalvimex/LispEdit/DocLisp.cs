@@ -146,7 +146,7 @@ namespace Jalvimex.LispEdit
             {
                 string html = "";
 
-                if (dlg.FilterIndex == 1)
+                if (dlg.FilterIndex != 2)
                 {
                     ExportToHTML exporter = new ExportToHTML
                     {
@@ -1496,9 +1496,8 @@ namespace Jalvimex.LispEdit
             if (LastRead == null)
                 return;
             var list = LastRead.DocPrivateUsers;
-            // TakeWhile, not Where: the first private entry without this style ends the sequence,
-            // even if later entries have it.
-            IEnumerable<Function> safeValue = list.Values.TakeWhile(_IsConst34Style);
+            // Every private entry with this style is listed, wherever it stands.
+            IEnumerable<Function> safeValue = list.Values.Where(_IsConst34Style);
             int count = 0;
             bool more = false;
             foreach (var func in LastRead.DocPublicUsers.Values.Union(safeValue))
