@@ -42,9 +42,12 @@ namespace FastColoredTextBoxNS {
                         break;
                 }
 
-                // Selects that '^' and deletes it, leaving the caret where the marker was.
-                e.Tb.Selection.GoLeft(true);
-                e.Tb.InsertText("");
+                // Selects that '^' and deletes it, leaving the caret where the marker was; with
+                // no marker nothing is deleted.
+                if (e.Tb.Selection.CharBeforeStart == '^') {
+                    e.Tb.Selection.GoLeft(true);
+                    e.Tb.InsertText("");
+                }
             } finally {
                 e.Tb.Selection.EndUpdate();
                 e.Tb.EndUpdate();

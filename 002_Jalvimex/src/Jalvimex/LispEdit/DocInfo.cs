@@ -92,9 +92,11 @@ namespace Jalvimex.LispEdit
                 }
                 foreach (int bookmakItem in docInfo.BookmakList)
                 {
+                    // Bookmarks are saved in the order they were set, so one past the end says
+                    // nothing of the next.
                     if (bookmakItem >= doc.Editor.LinesCount)
                     {
-                        break;
+                        continue;
                     }
                     doc.Editor.BookmarkLine(bookmakItem);
                 }

@@ -77,7 +77,7 @@ namespace Jalvimex.LispEdit
                 using (SQLiteCommand command = connection.CreateCommand())
                 {
                     command.CommandText = StringResources.Strings.Get(5374);
-                    SQLiteDataReader reader = command.ExecuteReader();
+                    using (SQLiteDataReader reader = command.ExecuteReader())
                     while (reader.Read())
                     {
                         Function function = new Function(reader[StringResources.Strings.Get(5452)].ToString(), new Place(-1, -1));
@@ -173,6 +173,7 @@ namespace Jalvimex.LispEdit
                 command.ExecuteNonQuery();
                 foreach (DataRow item in functions.Tables[0].Select())
                 {
+                    command.Dispose();
                     command = connection.CreateCommand();
                     command.CommandText = StringResources.Strings.Get(5926);
                     command.Parameters.AddWithValue(StringResources.Strings.Get(6258), item[StringResources.Strings.Get(5462)]);
@@ -189,10 +190,13 @@ namespace Jalvimex.LispEdit
                     // reports.
                     count += command.ExecuteNonQuery();
                 }
+                command.Dispose();
                 transaction.Commit();
             }
             // The grid is rebound from the database so it shows the new rows; the adapter and
-            // table from the previous load are replaced without being disposed.
+            // table from the previous load are disposed first.
+            functionsTable.Dispose();
+            adapter.Dispose();
             LoadFunctions();
             MainForm.ShowMessage(count.ToString() + StringResources.Strings.Get(6412));
             // Only set after a successful import, so closing the form rebuilds the shared function

@@ -74,22 +74,24 @@ namespace Jalvimex.LispEdit
             // A missing file, such as a listed name with no saved file, falls back to the dialog.
             if (!File.Exists(filename_))
             {
-                var sd_= new SaveFileDialog();
-                sd_.Filter = "Theme files (*.xml)|*.xml";
-                sd_.InitialDirectory = Jalvimex.Net.PathHelp.GetMePath("Themes");
-                if (sd_.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                using (var sd_= new SaveFileDialog())
                 {
-                    filename_ = sd_.FileName;
-                    string themename_ = Path.GetFileNameWithoutExtension(filename_);
-                    if (!comboBoxThemes.Items.Contains(themename_))
+                    sd_.Filter = "Theme files (*.xml)|*.xml";
+                    sd_.InitialDirectory = Jalvimex.Net.PathHelp.GetMePath("Themes");
+                    if (sd_.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                     {
-                        comboBoxThemes.Items.Add(themename_);
-                        isRefreshingList = true;
-                        comboBoxThemes.SelectedIndex = comboBoxThemes.Items.Count - 1;
-                        isRefreshingList = false;
+                        filename_ = sd_.FileName;
+                        string themename_ = Path.GetFileNameWithoutExtension(filename_);
+                        if (!comboBoxThemes.Items.Contains(themename_))
+                        {
+                            comboBoxThemes.Items.Add(themename_);
+                            isRefreshingList = true;
+                            comboBoxThemes.SelectedIndex = comboBoxThemes.Items.Count - 1;
+                            isRefreshingList = false;
+                        }
                     }
+                    else return;
                 }
-                else return;
             }
             th_.Save(filename_);
         }

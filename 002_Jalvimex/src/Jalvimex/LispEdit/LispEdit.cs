@@ -188,7 +188,7 @@ namespace Jalvimex.LispEdit
 			// \G anchors every match at the cursor position given to Regex.Match, so a rule never
 			// skips ahead in the line.
 			startRegex = new Regex("\\G(" + startPattern + ")", regexOptions);
-			if (escapeChar != '\0')
+			if (escapeChar != '\0' && !string.IsNullOrEmpty(endPattern))
 			{
 				var str = Regex.Escape(escapeChar.ToString());
 				// The escape group requires an even run of escape characters before the end
@@ -357,17 +357,17 @@ namespace Jalvimex.LispEdit
 			if (match.Success)
 			{
 				// Keyword sets are searched in order and the first set that contains the match
-				// wins. A failed TryGetValue resets style to its default value, so style is not
-				// kept from Style in that case.
+				// wins. A word in no set keeps the parser's own Style.
 				var style = Style;
 				lock (keywordSets)
 				{
 					foreach (var dictionary in keywordSets)
 					{
-						if (!dictionary.TryGetValue(match.Value, out style))
+						if (!dictionary.TryGetValue(match.Value, out var found))
 						{
 							continue;
 						}
+						style = found;
 						break;
 					}
 				}

@@ -156,8 +156,9 @@ namespace Jalvimex.LispEdit
                 {
                     return false;
                 }
-                // Strips two characters from each end, the opening and closing block markers.
-                comNode.Value = comNode.Value.Substring(2, comNode.Value.Length - 4);
+                // Strips the opening block marker and the closing one, which the cap above may
+                // have cut off.
+                comNode.Value = comNode.Value.Substring(2, comNode.Value.Length - (comNode.Value.EndsWith("|;") ? 4 : 2));
 
             }
             else if (comNode.Value.StartsWith(";"))

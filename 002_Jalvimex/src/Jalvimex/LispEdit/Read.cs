@@ -457,9 +457,9 @@ namespace Jalvimex.LispEdit
                         // The end is set before the move so it records the position of the closing
                         // match on its own line, e.g. a closing '"' at index 7 gives end char 8.
                         node1.SetEnd(source.lineNumber, source.charIndex + end1Search.Length);
-                        if (HandleLineMove(end1Search.Length)) return;
                         source.textBuffer.Append(end1Search.Value);
                         node.Value = source.textBuffer.ToString();
+                        if (HandleLineMove(end1Search.Length)) return;
                         break;
                     case ReadState.Comment:
                         var end2Search = endCommentSearch.MatchAt(Text, source.charIndex);
@@ -474,9 +474,9 @@ namespace Jalvimex.LispEdit
                         {
                             LispBlock node2 = node as LispBlock;
                             node2.SetEnd(source.lineNumber, source.charIndex + end2Search.Length);
-                            if (HandleLineMove(end2Search.Length)) return;
                             source.textBuffer.Append(end2Search.Value);
                             node.Value = source.textBuffer.ToString();
+                            if (HandleLineMove(end2Search.Length)) return;
                         }
                         break;
                 }

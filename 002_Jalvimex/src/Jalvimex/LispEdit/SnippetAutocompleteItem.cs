@@ -34,11 +34,11 @@ namespace Jalvimex.LispEdit
             {
                 string snippetTitle;
                 string descriptionFile = Path.ChangeExtension(currentFile, ".txt");
-                if (File.Exists(descriptionFile))
+                if (File.Exists(descriptionFile) && new FileInfo(descriptionFile).Length > 0)
                 {
-                    // A .txt file with the same name supplies the menu title from its first line.
-                    // Without one, the title is taken from the first 100 characters of the snippet
-                    // with the spaces removed.
+                    // A non-empty .txt file with the same name supplies the menu title from its
+                    // first line. Without one, the title is taken from the first 100 characters of
+                    // the snippet with the spaces removed.
                     snippetTitle = DirFile.ReadTextFileByLine(descriptionFile, Encoding.Default).First<string>();
                 }
                 else

@@ -36,9 +36,9 @@ namespace Jalvimex.LispEdit
                 {
                     sQLiteCommand_.CommandText = "SELECT help FROM cmds WHERE Name=@key";
                     sQLiteCommand_.Parameters.Add(new SQLiteParameter("@key", key));
-                    SQLiteDataReader sQLiteDataReader_= sQLiteCommand_.ExecuteReader();
                     // Only the first matching row is read; null means no command has this exact
                     // name.
+                    using (SQLiteDataReader sQLiteDataReader_= sQLiteCommand_.ExecuteReader())
                     if (sQLiteDataReader_ .HasRows)
                     {
                         sQLiteDataReader_.Read();
@@ -75,7 +75,7 @@ namespace Jalvimex.LispEdit
                     }
                     // All rows are copied into the list before the connection closes, so the
                     // deferred sort below never touches the database.
-                    SQLiteDataReader sQLiteDataReader_ = sQLiteCommand_.ExecuteReader();
+                    using (SQLiteDataReader sQLiteDataReader_ = sQLiteCommand_.ExecuteReader())
                     while (sQLiteDataReader_.Read())
                     {
                         CmdItem cmdItem_ = new CmdItem((string)sQLiteDataReader_["Name"]);

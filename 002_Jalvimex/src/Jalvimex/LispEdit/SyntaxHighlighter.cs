@@ -63,7 +63,7 @@ namespace Jalvimex.LispEdit
         /// <summary>
         /// 加粗体样式
         /// </summary>
-        public static readonly TextStyle BoldStyle = new TextStyle(null, null, FontStyle.Bold | FontStyle.Underline) { Name = AlString.BoldStyle };
+        public static readonly TextStyle BoldStyle = new TextStyle(null, null, FontStyle.Bold) { Name = AlString.BoldStyle };
         /// <summary>
         /// 棕色样式
         /// </summary>

@@ -180,7 +180,7 @@ namespace Jalvimex.LispEdit
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override string ToString()
         {
-            return string.Format("(doc count ={0} value={1})", base.ToString(), Data);
+            return string.Format("(doc count ={0} value={1})", Count, Data);
         }
         #endregion
     }

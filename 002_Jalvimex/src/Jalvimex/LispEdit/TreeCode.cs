@@ -131,6 +131,8 @@ namespace Jalvimex.LispEdit {
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void WriteCond(this Tree<LispNode> tree, int fileIndex, StringBuilder sb, bool debug) {
+            // A quoted cond is data, written without wrappers like any other quoted list.
+            debug &= !tree.Data.IsQuote;
             // The whole cond form is wrapped once, at the location of its keyword.
             if (debug) {
                 sb.Append(string.Format("({0} 0x{1} 0x{2:X} 0x{3:X} 0x{4:X} ", DEBUGFUN, LOCATION, fileIndex, tree.First.Data.StartLine, tree.First.Data.StartChar, tree.First.Data.Value));

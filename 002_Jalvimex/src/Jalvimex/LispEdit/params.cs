@@ -22,7 +22,7 @@ namespace Jalvimex.LispEdit {
                i = 1;
                break;
             case "define-syntax":
-            case "define-syntex-rule":
+            case "define-syntax-rule":
                var f = new Function();
                f.Name = node[1].Data.Value;
                f.style = FastColoredTextBoxNS.TextStyleIndex.WORD2;

@@ -50,7 +50,7 @@ namespace Jalvimex.Net
 			// Alt+F4 closes the popup and still goes on to the base handling.
 			if (this.acceptAlt && ((keyData & Keys.Alt) == Keys.Alt))
 			{
-				if ((keyData & Keys.F4) != Keys.F4)
+				if ((keyData & Keys.KeyCode) != Keys.F4)
 				{
 					return false;
 				}
@@ -289,14 +289,15 @@ namespace Jalvimex.Net
 			if (control != null)
 			{
 				WinApi.MINMAXINFO structure = (WinApi.MINMAXINFO) Marshal.PtrToStructure(m.LParam, typeof(WinApi.MINMAXINFO));
-				// A zero maximum means no limit, so the system value is kept.
+				// A zero maximum means no limit, so the system value is kept. The padding is added
+				// as it is to the minimum below.
 				if (control.MaximumSize.Width != 0)
 				{
-					structure.maxTrackSize.Width = control.MaximumSize.Width;
+					structure.maxTrackSize.Width = control.MaximumSize.Width + this.Padding.Horizontal;
 				}
 				if (control.MaximumSize.Height != 0)
 				{
-					structure.maxTrackSize.Height = control.MaximumSize.Height;
+					structure.maxTrackSize.Height = control.MaximumSize.Height + this.Padding.Vertical;
 				}
 				// The tracking minimum is at least 100 by 100 pixels.
 				structure.minTrackSize = new Size(100, 100);

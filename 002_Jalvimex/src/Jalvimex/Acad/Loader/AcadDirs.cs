@@ -20,10 +20,12 @@ namespace Jalvimex.Acad.Loader
         for (int index = 0; index < subKeyNames.Length; ++index)
         {
           string release = subKeyNames[index];
+          RegistryKey registryKey2 = null;
           try
           {
-            RegistryKey registryKey2 = registryKey1.OpenSubKey(release);
+            registryKey2 = registryKey1.OpenSubKey(release);
             string currentVersion = registryKey2.GetValue("CurVer").ToString();
+            registryKey2.Close();
             string format = "SOFTWARE\\Autodesk\\AutoCAD\\{0}\\{1}";
             registryKey2 = Registry.LocalMachine.OpenSubKey(string.Format(format, (object) release, (object) currentVersion));
             // Some installs register under AutoCAD-Localized instead of directly under AutoCAD.
@@ -40,11 +42,18 @@ namespace Jalvimex.Acad.Loader
               AcadDirs.AcadProductKey acadProductKey = new AcadDirs.AcadProductKey() {ProductKey = registryKey2, Location = location, ProductName = productName, Version = double.Parse(versionParts[0] + "." + versionParts[1], CultureInfo.InvariantCulture)};
               acadProductKeyList.Add(acadProductKey);
             }
+            else
+            {
+              registryKey2.Close();
+            }
           }
           catch
           {
+            // A key that was not handed out is closed.
+            registryKey2?.Close();
           }
         }
+        registryKey1.Close();
       }
       return acadProductKeyList;
     }
