@@ -33,8 +33,7 @@ namespace Jalvimex.LispEdit
                 return 0;
         };
         /// <summary>
-        /// Predicate used with TakeWhile in the function list, so only the leading run of private
-        /// entries with this style is taken; it stops at the first entry with any other style.
+        /// Predicate used in the function list: the private entries with this style are taken.
         /// </summary>
         static Func<Function, bool> _IsConst34Style = x => x.style == TextStyleIndex.const_34;
         #endregion
