@@ -155,7 +155,7 @@ namespace Jalvimex.LispEdit
                     };
                     html = exporter.GetHtml(fctb);
                 }
-                else if (dlg.FilterIndex == 2)
+                else
                     html = fctb.Html;
 
                 var backColor = fctb.BackColor;
