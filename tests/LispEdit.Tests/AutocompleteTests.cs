@@ -11,7 +11,7 @@ using Xunit;
 
 namespace LispEdit.Tests
 {
-    // Issue 7: the autocomplete menu as DocLisp.UpdateAutocomplete fills it after typing.
+    // The autocomplete menu as DocLisp.UpdateAutocomplete fills it after typing.
     [Collection("App")]
     public class AutocompleteTests
     {

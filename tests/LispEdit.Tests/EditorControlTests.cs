@@ -8,7 +8,7 @@ using Xunit;
 
 namespace LispEdit.Tests
 {
-    // Issues 5 and 6: the editor control (stubs/FastColoredTextBox) as DocLisp and LispTextBox use it.
+    // The editor control (stubs/FastColoredTextBox) as DocLisp and LispTextBox use it.
     [Collection("App")]
     public class EditorControlTests
     {

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace LispEdit.Tests
 {
-    // Issue 8: the Lisp grammar that LispParser builds, as an open document shows it.
+    // The Lisp grammar that LispParser builds, as an open document shows it.
     [Collection("App")]
     public class GrammarTests
     {

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace LispEdit.Tests
 {
-    // J31: library calls for plug-in authors in Jalvimex.Net.
+    // Library calls for plug-in authors in Jalvimex.Net.
     public class LibraryTests
     {
         [Fact]

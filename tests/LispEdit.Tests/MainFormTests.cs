@@ -12,7 +12,7 @@ using Xunit;
 
 namespace LispEdit.Tests
 {
-    // Issue 9: the main window, its documents, caret history, status bar and guards.
+    // The main window, its documents, caret history, status bar and guards.
     [Collection("App")]
     public class MainFormTests
     {

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace LispEdit.Tests
 {
-    // Issue 3: the project's own helpers outside the editor control, the grammar and the main window.
+    // The project's own helpers outside the editor control, the grammar and the main window.
     public class OwnCodeTests
     {
         [Fact]

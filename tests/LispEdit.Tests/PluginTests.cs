@@ -8,7 +8,7 @@ using Xunit;
 
 namespace LispEdit.Tests
 {
-    // Issue 12: the plug-ins 003 (AutoCode) and 004 (PluginMain) in the running editor.
+    // The plug-ins 003 (AutoCode) and 004 (PluginMain) in the running editor.
     [Collection("App")]
     public class PluginTests
     {

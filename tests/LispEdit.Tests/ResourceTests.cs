@@ -10,7 +10,7 @@ using Xunit;
 
 namespace LispEdit.Tests
 {
-    // Issue 4: the licence stays refused; cmd.data and the default theme are read.
+    // The licence stays refused; cmd.data and the default theme are read.
     public class ResourceTests
     {
         [Fact]

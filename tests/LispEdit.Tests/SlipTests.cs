@@ -16,7 +16,7 @@ using Xunit;
 
 namespace LispEdit.Tests
 {
-    // docs/slips.md: each test shows the right result of a mended fault.
+    // Each test shows the right result of a mended fault.
     public class SlipTests
     {
         [Fact]
