@@ -63,15 +63,15 @@ namespace Plugin_altalix {
              global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             set
             {
-                System.EventHandler obj0;
+                System.EventHandler handler;
                 if(_插入ToolStripMenuItem != null) {
-                    obj0 = new EventHandler(插入ToolStripMenuItem_Click);
-                    _插入ToolStripMenuItem.Click -= obj0;
+                    handler = new EventHandler(插入ToolStripMenuItem_Click);
+                    _插入ToolStripMenuItem.Click -= handler;
                 }
                 _插入ToolStripMenuItem = value;
                 if(_插入ToolStripMenuItem != null) {
-                    obj0 = new EventHandler(插入ToolStripMenuItem_Click);
-                    _插入ToolStripMenuItem.Click += obj0;
+                    handler = new EventHandler(插入ToolStripMenuItem_Click);
+                    _插入ToolStripMenuItem.Click += handler;
                 }
             }
 
@@ -88,15 +88,15 @@ namespace Plugin_altalix {
              global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             set
             {
-                System.EventHandler obj0;
+                System.EventHandler handler;
                 if(_添加ToolStripMenuItem != null) {
-                    obj0 = new EventHandler(添加ToolStripMenuItem_Click);
-                    _添加ToolStripMenuItem.Click -= obj0;
+                    handler = new EventHandler(添加ToolStripMenuItem_Click);
+                    _添加ToolStripMenuItem.Click -= handler;
                 }
                 _添加ToolStripMenuItem = value;
                 if(_添加ToolStripMenuItem != null) {
-                    obj0 = new EventHandler(添加ToolStripMenuItem_Click);
-                    _添加ToolStripMenuItem.Click += obj0;
+                    handler = new EventHandler(添加ToolStripMenuItem_Click);
+                    _添加ToolStripMenuItem.Click += handler;
                 }
             }
 
@@ -113,15 +113,15 @@ namespace Plugin_altalix {
              global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             set
             {
-                System.EventHandler obj0;
+                System.EventHandler handler;
                 if(_修改ToolStripMenuItem != null) {
-                    obj0 = new EventHandler(修改ToolStripMenuItem_Click);
-                    _修改ToolStripMenuItem.Click -= obj0;
+                    handler = new EventHandler(修改ToolStripMenuItem_Click);
+                    _修改ToolStripMenuItem.Click -= handler;
                 }
                 _修改ToolStripMenuItem = value;
                 if(_修改ToolStripMenuItem != null) {
-                    obj0 = new EventHandler(修改ToolStripMenuItem_Click);
-                    _修改ToolStripMenuItem.Click += obj0;
+                    handler = new EventHandler(修改ToolStripMenuItem_Click);
+                    _修改ToolStripMenuItem.Click += handler;
                 }
             }
 
@@ -154,15 +154,15 @@ namespace Plugin_altalix {
              global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             set
             {
-                System.EventHandler obj0;
+                System.EventHandler handler;
                 if(_进入snippet目录ToolStripMenuItem != null) {
-                    obj0 = new EventHandler(进入snippet目录ToolStripMenuItem_Click);
-                    _进入snippet目录ToolStripMenuItem.Click -= obj0;
+                    handler = new EventHandler(进入snippet目录ToolStripMenuItem_Click);
+                    _进入snippet目录ToolStripMenuItem.Click -= handler;
                 }
                 _进入snippet目录ToolStripMenuItem = value;
                 if(_进入snippet目录ToolStripMenuItem != null) {
-                    obj0 = new EventHandler(进入snippet目录ToolStripMenuItem_Click);
-                    _进入snippet目录ToolStripMenuItem.Click += obj0;
+                    handler = new EventHandler(进入snippet目录ToolStripMenuItem_Click);
+                    _进入snippet目录ToolStripMenuItem.Click += handler;
                 }
             }
 
@@ -195,15 +195,15 @@ namespace Plugin_altalix {
              global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             set
             {
-                System.EventHandler obj0;
+                System.EventHandler handler;
                 if(_刷新ToolStripMenuItem != null) {
-                    obj0 = new EventHandler(刷新ToolStripMenuItem_Click);
-                    _刷新ToolStripMenuItem.Click -= obj0;
+                    handler = new EventHandler(刷新ToolStripMenuItem_Click);
+                    _刷新ToolStripMenuItem.Click -= handler;
                 }
                 _刷新ToolStripMenuItem = value;
                 if(_刷新ToolStripMenuItem != null) {
-                    obj0 = new EventHandler(刷新ToolStripMenuItem_Click);
-                    _刷新ToolStripMenuItem.Click += obj0;
+                    handler = new EventHandler(刷新ToolStripMenuItem_Click);
+                    _刷新ToolStripMenuItem.Click += handler;
                 }
             }
 
@@ -220,15 +220,15 @@ namespace Plugin_altalix {
              global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             set
             {
-                System.EventHandler obj0;
+                System.EventHandler handler;
                 if(_删除ToolStripMenuItem != null) {
-                    obj0 = new EventHandler(删除ToolStripMenuItem_Click);
-                    _删除ToolStripMenuItem.Click -= obj0;
+                    handler = new EventHandler(删除ToolStripMenuItem_Click);
+                    _删除ToolStripMenuItem.Click -= handler;
                 }
                 _删除ToolStripMenuItem = value;
                 if(_删除ToolStripMenuItem != null) {
-                    obj0 = new EventHandler(删除ToolStripMenuItem_Click);
-                    _删除ToolStripMenuItem.Click += obj0;
+                    handler = new EventHandler(删除ToolStripMenuItem_Click);
+                    _删除ToolStripMenuItem.Click += handler;
                 }
             }
 
@@ -261,25 +261,25 @@ namespace Plugin_altalix {
              global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             set
             {
-                System.Windows.Forms.DataGridViewCellEventHandler obj0;
-                System.Windows.Forms.DataGridViewCellEventHandler obj1;
-                System.Windows.Forms.DataGridViewCellEventHandler obj2;
+                System.Windows.Forms.DataGridViewCellEventHandler cellClick;
+                System.Windows.Forms.DataGridViewCellEventHandler cellContentClick;
+                System.Windows.Forms.DataGridViewCellEventHandler cellDoubleClick;
                 if(_DataGridView1 != null) {
-                    obj0 = new System.Windows.Forms.DataGridViewCellEventHandler(this.DataGridView1_CellClick);
-                    obj1 = new System.Windows.Forms.DataGridViewCellEventHandler(this.DataGridView1_CellContentClick);
-                    obj2 = new System.Windows.Forms.DataGridViewCellEventHandler(this.DataGridView1_CellDoubleClick);
-                    _DataGridView1.CellClick -= obj0;
-                    _DataGridView1.CellContentClick -= obj1;
-                    _DataGridView1.CellDoubleClick -= obj2;
+                    cellClick = new System.Windows.Forms.DataGridViewCellEventHandler(this.DataGridView1_CellClick);
+                    cellContentClick = new System.Windows.Forms.DataGridViewCellEventHandler(this.DataGridView1_CellContentClick);
+                    cellDoubleClick = new System.Windows.Forms.DataGridViewCellEventHandler(this.DataGridView1_CellDoubleClick);
+                    _DataGridView1.CellClick -= cellClick;
+                    _DataGridView1.CellContentClick -= cellContentClick;
+                    _DataGridView1.CellDoubleClick -= cellDoubleClick;
                 }
                 _DataGridView1 = value;
                 if(_DataGridView1 != null) {
-                    obj0 = new System.Windows.Forms.DataGridViewCellEventHandler(this.DataGridView1_CellClick);
-                    obj1 = new System.Windows.Forms.DataGridViewCellEventHandler(this.DataGridView1_CellContentClick);
-                    obj2 = new System.Windows.Forms.DataGridViewCellEventHandler(this.DataGridView1_CellDoubleClick);
-                    _DataGridView1.CellClick += obj0;
-                    _DataGridView1.CellContentClick += obj1;
-                    _DataGridView1.CellDoubleClick += obj2;
+                    cellClick = new System.Windows.Forms.DataGridViewCellEventHandler(this.DataGridView1_CellClick);
+                    cellContentClick = new System.Windows.Forms.DataGridViewCellEventHandler(this.DataGridView1_CellContentClick);
+                    cellDoubleClick = new System.Windows.Forms.DataGridViewCellEventHandler(this.DataGridView1_CellDoubleClick);
+                    _DataGridView1.CellClick += cellClick;
+                    _DataGridView1.CellContentClick += cellContentClick;
+                    _DataGridView1.CellDoubleClick += cellDoubleClick;
                 }
             }
 
@@ -360,15 +360,15 @@ namespace Plugin_altalix {
              global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             set
             {
-                System.EventHandler obj0;
+                System.EventHandler handler;
                 if(_C复制ToolStripMenuItem != null) {
-                    obj0 = new System.EventHandler(C复制ToolStripMenuItem_Click);
-                    _C复制ToolStripMenuItem.Click -= obj0;
+                    handler = new System.EventHandler(C复制ToolStripMenuItem_Click);
+                    _C复制ToolStripMenuItem.Click -= handler;
                 }
                 _C复制ToolStripMenuItem = value;
                 if(_C复制ToolStripMenuItem != null) {
-                    obj0 = new System.EventHandler(C复制ToolStripMenuItem_Click);
-                    _C复制ToolStripMenuItem.Click += obj0;
+                    handler = new System.EventHandler(C复制ToolStripMenuItem_Click);
+                    _C复制ToolStripMenuItem.Click += handler;
                 }
             }
 
@@ -388,9 +388,9 @@ namespace Plugin_altalix {
         [global::System.Diagnostics.DebuggerNonUserCode()]
         protected override void Dispose(bool disposing) {
             try {
-                int num_ = 0;
-                if (disposing && (components != null)) num_ = 1;
-                if (num_ == 1) components.Dispose();
+                int disposeComponents = 0;
+                if (disposing && (components != null)) disposeComponents = 1;
+                if (disposeComponents == 1) components.Dispose();
             }
             finally {
                 base.Dispose(disposing);
