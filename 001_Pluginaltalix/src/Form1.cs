@@ -22,30 +22,30 @@ namespace Plugin_altalix
         {
             string path;
             string key;
-            string xx;
+            string keyword;
             string tip;
-            var _with1 = DataGridView1;
+            var grid = DataGridView1;
             // Clicks on the keyword column show no tooltip; that column inserts on double click
             // instead.
-            if (_with1.CurrentCellAddress.X == 0)
+            if (grid.CurrentCellAddress.X == 0)
                 return;
             tip = "";
-            var _with2 = _with1.CurrentRow;
-            xx = Conversions.ToString(_with2.Cells[0].Value);
-            key = xx;
+            var row = grid.CurrentRow;
+            keyword = Conversions.ToString(row.Cells[0].Value);
+            key = keyword;
             {
-                var _with3 = DataGridView1.CurrentRow;
-                if (Operators.ConditionalCompareObjectNotEqual(_with3.Cells[2].Value, "", false))
-                    key = Conversions.ToString(Operators.ConcatenateObject(key + "~", _with3.Cells[2].Value));
+                var currentRow = DataGridView1.CurrentRow;
+                if (Operators.ConditionalCompareObjectNotEqual(currentRow.Cells[2].Value, "", false))
+                    key = Conversions.ToString(Operators.ConcatenateObject(key + "~", currentRow.Cells[2].Value));
             }
             // A snippet is a pair of files named by key: "<key>.lsp" holds the code and
             // "<key>.txt" the note. A hidden third column adds a "~" suffix, so keyword "defun"
             // with suffix "2" maps to "defun~2.lsp" and "defun~2.txt".
             path = altalixPlugin.pSnippetPath + key + ".txt";
             if (file.Exists(path))
-                tip = "关键词: " + xx + "\r\n=========================\r\n" + file.ReadAllText(path, System.Text.Encoding.Default);
+                tip = "关键词: " + keyword + "\r\n=========================\r\n" + file.ReadAllText(path, System.Text.Encoding.Default);
             else
-                tip = "关键词: " + xx;
+                tip = "关键词: " + keyword;
             path = altalixPlugin.pSnippetPath + key + ".lsp";
             if (!file.Exists(path))
             {
@@ -66,7 +66,7 @@ namespace Plugin_altalix
 
         private void sub插入片段()
         {
-            string xx;
+            string code;
             string path;
             string fileName;
 
@@ -81,11 +81,11 @@ namespace Plugin_altalix
             {
                 return;
             }
-            xx = file.ReadAllText(path, System.Text.Encoding.Default);
+            code = file.ReadAllText(path, System.Text.Encoding.Default);
             // Every "^" is removed before inserting, so a snippet can never insert a literal
             // caret.
-            xx = xx.Replace("^", "");
-            Plugin.ActivateEdit.InsertText(xx);
+            code = code.Replace("^", "");
+            Plugin.ActivateEdit.InsertText(code);
         }
         public void sub读取代码片段()
         {
@@ -111,17 +111,17 @@ namespace Plugin_altalix
                 var path = altalixPlugin.pSnippetPath + key + ".txt";
                 if (file.Exists(path))
                 {
-                    var xx = file.ReadAllText(path, System.Text.Encoding.Default);
+                    var note = file.ReadAllText(path, System.Text.Encoding.Default);
                     // A note file that exists but is empty is deleted here, so loading the list
                     // also changes the folder.
-                    if (Operators.CompareString(xx, "", false) == 0)
+                    if (Operators.CompareString(note, "", false) == 0)
                     {
                         file.Delete(path);
                         DataGridView1[1, i].Value = "";
                     }
                     else
                     { 
-                        DataGridView1[1, i].Value = xx;
+                        DataGridView1[1, i].Value = note;
                     }
                 }
                 else
