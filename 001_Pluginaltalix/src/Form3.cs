@@ -110,8 +110,8 @@ namespace Plugin_altalix
                 if (__ENCList.Count == __ENCList.Capacity)
                 {
                     int count = 0;
-                    int num2 = __ENCList.Count - 1;
-                    for (int i = 0; i <= num2; ++i)
+                    int lastIndex = __ENCList.Count - 1;
+                    for (int i = 0; i <= lastIndex; ++i)
                     {
                         WeakReference weakReference = __ENCList[i];
                         if (weakReference.IsAlive)
@@ -540,12 +540,12 @@ namespace Plugin_altalix
             [MethodImpl(MethodImplOptions.Synchronized), DebuggerNonUserCode()]
             set
             {
-                EventHandler value2 = new EventHandler(Button1_Click);
+                EventHandler handler = new EventHandler(Button1_Click);
                 if (_ToolStripButton3换行 != null)
-                    _ToolStripButton3换行.Click -= value2;
+                    _ToolStripButton3换行.Click -= handler;
                 _ToolStripButton3换行 = value;
                 if (_ToolStripButton3换行 != null)
-                    _ToolStripButton3换行.Click += value2;
+                    _ToolStripButton3换行.Click += handler;
             }
         }
 
@@ -559,12 +559,12 @@ namespace Plugin_altalix
                 // The handler is detached from the old control before the field is replaced and
                 // attached to the new one. Reassigning the property therefore never leaves a
                 // second Click subscription, and null is accepted on either side.
-                EventHandler value2 = new EventHandler(ToolStripButton1_Click);
+                EventHandler handler = new EventHandler(ToolStripButton1_Click);
                 if (_ToolStripButton1确定 != null)
-                    _ToolStripButton1确定.Click -= value2;
+                    _ToolStripButton1确定.Click -= handler;
                 _ToolStripButton1确定 = value;
                 if (_ToolStripButton1确定 != null)
-                    _ToolStripButton1确定.Click += value2;
+                    _ToolStripButton1确定.Click += handler;
             }
         }
 
@@ -577,12 +577,12 @@ namespace Plugin_altalix
             {
                 // The handler is swapped from the old button to the new one the same way, so
                 // ToolStripButton2_Click fires once per click.
-                EventHandler value2 = new EventHandler(ToolStripButton2_Click);
+                EventHandler handler = new EventHandler(ToolStripButton2_Click);
                 if (_ToolStripButton2取消 != null)
-                    _ToolStripButton2取消.Click -= value2;
+                    _ToolStripButton2取消.Click -= handler;
                 _ToolStripButton2取消 = value;
                 if (_ToolStripButton2取消 != null)
-                    _ToolStripButton2取消.Click += value2;
+                    _ToolStripButton2取消.Click += handler;
             }
         }
 
@@ -609,12 +609,12 @@ namespace Plugin_altalix
             [MethodImpl(MethodImplOptions.Synchronized), DebuggerNonUserCode()]
             set
             {
-                EventHandler value2 = new EventHandler(GroupBox1_Click);
+                EventHandler handler = new EventHandler(GroupBox1_Click);
                 if (_GroupBox1 != null)
-                    _GroupBox1.Click -= value2;
+                    _GroupBox1.Click -= handler;
                 _GroupBox1 = value;
                 if (_GroupBox1 != null)
-                    _GroupBox1.Click += value2;
+                    _GroupBox1.Click += handler;
             }
         }
 
@@ -627,12 +627,12 @@ namespace Plugin_altalix
             {
                 // Every key release in the keyword box rescans the snippet folder through
                 // sub设置label1.
-                KeyEventHandler value2 = new KeyEventHandler(TextBox1_KeyUp);
+                KeyEventHandler handler = new KeyEventHandler(TextBox1_KeyUp);
                 if (_TextBox1 != null)
-                    _TextBox1.KeyUp -= value2;
+                    _TextBox1.KeyUp -= handler;
                 _TextBox1 = value;
                 if (_TextBox1 != null)
-                    _TextBox1.KeyUp += value2;
+                    _TextBox1.KeyUp += handler;
             }
         }
 
@@ -643,12 +643,12 @@ namespace Plugin_altalix
             [MethodImpl(MethodImplOptions.Synchronized), DebuggerNonUserCode()]
             set
             {
-                EventHandler value2 = new EventHandler(GroupBox2_Click);
+                EventHandler handler = new EventHandler(GroupBox2_Click);
                 if (_GroupBox2 != null)
-                    _GroupBox2.Click -= value2;
+                    _GroupBox2.Click -= handler;
                 _GroupBox2 = value;
                 if (_GroupBox2 != null)
-                    _GroupBox2.Click += value2;
+                    _GroupBox2.Click += handler;
             }
         }
 
@@ -667,12 +667,12 @@ namespace Plugin_altalix
             [MethodImpl(MethodImplOptions.Synchronized), DebuggerNonUserCode()]
             set
             {
-                EventHandler value2 = new EventHandler(GroupBox3_Click);
+                EventHandler handler = new EventHandler(GroupBox3_Click);
                 if (_GroupBox3 != null)
-                    _GroupBox3.Click -= value2;
+                    _GroupBox3.Click -= handler;
                 _GroupBox3 = value;
                 if (_GroupBox3 != null)
-                    _GroupBox3.Click += value2;
+                    _GroupBox3.Click += handler;
             }
         }
 
@@ -759,7 +759,7 @@ namespace Plugin_altalix
             else
             {
                 DirectoryInfo directoryInfo = new DirectoryInfo(altalixPlugin.pSnippetPath);
-                string val1 = "";
+                string baseName = "";
                 // The pattern matches only files whose names start with the typed keyword, in the
                 // top level of the snippet folder. pSnippetPath must name an existing folder, or
                 // DirectoryInfo.GetFiles throws here on every key release.
@@ -769,15 +769,15 @@ namespace Plugin_altalix
                     // the first "~" is listed. For example, "defun~make a function.lsp" becomes
                     // "defun". Two files with the same keyword before "~" are both listed, so the
                     // keyword appears twice.
-                    val1 = fileInfo.Name.Substring(0, fileInfo.Name.Length - 4);
-                    int index = val1.IndexOf("~");
+                    baseName = fileInfo.Name.Substring(0, fileInfo.Name.Length - 4);
+                    int index = baseName.IndexOf("~");
                     if (index == -1)
-                        str = str + " " + val1;
+                        str = str + " " + baseName;
                     else
                     {
                         // Every name, including the first, gets a leading space, so the listed
                         // keywords always start with " ".
-                        str = str + " " + val1.Substring(0, index);
+                        str = str + " " + baseName.Substring(0, index);
                     }
                 }
                 Label1.Text = str;
