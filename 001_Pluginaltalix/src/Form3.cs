@@ -806,7 +806,7 @@ namespace Plugin_altalix
         /// </summary>
         private void Button1_Click(object sender, EventArgs e)
         {
-            ((FastColoredTextBox)altalixPlugin.pc片段编辑框.FCTB).WordWrap = !((FastColoredTextBox)altalixPlugin.pc片段编辑框.FCTB).WordWrap;
+            altalixPlugin.pc片段编辑框.FCTB.WordWrap = !altalixPlugin.pc片段编辑框.FCTB.WordWrap;
         }
 
         private void GroupBox2_Click(object sender, EventArgs e)
@@ -828,7 +828,7 @@ namespace Plugin_altalix
             pb确定 = false;
             if (Operators.CompareString(TextBox1.Text, "", false) == 0)
                 TextBox1.Select();
-            else if (Operators.CompareString(((FastColoredTextBox)altalixPlugin.pc片段编辑框.FCTB).Text, "", false) == 0)
+            else if (Operators.CompareString(altalixPlugin.pc片段编辑框.FCTB.Text, "", false) == 0)
                 altalixPlugin.pc片段编辑框.Select();
             else
             {
