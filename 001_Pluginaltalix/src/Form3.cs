@@ -101,8 +101,7 @@ namespace Plugin_altalix
         [DebuggerNonUserCode()]
         private static void __ENCAddToList(object value)
         {
-            List<WeakReference> obj = __ENCList;
-            lock (obj)
+            lock (__ENCList)
             {
                 // Dead references are compacted out only when the list is full. Live entries keep
                 // their order, and capacity is trimmed to the live count before the next Add grows
