@@ -66,17 +66,17 @@ namespace Plugin_AutoCode
                             // Expanding the selection to the whole line makes the inserted
                             // template replace the typed ";;".
                             FCTB.Selection.Expand();
-                            int num5 = FCTB.Selection.Start.iLine;
+                            int firstLine = FCTB.Selection.Start.iLine;
                             FCTB.InsertText(conment);
-                            int num6 = FCTB.Selection.Start.iLine;
-                            for (int i = num5; i <= num6; i++)
+                            int lastLine = FCTB.Selection.Start.iLine;
+                            for (int i = firstLine; i <= lastLine; i++)
                             {
                                 FCTB.DoAutoIndent(i);
                             }
                             // Puts the caret at the end of the first template line, right after
                             // the description label.
-                            int length = FCTB[num5].Count;
-                            FCTB.Selection = new Range(FCTB, length, num5, length, num5);
+                            int length = FCTB[firstLine].Count;
+                            FCTB.Selection = new Range(FCTB, length, firstLine, length, firstLine);
 
                             FCTB.EndAutoUndo();
                             FCTB.Selection.EndUpdate();
