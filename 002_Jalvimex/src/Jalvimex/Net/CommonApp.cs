@@ -237,8 +237,8 @@ namespace Jalvimex.Net
         /// </summary>
         public Delegate Invoke<T>(string APIName)
         {
-            IntPtr ptrTimerAPI = GetProcAddress(ptrDLL, APIName);
-            return Marshal.GetDelegateForFunctionPointer(ptrTimerAPI, typeof(T));
+            IntPtr ptrAPI = GetProcAddress(ptrDLL, APIName);
+            return Marshal.GetDelegateForFunctionPointer(ptrAPI, typeof(T));
         }
     }
 }
