@@ -30,27 +30,27 @@ namespace Jalvimex.Net
         {
             DESCryptoServiceProvider provider = new DESCryptoServiceProvider();
             byte[] bytes = Encoding.Unicode.GetBytes(inputStr);
-            byte[] input = Encoding.Unicode.GetBytes(keyStr);
+            byte[] keyBytes = Encoding.Unicode.GetBytes(keyStr);
             SHA1 sha = new SHA1Managed();
-            byte[] buffer3 = sha.ComputeHash(input);
+            byte[] hash = sha.ComputeHash(keyBytes);
             byte[] rgbKey = new byte[8];
             byte[] rgbIV = new byte[8];
             for (int i = 0; i < 8; i++)
             {
-                rgbKey[i] = buffer3[i];
+                rgbKey[i] = hash[i];
             }
             for (int j = 8; j < 16; j++)
             {
-                rgbIV[j - 8] = buffer3[j];
+                rgbIV[j - 8] = hash[j];
             }
             provider.Key = rgbKey;
             provider.IV = rgbIV;
             using (MemoryStream stream = new MemoryStream())
             {
-                using (CryptoStream stream2 = new CryptoStream(stream, provider.CreateEncryptor(), CryptoStreamMode.Write))
+                using (CryptoStream cryptoStream = new CryptoStream(stream, provider.CreateEncryptor(), CryptoStreamMode.Write))
                 {
-                    stream2.Write(bytes, 0, bytes.Length);
-                    stream2.FlushFinalBlock();
+                    cryptoStream.Write(bytes, 0, bytes.Length);
+                    cryptoStream.FlushFinalBlock();
                     return ByteArrayToHexString(stream.ToArray());
                 }
             }
@@ -61,27 +61,27 @@ namespace Jalvimex.Net
         {
             DESCryptoServiceProvider provider = new DESCryptoServiceProvider();
             byte[] buffer = HexStringToByteArray(inputStr);
-            byte[] input = Encoding.Unicode.GetBytes(keyStr);
+            byte[] keyBytes = Encoding.Unicode.GetBytes(keyStr);
             SHA1 sha = new SHA1Managed();
-            byte[] buffer3 = sha.ComputeHash(input);
+            byte[] hash = sha.ComputeHash(keyBytes);
             byte[] rgbKey = new byte[8];
             byte[] rgbIV = new byte[8];
             for (int i = 0; i < 8; i++)
             {
-                rgbKey[i] = buffer3[i];
+                rgbKey[i] = hash[i];
             }
             for (int j = 8; j < 16; j++)
             {
-                rgbIV[j - 8] = buffer3[j];
+                rgbIV[j - 8] = hash[j];
             }
             provider.Key = rgbKey;
             provider.IV = rgbIV;
             using (MemoryStream stream = new MemoryStream())
             {
-                using (CryptoStream stream2 = new CryptoStream(stream, provider.CreateDecryptor(), CryptoStreamMode.Write))
+                using (CryptoStream cryptoStream = new CryptoStream(stream, provider.CreateDecryptor(), CryptoStreamMode.Write))
                 {
-                    stream2.Write(buffer, 0, buffer.Length);
-                    stream2.FlushFinalBlock();
+                    cryptoStream.Write(buffer, 0, buffer.Length);
+                    cryptoStream.FlushFinalBlock();
                     return Encoding.Unicode.GetString(stream.ToArray());
                 }
             }
