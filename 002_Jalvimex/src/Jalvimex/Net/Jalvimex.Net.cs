@@ -21,12 +21,12 @@ namespace Jalvimex.Net
 	public class IniFile
 	{
 		[DllImport("kernel32", CharSet = CharSet.None, EntryPoint = "WritePrivateProfileString", ExactSpelling = false)]
-		private static extern long WritePrivateProfileString([MarshalAs(UnmanagedType.LPStr)] string string_1, [MarshalAs(UnmanagedType.LPStr)] string string_2, [MarshalAs(UnmanagedType.LPStr)] string string_3, [MarshalAs(UnmanagedType.LPStr)] string string_4);
+		private static extern long WritePrivateProfileString([MarshalAs(UnmanagedType.LPStr)] string lpAppName, [MarshalAs(UnmanagedType.LPStr)] string lpKeyName, [MarshalAs(UnmanagedType.LPStr)] string lpString, [MarshalAs(UnmanagedType.LPStr)] string lpFileName);
 
 		[DllImport("kernel32", CharSet = CharSet.None, EntryPoint = "GetPrivateProfileString", ExactSpelling = false)]
-		private static extern int GetPrivateProfileString([MarshalAs(UnmanagedType.LPStr)] string string_1, [MarshalAs(UnmanagedType.LPStr)] string string_2, [MarshalAs(UnmanagedType.LPStr)] string string_3, StringBuilder stringBuilder_0, int int_0, [MarshalAs(UnmanagedType.LPStr)] string string_4);
+		private static extern int GetPrivateProfileString([MarshalAs(UnmanagedType.LPStr)] string lpAppName, [MarshalAs(UnmanagedType.LPStr)] string lpKeyName, [MarshalAs(UnmanagedType.LPStr)] string lpDefault, StringBuilder lpReturnedString, int nSize, [MarshalAs(UnmanagedType.LPStr)] string lpFileName);
 
-		private string string_0;
+		private string path;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public IniFile(string path)
@@ -34,13 +34,13 @@ namespace Jalvimex.Net
 			// Both overloads of GetMePath with no depth and ResourceHelper depend on NoInlining on
 			// every method here. Frame 1 must be the real caller, so an inlined helper would make
 			// StackFrame(1) resolve to the wrong method and assembly.
-			this.string_0 = path;
+			this.path = path;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void Write(string section, string key, string value)
 		{
-			IniFile.WritePrivateProfileString(section, key, value, this.string_0);
+			IniFile.WritePrivateProfileString(section, key, value, this.path);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -49,7 +49,7 @@ namespace Jalvimex.Net
 			// Values longer than 254 characters are truncated to the buffer size of 255. A missing
 			// section or key yields the empty default.
 			StringBuilder stringBuilder = new StringBuilder(255);
-			IniFile.GetPrivateProfileString(section, key, "", stringBuilder, 255, this.string_0);
+			IniFile.GetPrivateProfileString(section, key, "", stringBuilder, 255, this.path);
 			return stringBuilder.ToString();
 		}
 	}
