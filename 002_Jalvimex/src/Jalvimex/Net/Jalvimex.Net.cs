@@ -128,21 +128,21 @@ namespace Jalvimex.Net
 			{
 				// The folder path is computed once and cached for the process. The directory is
 				// created on first access, so callers can write into it without checking.
-				if (string_0 == null)
+				if (appDataPath == null)
 				{
 					// This is the shared all-users data folder, for example
 					// C:\ProgramData\LispEdit. The licence file lives here.
-					string_0 = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\LispEdit";
-					if (!Directory.Exists(string_0))
+					appDataPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\LispEdit";
+					if (!Directory.Exists(appDataPath))
 					{
-						Directory.CreateDirectory(string_0);
+						Directory.CreateDirectory(appDataPath);
 					}
 				}
-				return PathHelp.string_0;
+				return PathHelp.appDataPath;
 			}
 		}
 
-		private static string string_0;
+		private static string appDataPath;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static string RemoveFileNameInvalid(string name)
@@ -163,9 +163,9 @@ namespace Jalvimex.Net
 			// Both paths must be absolute. If basePath has no trailing backslash, its last segment
 			// is treated as a file name. For example, base "C:\a\b\" with target "C:\a\c\d.txt"
 			// gives "..\c\d.txt".
-			Uri uri = new Uri(basePath);
-			Uri uri2 = new Uri(targetPath);
-			string text = uri.MakeRelativeUri(uri2).ToString();
+			Uri baseUri = new Uri(basePath);
+			Uri targetUri = new Uri(targetPath);
+			string text = baseUri.MakeRelativeUri(targetUri).ToString();
 			// Uri escapes characters such as spaces ("%20"), so unescaping restores them before
 			// slashes are turned into backslashes; a "+" stays a "+".
 			return Uri.UnescapeDataString(text).Replace("/", "\\");
