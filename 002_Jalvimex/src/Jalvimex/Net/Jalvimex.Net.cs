@@ -602,7 +602,7 @@ namespace Jalvimex.Net
 		public static extern IntPtr GetSystemMenu(IntPtr hWnd, [MarshalAs(UnmanagedType.U1)] bool bRevert);
 
 		[DllImport("user32.dll", CharSet = CharSet.None, EntryPoint = "InsertMenu", ExactSpelling = false)]
-		public static extern bool InsertMenu(IntPtr hMenu, int wPosition, int wFlags, int int_0, [MarshalAs(UnmanagedType.LPStr)] string lpNewItem);
+		public static extern bool InsertMenu(IntPtr hMenu, int wPosition, int wFlags, int wIDNewItem, [MarshalAs(UnmanagedType.LPStr)] string lpNewItem);
 
 		[DllImport("user32.dll", CallingConvention = CallingConvention.Winapi, CharSet = CharSet.Auto, EntryPoint = "ShowWindow", ExactSpelling = true, PreserveSig = true, SetLastError = false)]
 		public static extern bool ShowWindow(IntPtr hWnd, int nCmdShow);
@@ -644,10 +644,10 @@ namespace Jalvimex.Net
 		public static extern int AttachThreadInput(int idAttach, int idAttachTo, int fAttach);
 
 		[DllImport("user32", CharSet = CharSet.Auto, EntryPoint = "GetWindowText", ExactSpelling = false)]
-		private static extern int GetWindowText(IntPtr intptr_0, StringBuilder stringBuilder_0, int int_0);
+		private static extern int GetWindowText(IntPtr hWnd, StringBuilder lpString, int nMaxCount);
 
 		[DllImport("user32.dll", CharSet = CharSet.None, EntryPoint = "GetWindowTextLength", ExactSpelling = false)]
-		private static extern int GetWindowTextLength(IntPtr intptr_0);
+		private static extern int GetWindowTextLength(IntPtr hWnd);
 
 		[DllImport("user32.dll", CharSet = CharSet.None, EntryPoint = "keybd_event", ExactSpelling = false)]
 		public static extern void KeybdEvent(byte bVk, byte bSCan, int dwFlags, int dwExtraInfo);
