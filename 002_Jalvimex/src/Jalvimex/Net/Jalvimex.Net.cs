@@ -663,10 +663,9 @@ namespace Jalvimex.Net
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static int HIWORD(IntPtr n)
 		{
-			IntPtr intPtr = n;
 			// The value is narrowed to 32 bits first, so on 64-bit handles only the low 32 bits
 			// take part.
-			return HIWORD((int)(long)intPtr);
+			return HIWORD((int)(long)n);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -679,8 +678,7 @@ namespace Jalvimex.Net
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static int LOWORD(IntPtr n)
 		{
-			IntPtr intPtr = n;
-			return (int)(long)intPtr & 0xFFFF;
+			return (int)(long)n & 0xFFFF;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -695,10 +693,10 @@ namespace Jalvimex.Net
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static string GetWindowText(IntPtr hWnd)
 		{
-			int i = GetWindowTextLength(hWnd);
+			int length = GetWindowTextLength(hWnd);
 			// One extra slot holds the terminating null. Without it GetWindowText would drop the
 			// last character.
-			StringBuilder stringBuilder = new StringBuilder(i + 1);
+			StringBuilder stringBuilder = new StringBuilder(length + 1);
 			GetWindowText(hWnd, stringBuilder, stringBuilder.Capacity);
 			return stringBuilder.ToString();
 		}
@@ -706,21 +704,20 @@ namespace Jalvimex.Net
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static IntPtr GetChildByIndex(IntPtr hwndParent, params int[] indexs)
 		{
-			IntPtr intPtr = hwndParent;
-			int[] array = indexs;
-			foreach (int i in array)
+			IntPtr hwnd = hwndParent;
+			foreach (int i in indexs)
 			{
-				IntPtr intPtr2 = IntPtr.Zero;
-				// FindWindowEx returns the next child after intPtr2, so i + 1 calls step to index
+				IntPtr hwndChild = IntPtr.Zero;
+				// FindWindowEx returns the next child after hwndChild, so i + 1 calls step to index
 				// i. If there are too few children the result becomes IntPtr.Zero, and later
 				// levels search from that.
 				for (int j = 0; j <= i; j++)
 				{
-					intPtr2 = FindWindowEx(intPtr, intPtr2, null, null);
+					hwndChild = FindWindowEx(hwnd, hwndChild, null, null);
 				}
-				intPtr = intPtr2;
+				hwnd = hwndChild;
 			}
-			return intPtr;
+			return hwnd;
 		}
 	}
 }
