@@ -320,7 +320,7 @@ namespace Jalvimex.Net
 		{
 			// LParam carries the cursor position in screen coordinates.
 			Point clientCoord = this.PointToClient(new Point(WinApi.LOWORD(m.LParam), WinApi.HIWORD(m.LParam)));
-			Rectangle empty = Rectangle.Empty;
+			Rectangle grip = Rectangle.Empty;
 			if (this.canResize && !this.changeRegion)
 			{
 				// The 6 by 6 grip sits in the corner facing away from the anchor. It is
@@ -330,23 +330,23 @@ namespace Jalvimex.Net
 				{
 					if (this.openedAbove)
 					{
-						empty = new Rectangle(0, 0, 6, 6);
+						grip = new Rectangle(0, 0, 6, 6);
 					}
 					else
 					{
-						empty = new Rectangle(0, base.Height - 6, 6, 6);
+						grip = new Rectangle(0, base.Height - 6, 6, 6);
 					}
 				}
 				else if (this.openedAbove)
 				{
-					empty = new Rectangle(base.Width - 6, 0, 6, 6);
+					grip = new Rectangle(base.Width - 6, 0, 6, 6);
 				}
 				else
 				{
-					empty = new Rectangle(base.Width - 6, base.Height - 6, 6, 6);
+					grip = new Rectangle(base.Width - 6, base.Height - 6, 6, 6);
 				}
 			}
-			if (empty.Contains(clientCoord))
+			if (grip.Contains(clientCoord))
 			{
 				if (this.shiftedLeft)
 				{
