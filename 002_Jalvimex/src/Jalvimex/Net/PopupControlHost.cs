@@ -352,20 +352,20 @@ namespace Jalvimex.Net
 				{
 					if (this.openedAbove)
 					{
-						m.Result = (IntPtr) 13;
+						m.Result = (IntPtr) WinApi.HTTOPLEFT;
 					}
 					else
 					{
-						m.Result = (IntPtr) 0x10;
+						m.Result = (IntPtr) WinApi.HTBOTTOMLEFT;
 					}
 				}
 				else if (this.openedAbove)
 				{
-					m.Result = (IntPtr) 14;
+					m.Result = (IntPtr) WinApi.HTTOPRIGHT;
 				}
 				else
 				{
-					m.Result = (IntPtr) 0x11;
+					m.Result = (IntPtr) WinApi.HTBOTTOMRIGHT;
 				}
 				return true;
 			}
@@ -374,22 +374,22 @@ namespace Jalvimex.Net
 			Rectangle clientRectangle = base.ClientRectangle;
 			if (((clientCoord.X > (clientRectangle.Right - 3)) && (clientCoord.X <= clientRectangle.Right)) && !this.shiftedLeft)
 			{
-				m.Result = (IntPtr) 11;
+				m.Result = (IntPtr) WinApi.HTRIGHT;
 				return true;
 			}
 			if (((clientCoord.Y > (clientRectangle.Bottom - 3)) && (clientCoord.Y <= clientRectangle.Bottom)) && !this.openedAbove)
 			{
-				m.Result = (IntPtr) 15;
+				m.Result = (IntPtr) WinApi.HTBOTTOM;
 				return true;
 			}
 			if (((clientCoord.X > -1) && (clientCoord.X < 3)) && this.shiftedLeft)
 			{
-				m.Result = (IntPtr) 10;
+				m.Result = (IntPtr) WinApi.HTLEFT;
 				return true;
 			}
 			if (((clientCoord.Y > -1) && (clientCoord.Y < 3)) && this.openedAbove)
 			{
-				m.Result = (IntPtr) 12;
+				m.Result = (IntPtr) WinApi.HTTOP;
 				return true;
 			}
 			return false;
