@@ -13,47 +13,46 @@ namespace Jalvimex.Acad.Loader
     public static List<AcadDirs.AcadProductKey> Get()
     {
       List<AcadDirs.AcadProductKey> acadProductKeyList = new List<AcadDirs.AcadProductKey>();
-      RegistryKey registryKey1 = Registry.CurrentUser.OpenSubKey("Software\\Autodesk\\AutoCAD");
-      if (registryKey1 != null)
+      RegistryKey autocadKey = Registry.CurrentUser.OpenSubKey("Software\\Autodesk\\AutoCAD");
+      if (autocadKey != null)
       {
-        string[] subKeyNames = registryKey1.GetSubKeyNames();
+        string[] subKeyNames = autocadKey.GetSubKeyNames();
         for (int index = 0; index < subKeyNames.Length; ++index)
         {
           string release = subKeyNames[index];
-          RegistryKey registryKey2 = null;
+          RegistryKey releaseKey = null;
           try
           {
-            registryKey2 = registryKey1.OpenSubKey(release);
-            string currentVersion = registryKey2.GetValue("CurVer").ToString();
-            registryKey2.Close();
+            releaseKey = autocadKey.OpenSubKey(release);
+            string currentVersion = releaseKey.GetValue("CurVer").ToString();
+            releaseKey.Close();
             string format = "SOFTWARE\\Autodesk\\AutoCAD\\{0}\\{1}";
-            registryKey2 = Registry.LocalMachine.OpenSubKey(string.Format(format, (object) release, (object) currentVersion));
+            releaseKey = Registry.LocalMachine.OpenSubKey(string.Format(format, release, currentVersion));
             // Some installs register under AutoCAD-Localized instead of directly under AutoCAD.
-            if (registryKey2 == null)
+            if (releaseKey == null)
             {
               format = "SOFTWARE\\Autodesk\\AutoCAD\\AutoCAD-Localized\\{0}\\{1}";
-              registryKey2 = Registry.LocalMachine.OpenSubKey(string.Format(format, (object) release, (object) currentVersion));
+              releaseKey = Registry.LocalMachine.OpenSubKey(string.Format(format, release, currentVersion));
             }
-            string location = registryKey2.GetValue("AcadLocation").ToString();
+            string location = releaseKey.GetValue("AcadLocation").ToString();
             if (File.Exists(location + "\\coree.dll"))
             {
-              string productName = registryKey2.GetValue("ProductName").ToString();
-              string[] versionParts = registryKey2.GetValue("CurrentVersion").ToString().Split('.');
-              AcadDirs.AcadProductKey acadProductKey = new AcadDirs.AcadProductKey() {ProductKey = registryKey2, Location = location, ProductName = productName, Version = double.Parse(versionParts[0] + "." + versionParts[1], CultureInfo.InvariantCulture)};
-              acadProductKeyList.Add(acadProductKey);
+              string productName = releaseKey.GetValue("ProductName").ToString();
+              string[] versionParts = releaseKey.GetValue("CurrentVersion").ToString().Split('.');
+              acadProductKeyList.Add(new AcadDirs.AcadProductKey() {ProductKey = releaseKey, Location = location, ProductName = productName, Version = double.Parse(versionParts[0] + "." + versionParts[1], CultureInfo.InvariantCulture)});
             }
             else
             {
-              registryKey2.Close();
+              releaseKey.Close();
             }
           }
           catch
           {
             // A key that was not handed out is closed.
-            registryKey2?.Close();
+            releaseKey?.Close();
           }
         }
-        registryKey1.Close();
+        autocadKey.Close();
       }
       return acadProductKeyList;
     }
