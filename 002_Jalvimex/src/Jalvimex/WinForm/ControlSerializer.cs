@@ -81,8 +81,7 @@ namespace Jalvimex.WinForm
         {
             try
             {
-                XElement element2 = LoadElement(this.filePath);
-                Deserialize(this.control, element2);
+                Deserialize(this.control, LoadElement(this.filePath));
             }
             catch
             {
@@ -126,8 +125,7 @@ namespace Jalvimex.WinForm
 
         private XElement CreateElement(Control target)
         {
-            XElement element = new XElement(XName.Get(target.Name));
-            return element;
+            return new XElement(XName.Get(target.Name));
         }
 
         private XElement SerializeTextBox(Control target)
@@ -136,9 +134,9 @@ namespace Jalvimex.WinForm
             if ((target.Text != "") && !((TextBox)target).ReadOnly)
             {
                 XElement element = this.CreateElement(target);
-                XElement element2 = new XElement(XName.Get("Text"));
-                element2.Value = target.Text;
-                element.Add(element2);
+                XElement textElement = new XElement(XName.Get("Text"));
+                textElement.Value = target.Text;
+                element.Add(textElement);
                 return element;
             }
             return null;
@@ -149,9 +147,9 @@ namespace Jalvimex.WinForm
         {
             CheckBox box = (CheckBox)target;
             XElement element = this.CreateElement(target);
-            XElement element2 = new XElement(XName.Get("Checked"));
-            element2.Value = box.Checked.ToString();
-            element.Add(element2);
+            XElement checkedElement = new XElement(XName.Get("Checked"));
+            checkedElement.Value = box.Checked.ToString();
+            element.Add(checkedElement);
             return element;
         }
 
@@ -163,9 +161,9 @@ namespace Jalvimex.WinForm
             if (button.Checked)
             {
                 XElement element = this.CreateElement(target);
-                XElement element2 = new XElement(XName.Get("Checked"));
-                element2.Value = button.Checked.ToString();
-                element.Add(element2);
+                XElement checkedElement = new XElement(XName.Get("Checked"));
+                checkedElement.Value = button.Checked.ToString();
+                element.Add(checkedElement);
                 return element;
             }
             return null;
@@ -183,31 +181,31 @@ namespace Jalvimex.WinForm
                 if (!box.Items.Contains(box.Text))
                 {
                     box.Items.Insert(0, target.Text);
-                    int num = Math.Max(box.MaxDropDownItems, 5);
-                    if (box.Items.Count > num)
+                    int maxItems = Math.Max(box.MaxDropDownItems, 5);
+                    if (box.Items.Count > maxItems)
                     {
                         box.Items.RemoveAt(box.Items.Count - 1);
                     }
                 }
                 if (box.Items.Count > 0)
                 {
-                    XElement element2 = new XElement(XName.Get("Items"));
-                    element.Add(element2);
-                    foreach (object obj2 in box.Items)
+                    XElement itemsElement = new XElement(XName.Get("Items"));
+                    element.Add(itemsElement);
+                    foreach (object item in box.Items)
                     {
                         // Each item element is named after the item's runtime type so Deserialize
                         // can resolve it with Type.GetType and convert the text back.
-                        XElement element3 = new XElement(XName.Get(obj2.GetType().FullName));
-                        element3.Value = obj2.ToString();
-                        element2.Add(element3);
+                        XElement itemElement = new XElement(XName.Get(item.GetType().FullName));
+                        itemElement.Value = item.ToString();
+                        itemsElement.Add(itemElement);
                     }
                 }
             }
             if (box.Text != "")
             {
-                XElement element4 = new XElement(XName.Get("Text"));
-                element4.Value = target.Text;
-                element.Add(element4);
+                XElement textElement = new XElement(XName.Get("Text"));
+                textElement.Value = target.Text;
+                element.Add(textElement);
             }
             return element;
         }
@@ -217,10 +215,10 @@ namespace Jalvimex.WinForm
             XElement element = this.CreateElement(target);
             foreach (Control child in target.Controls)
             {
-                XElement element2 = this.Serialize(child);
-                if (element2 != null)
+                XElement childElement = this.Serialize(child);
+                if (childElement != null)
                 {
-                    element.Add(element2);
+                    element.Add(childElement);
                 }
             }
             // A container with no saved children returns null and is left out of its parent.
@@ -237,10 +235,10 @@ namespace Jalvimex.WinForm
             // SelectedIndex is written even when no page has data, hence the fallback to a bare
             // element.
             XElement element = this.SerializeContainer(target) ?? this.CreateElement(target);
-            TabControl control2 = target as TabControl;
-            XElement element2 = new XElement(XName.Get("SelectedIndex"));
-            element2.Value = control2.SelectedIndex.ToString();
-            element.Add(element2);
+            TabControl tabControl = target as TabControl;
+            XElement indexElement = new XElement(XName.Get("SelectedIndex"));
+            indexElement.Value = tabControl.SelectedIndex.ToString();
+            element.Add(indexElement);
             return element;
         }
 
@@ -267,22 +265,22 @@ namespace Jalvimex.WinForm
                     if (typeof(IList).IsAssignableFrom(property.PropertyType))
                     {
                         IList list = property.GetValue(target, null) as IList;
-                        foreach (XElement element3 in element.Nodes())
+                        foreach (XElement itemElement in element.Nodes())
                         {
-                            Type type = Type.GetType(element3.Name.LocalName);
+                            Type type = Type.GetType(itemElement.Name.LocalName);
                             TypeConverter converter = TypeDescriptor.GetConverter(type);
-                            object obj2 = converter.ConvertFromString(element3.Value);
-                            if (!list.Contains(obj2))
+                            object item = converter.ConvertFromString(itemElement.Value);
+                            if (!list.Contains(item))
                             {
-                                list.Add(obj2);
+                                list.Add(item);
                             }
                         }
                     }
                     else
                     {
-                        TypeConverter converter2 = TypeDescriptor.GetConverter(property.PropertyType);
-                        object obj3 = converter2.ConvertFromString(element.Value);
-                        property.SetValue(target, obj3, null);
+                        TypeConverter converter = TypeDescriptor.GetConverter(property.PropertyType);
+                        object value = converter.ConvertFromString(element.Value);
+                        property.SetValue(target, value, null);
                     }
                 }
             }
@@ -303,15 +301,15 @@ namespace Jalvimex.WinForm
             }
             try
             {
-                XElement element2 = LoadElement(fileName);
+                XElement root = LoadElement(fileName);
                 // Dots in the key become path steps searched at any depth, so
                 // "groupBox1.textBox1.Text" becomes "//groupBox1/textBox1/Text". The first
                 // matching element is used.
-                XElement element3 = element2.XPathSelectElement("//" + key.Replace('.', '/'));
+                XElement match = root.XPathSelectElement("//" + key.Replace('.', '/'));
                 TypeConverter converter = TypeDescriptor.GetConverter(typeof(T));
-                // With no match, element3 is null. That case and any conversion failure fall to
+                // With no match, match is null. That case and any conversion failure fall to
                 // the catch and return def.
-                return (T)converter.ConvertFromString(element3.Value);
+                return (T)converter.ConvertFromString(match.Value);
             }
             catch
             {
