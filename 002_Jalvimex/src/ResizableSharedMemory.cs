@@ -14,8 +14,8 @@ internal class ResizableSharedMemory : Jalvimex.Net.SharedMemory
    /// Side block that carries the size notice. It is created or opened once, on the first Create or
    /// Open, and kept after that.
    /// </summary>
-   private Jalvimex.Net.SharedMemory lpBaseAddressSharedMemory;
-   private string lpName;
+   private Jalvimex.Net.SharedMemory noticeMemory;
+   private string noticeName;
    private int lpSecurityAttributesSM;
    private ProtectionTypes protectionTypesSM;
    private SectionTypes sectionTypesSM;
@@ -48,7 +48,7 @@ internal class ResizableSharedMemory : Jalvimex.Net.SharedMemory
    public override void Dispose()
    {
       // The side block exists only after a Create or Open.
-      lpBaseAddressSharedMemory?.Dispose();
+      noticeMemory?.Dispose();
       base.Dispose();
    }
 
@@ -57,14 +57,14 @@ internal class ResizableSharedMemory : Jalvimex.Net.SharedMemory
       // Marks this instance as a reader. Only a creator may grow the block; a reader that needs
       // more room throws.
       isCreated = false;
-      if (lpBaseAddressSharedMemory == null)
+      if (noticeMemory == null)
       {
-         lpBaseAddressSharedMemory = new Jalvimex.Net.SharedMemory();
+         noticeMemory = new Jalvimex.Net.SharedMemory();
 
-         lpName = GetSafeName(Name);
+         noticeName = GetSafeName(Name);
          // Opens the side block under a name derived from the main name. The creator must already
          // have made it, because this is an Open and not a Create.
-         lpBaseAddressSharedMemory.Open(512, lpName, 0, AccessTypes.Full);
+         noticeMemory.Open(512, noticeName, 0, AccessTypes.Full);
       }
       offset = Offset;
       accessSM = Access;
@@ -88,32 +88,32 @@ internal class ResizableSharedMemory : Jalvimex.Net.SharedMemory
 
    public virtual void Open(string Name, int Offset, AccessTypes Access)
    {
-      Open(Name, Offset, Access, lpName);
+      Open(Name, Offset, Access, noticeName);
    }
 
-   public virtual void Open(string Name, string lpName)
+   public virtual void Open(string Name, string noticeName)
    {
-      Open(Name, 0, AccessTypes.Read, lpName);
+      Open(Name, 0, AccessTypes.Read, noticeName);
    }
 
-   public virtual void Open(string Name, AccessTypes Access, string lpName)
+   public virtual void Open(string Name, AccessTypes Access, string noticeName)
    {
-      Open(Name, 0, Access, lpName);
+      Open(Name, 0, Access, noticeName);
    }
 
-   public virtual void Open(string Name, int Offset, string lpName)
+   public virtual void Open(string Name, int Offset, string noticeName)
    {
-      Open(Name, Offset, AccessTypes.Read, lpName);
+      Open(Name, Offset, AccessTypes.Read, noticeName);
    }
 
-   public virtual void Open(string Name, int Offset, AccessTypes Access, string lpName)
+   public virtual void Open(string Name, int Offset, AccessTypes Access, string noticeName)
    {
-      // Size 0 is passed through to the base Open. The lpName argument is not forwarded in this
+      // Size 0 is passed through to the base Open. The noticeName argument is not forwarded in this
       // chain.
-      Open(0, Name, Offset, Access, lpName);
+      Open(0, Name, Offset, Access, noticeName);
    }
 
-   public virtual void Open(int Size, string Name, int Offset, AccessTypes Access, string lpName)
+   public virtual void Open(int Size, string Name, int Offset, AccessTypes Access, string noticeName)
    {
       Open(Size, Name, Offset, Access);
    }
@@ -121,12 +121,12 @@ internal class ResizableSharedMemory : Jalvimex.Net.SharedMemory
    public override void Create(int Size, string Name, int lpSecurityAttributes, ProtectionTypes Protection, SectionTypes Section, AccessTypes Access)
    {
       isCreated = true;
-      if (lpBaseAddressSharedMemory == null)
+      if (noticeMemory == null)
       {
-         lpBaseAddressSharedMemory = new Jalvimex.Net.SharedMemory();
+         noticeMemory = new Jalvimex.Net.SharedMemory();
 
-         lpName = GetSafeName(Name);
-         lpBaseAddressSharedMemory.Create(512, lpName, ProtectionTypes.PageReadWrite, SectionTypes.SecCommit, AccessTypes.Full);
+         noticeName = GetSafeName(Name);
+         noticeMemory.Create(512, noticeName, ProtectionTypes.PageReadWrite, SectionTypes.SecCommit, AccessTypes.Full);
          // The first announcement is the initial size. A reader that opens later sees it even if
          // the block never grows.
          DoReSize(Size);
@@ -138,11 +138,11 @@ internal class ResizableSharedMemory : Jalvimex.Net.SharedMemory
       base.Create(Size, Name, lpSecurityAttributes, Protection, Section, Access);
    }
 
-   public void CreateWithName(int Size, string Name, int lpSecurityAttributes, ProtectionTypes Protection, SectionTypes Section, AccessTypes Access, string lpName)
+   public void CreateWithName(int Size, string Name, int lpSecurityAttributes, ProtectionTypes Protection, SectionTypes Section, AccessTypes Access, string noticeName)
    {
       // Sets the side block name ahead of Create. Create still replaces it with the derived name
       // when the side block does not exist yet.
-      this.lpName = lpName;
+      this.noticeName = noticeName;
       Create(Size, Name, lpSecurityAttributes, Protection, Section, Access);
    }
 
@@ -174,7 +174,7 @@ internal class ResizableSharedMemory : Jalvimex.Net.SharedMemory
 
    private void DoReSize(int Size)
    {
-      lpBaseAddressSharedMemory.CopyFrom("Memory_Changed:" + Size);
+      noticeMemory.CopyFrom("Memory_Changed:" + Size);
    }
 
    public override void ReadTo(byte[] destination, int startIndex, int length)
@@ -190,23 +190,23 @@ internal class ResizableSharedMemory : Jalvimex.Net.SharedMemory
          return;
       }
 
-      var NBSize = CheckReSize();
+      var announcedSize = CheckReSize();
       // Reopens only when the announced size is larger. A missing or malformed notice returns 0
       // and leaves the view as it is.
-      if (this.size < NBSize)
+      if (this.size < announcedSize)
       {
-         Open(NBSize, Name, offset, accessSM);
+         Open(announcedSize, Name, offset, accessSM);
       }
    }
 
-   private void CheckReSize(out int lpNumberOfBytesRead)
+   private void CheckReSize(out int announcedSize)
    {
-      lpNumberOfBytesRead = CheckReSize();
+      announcedSize = CheckReSize();
    }
 
    private int CheckReSize()
    {
-      string data = lpBaseAddressSharedMemory.ReadToString();
+      string data = noticeMemory.ReadToString();
       // Expects exactly "Memory_Changed:<n>". Any other text yields 0. A non-numeric n makes
       // int.Parse throw.
       string[] tok = data.Split(':');
@@ -225,14 +225,14 @@ internal class ResizableSharedMemory : Jalvimex.Net.SharedMemory
    {
       // Appends the decimal values of the first 5 UTF-16 bytes of the name, padded with zeros. For
       // "ab" the bytes are 97,0,98,0,0, so the result is "ab9709800".
-      byte[] BadChars = new byte[5];
-      byte[] zb = Encoding.Unicode.GetBytes(Name);
+      byte[] firstBytes = new byte[5];
+      byte[] nameBytes = Encoding.Unicode.GetBytes(Name);
 
-      Array.Copy(zb, 0, BadChars, 0, zb.Length >= BadChars.Length ? BadChars.Length : zb.Length);
+      Array.Copy(nameBytes, 0, firstBytes, 0, nameBytes.Length >= firstBytes.Length ? firstBytes.Length : nameBytes.Length);
 
-      for (int x = 0; x < BadChars.Length; x++)
+      for (int x = 0; x < firstBytes.Length; x++)
       {
-         Name += BadChars[x];
+         Name += firstBytes[x];
       }
 
       return Name;
