@@ -25,7 +25,7 @@ internal class LocalizedStrings
         {
             if (object.ReferenceEquals(resourceMan, null))
             {
-                ResourceManager resourceManager = (resourceMan = new ResourceManager("Class56", typeof(LocalizedStrings).Assembly));
+                resourceMan = new ResourceManager("Class56", typeof(LocalizedStrings).Assembly);
             }
             return resourceMan;
         }
