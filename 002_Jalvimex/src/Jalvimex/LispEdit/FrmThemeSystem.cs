@@ -28,21 +28,20 @@ namespace Jalvimex.LispEdit
             // Ensures the folder exists so GetFiles does not throw on first run.
             Directory.CreateDirectory(Jalvimex.Net.PathHelp.GetMePath("Themes"));
             comboBoxThemes.Items.Add("System");
-            foreach (string file_ in Directory.GetFiles(Jalvimex.Net.PathHelp.GetMePath("Themes"),"*.xml"))
+            foreach (string file in Directory.GetFiles(Jalvimex.Net.PathHelp.GetMePath("Themes"),"*.xml"))
             {
-                comboBoxThemes.Items.Add(Path.GetFileNameWithoutExtension(file_));
+                comboBoxThemes.Items.Add(Path.GetFileNameWithoutExtension(file));
             }
             {
-                Options options_ = Options.LoadXml();
+                Options options = Options.LoadXml();
 
                 // Setting Text on a drop-down list selects the matching item, which runs the
                 // selection handler and loads that theme. If nothing matches, the index stays -1
                 // and the default theme is shown.
-                comboBoxThemes.Text = options_.Theme;
+                comboBoxThemes.Text = options.Theme;
                 if (comboBoxThemes.SelectedIndex < 0)
                 {
-                    ThemeSystem themeDefault_ = ThemeSystem.Default;
-                    propertyGridTheme.SelectedObject = themeDefault_;
+                    propertyGridTheme.SelectedObject = ThemeSystem.Default;
                 }
             }
         }
@@ -50,8 +49,7 @@ namespace Jalvimex.LispEdit
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void buttonSave_Click(object sender, EventArgs e)
         {
-            string filename_= Jalvimex.Net.PathHelp.GetMePath("Themes\\") + (string)comboBoxThemes.SelectedItem + ".xml";
-            Save(filename_);
+            Save(Jalvimex.Net.PathHelp.GetMePath("Themes\\") + (string)comboBoxThemes.SelectedItem + ".xml");
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -62,29 +60,29 @@ namespace Jalvimex.LispEdit
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        void Save(string filename_)
+        void Save(string fileName)
         {
-            ThemeSystem th_= propertyGridTheme.SelectedObject as ThemeSystem;
+            ThemeSystem theme= propertyGridTheme.SelectedObject as ThemeSystem;
             // Styles are rebuilt and applied only when a document is open.
             if (MainForm.Instance.ActivateDoc != null)
             {
-                th_.BuildStyles();
-                th_.ApplyTheme();
+                theme.BuildStyles();
+                theme.ApplyTheme();
             }
             // A missing file, such as a listed name with no saved file, falls back to the dialog.
-            if (!File.Exists(filename_))
+            if (!File.Exists(fileName))
             {
-                using (var sd_= new SaveFileDialog())
+                using (var dialog= new SaveFileDialog())
                 {
-                    sd_.Filter = "Theme files (*.xml)|*.xml";
-                    sd_.InitialDirectory = Jalvimex.Net.PathHelp.GetMePath("Themes");
-                    if (sd_.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                    dialog.Filter = "Theme files (*.xml)|*.xml";
+                    dialog.InitialDirectory = Jalvimex.Net.PathHelp.GetMePath("Themes");
+                    if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                     {
-                        filename_ = sd_.FileName;
-                        string themename_ = Path.GetFileNameWithoutExtension(filename_);
-                        if (!comboBoxThemes.Items.Contains(themename_))
+                        fileName = dialog.FileName;
+                        string themeName = Path.GetFileNameWithoutExtension(fileName);
+                        if (!comboBoxThemes.Items.Contains(themeName))
                         {
-                            comboBoxThemes.Items.Add(themename_);
+                            comboBoxThemes.Items.Add(themeName);
                             isRefreshingList = true;
                             comboBoxThemes.SelectedIndex = comboBoxThemes.Items.Count - 1;
                             isRefreshingList = false;
@@ -93,7 +91,7 @@ namespace Jalvimex.LispEdit
                     else return;
                 }
             }
-            th_.Save(filename_);
+            theme.Save(fileName);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -102,13 +100,12 @@ namespace Jalvimex.LispEdit
             if (isRefreshingList) return;
             // Loads the theme, stores its name in the options, applies it to the main window, then
             // shows it for editing.
-            string filename_= Jalvimex.Net.PathHelp.GetMePath("Themes\\") + (string)comboBoxThemes.SelectedItem + ".xml";
-            ThemeSystem th_= ThemeSystem.Load(filename_);
-            Options options_= Options.LoadXml();
-            options_.Theme = (string)comboBoxThemes.SelectedItem;
-            options_.SaveToXml();
-            MainForm.Instance.Theme = th_;
-            propertyGridTheme.SelectedObject = th_;
+            ThemeSystem theme= ThemeSystem.Load(Jalvimex.Net.PathHelp.GetMePath("Themes\\") + (string)comboBoxThemes.SelectedItem + ".xml");
+            Options options= Options.LoadXml();
+            options.Theme = (string)comboBoxThemes.SelectedItem;
+            options.SaveToXml();
+            MainForm.Instance.Theme = theme;
+            propertyGridTheme.SelectedObject = theme;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
