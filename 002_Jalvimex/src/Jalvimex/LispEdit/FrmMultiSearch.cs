@@ -88,8 +88,7 @@ namespace Jalvimex.LispEdit
             foreach (var doc in MainForm.Instance.DocumentManager)
             {
                 // Documents with no file name are labelled by their tab text.
-                var tmp = doc.FileName ?? doc.Text;
-                FileResult f = SearchLines(doc.Key, tmp, reg, doc.Editor.Lines);
+                FileResult f = SearchLines(doc.Key, doc.FileName ?? doc.Text, reg, doc.Editor.Lines);
                 if (f.matches.Count > 0)
                 {
                     list.Add(f);
@@ -127,14 +126,14 @@ namespace Jalvimex.LispEdit
             }
 
             List<string> files = new List<string>();
-            int num = 0;
+            int fileCount = 0;
             if (tbMultiSearchDir != null && System.IO.Directory.Exists(tbMultiSearchDir))
             {
                 // Collects .lsp and .txt files under the folder, passing 200 as a limit and
-                // counting into num.
-                Options.GetDirFiles(tbMultiSearchDir, ref num, 200, files, new[] { "*.lsp", "*.txt" });
+                // counting into fileCount.
+                Options.GetDirFiles(tbMultiSearchDir, ref fileCount, 200, files, new[] { "*.lsp", "*.txt" });
                 // Exceeding 500 only shows a warning, and the search still runs.
-                if (num > 500)
+                if (fileCount > 500)
                 {
                     MainForm.ShowMessage("当前文件夹下的文件过多！！！");
                 }
@@ -163,8 +162,7 @@ namespace Jalvimex.LispEdit
             {
                 foreach (var doc in MainForm.Instance.DocumentManager)
                 {
-                    var tmp = doc.FileName ?? doc.Text;
-                    var f = SearchLines(doc.Key, tmp, reg, doc.Editor.Lines);
+                    var f = SearchLines(doc.Key, doc.FileName ?? doc.Text, reg, doc.Editor.Lines);
                     if (f.matches.Count > 0)
                     {
                         results.Add(f);
@@ -176,8 +174,8 @@ namespace Jalvimex.LispEdit
             {
                 // Files that are already open are skipped here. They are searched from their
                 // editor text only when searchOpen is true.
-                var f0 = MainForm.Instance.GetDocByFile(file);
-                if (f0 == null)
+                var openDoc = MainForm.Instance.GetDocByFile(file);
+                if (openDoc == null)
                 {
                     var f = SearchLines(file, file, reg, DirFile.ReadTextFileByLine(file, System.Text.Encoding.Default));
                     if (f.matches.Count > 0)
@@ -190,9 +188,9 @@ namespace Jalvimex.LispEdit
             ShowResult(title, results);
         }
 
-        static void ShowResult(string title, IList<FileResult> shs)
+        static void ShowResult(string title, IList<FileResult> fileResults)
         {
-            if (shs != null && shs.Count > 0)
+            if (fileResults != null && fileResults.Count > 0)
             {
                 var result = new DockMultiSearch();
                 result.Text += "：" + title;
@@ -203,26 +201,26 @@ namespace Jalvimex.LispEdit
 
                 // Totals the matches across files. Aggregate would throw on an empty list, which
                 // the Count check above rules out.
-                var num = shs.Select(x => x.matches.Count).Aggregate((x, y) => x + y);
+                var matchCount = fileResults.Select(x => x.matches.Count).Aggregate((x, y) => x + y);
 
-                fctb.InsertText("一共找到结果：" + shs.Count + " 次，源文件结果：" + num + " 处。\n");
+                fctb.InsertText("一共找到结果：" + fileResults.Count + " 次，源文件结果：" + matchCount + " 处。\n");
                 
-                foreach (var sh in shs)
+                foreach (var fileResult in fileResults)
                 {
                     // Each file header opens a fold, and the last result line of that file closes
                     // it.
                     fctb[fctb.Selection.Start.iLine].FoldingMarker = 1;
-                    fctb.InsertText("在源文件：" + sh.source + "中，找到" + sh.matches.Count + "处。\n");
-                    foreach (var r in sh.matches)
+                    fctb.InsertText("在源文件：" + fileResult.source + "中，找到" + fileResult.matches.Count + "处。\n");
+                    foreach (var r in fileResult.matches)
                     {
                         // The line index is recorded before the text is inserted, so AddResult
                         // ties this editor line to the match.
-                        var t1 = fctb.Selection.Start.iLine;
-                        result.AddResult(t1, r);
+                        var line = fctb.Selection.Start.iLine;
+                        result.AddResult(line, r);
                         fctb.InsertText(r.lineText);
                         // Highlights the match at its original columns. This runs before the
                         // line-number prefix is inserted in front of it.
-                        fctb[t1].SetStyle(23, StyleIndex.None, r.startIndex, r.endIndex);
+                        fctb[line].SetStyle(23, StyleIndex.None, r.startIndex, r.endIndex);
                         fctb.Selection.GoHome(false);
                         fctb.InsertText("  行：" + (r.lineIndex + 1) + " ");
                         fctb.Selection.GoEnd(false);
@@ -243,11 +241,11 @@ namespace Jalvimex.LispEdit
         /// Numbers lines from zero in enumeration order. A line with several hits adds one
         /// LineMatch for each hit.
         /// </summary>
-        internal static FileResult SearchLines(string key, object doc, Regex reg, IEnumerable<string> lines)
+        internal static FileResult SearchLines(string key, object source, Regex reg, IEnumerable<string> lines)
         {
             var r = new FileResult();
             r.FilePath = key;
-            r.source = doc;
+            r.source = source;
             int line = 0;
             foreach (var t in lines)
             {
