@@ -40,26 +40,26 @@ namespace Jalvimex.LispEdit
       // Case-insensitive, so FOO and foo count as one Lisp symbol. Values: 0 = assigned by setq
       // but undeclared, 1 = declared in the list, 2 = name of a nested defun not declared, 3 =
       // nested defun name that is also declared.
-      Dictionary<string, int> pas = new Dictionary<string, int>((IEqualityComparer<string>) StringComparer.OrdinalIgnoreCase);
+      Dictionary<string, int> names = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
       int index;
       for (index = 0; index < this.argumentList.Count; ++index)
       {
-        string str = this.argumentList[index].Data.Value;
+        string name = this.argumentList[index].Data.Value;
         // "/" separates parameters from local variables; names before it are the parameters.
-        if (str == "/")
+        if (name == "/")
           break;
-        pas[str] = 1;
-        this.argumentNames.Add(str);
+        names[name] = 1;
+        this.argumentNames.Add(name);
       }
       // Starts after the "/" and marks locals as declared. If there is no "/", index equals Count
       // and this loop does nothing.
       for (int localIndex = index + 1; localIndex < this.argumentList.Count; ++localIndex)
-        pas[this.argumentList[localIndex].Data.Value] = 1;
+        names[this.argumentList[localIndex].Data.Value] = 1;
       // The body starts right after the parameter list.
-      FrmFunPropsForm.CollectVariables(fun, argumentIndex + 1, pas);
+      FrmFunPropsForm.CollectVariables(fun, argumentIndex + 1, names);
       List<ListViewItem> listViewItemList = new List<ListViewItem>();
       int position = 0;
-      foreach (KeyValuePair<string, int> keyValuePair in pas)
+      foreach (KeyValuePair<string, int> keyValuePair in names)
       {
         // Skips the first argumentNames.Count entries. This relies on the parameters having been
         // inserted first and on the dictionary enumerating in insertion order, so that only locals
@@ -83,7 +83,7 @@ namespace Jalvimex.LispEdit
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-    private static void CollectVariables(Tree<LispNode> fun, int start, Dictionary<string, int> pas)
+    private static void CollectVariables(Tree<LispNode> fun, int start, Dictionary<string, int> names)
     {
       for (int index = start; index < fun.Count; ++index)
       {
@@ -104,10 +104,10 @@ namespace Jalvimex.LispEdit
               {
                 // A defun name that was already seen becomes 3. This also overwrites a 0 or 1
                 // entry for that name.
-                if (!pas.ContainsKey(key))
-                  pas[key] = 2;
+                if (!names.ContainsKey(key))
+                  names[key] = 2;
                 else
-                  pas[key] = 3;
+                  names[key] = 3;
               }
               continue;
             }
@@ -120,48 +120,46 @@ namespace Jalvimex.LispEdit
             {
               string variable = TreeCode.GetName(fun[index], position);
               // Existing entries keep their value, so a declared name stays at 1.
-              if (variable != "" && !pas.ContainsKey(variable))
-                pas.Add(variable, 0);
+              if (variable != "" && !names.ContainsKey(variable))
+                names.Add(variable, 0);
               if (position + 1 < fun[index].Count)
-                FrmFunPropsForm.CollectVariables(fun[index][position + 1], 0, pas);
+                FrmFunPropsForm.CollectVariables(fun[index][position + 1], 0, names);
             }
             continue;
           }
         }
-        FrmFunPropsForm.CollectVariables(fun[index], 0, pas);
+        FrmFunPropsForm.CollectVariables(fun[index], 0, names);
       }
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     private void buttonYes_Click(object sender, EventArgs e)
     {
-      string str = "(";
-      str += string.Join(" ", this.argumentNames.ToArray());
+      string text = "(";
+      text += string.Join(" ", this.argumentNames.ToArray());
       // Parameters come first, then "/" and the checked items as local variables.
       if (this.listView1.CheckedItems.Count > 0)
       {
         if (this.argumentNames.Count == 0)
         {
-          str += "/ ";
+          text += "/ ";
         }
         else
         {
-          str += " / ";
+          text += " / ";
         }
         IEnumerable<ListViewItem> source = this.listView1.CheckedItems.Cast<ListViewItem>();
         if (FrmFunPropsForm.textSelector == null)
           FrmFunPropsForm.textSelector = new Func<ListViewItem, string>(FrmFunPropsForm.GetText);
-        IEnumerable<string> strings = source.Select<ListViewItem, string>(FrmFunPropsForm.textSelector);
-        str += string.Join(" ", strings.ToArray<string>());
+        text += string.Join(" ", source.Select<ListViewItem, string>(FrmFunPropsForm.textSelector).ToArray<string>());
       }
-      str += ")";
+      text += ")";
       this.editor.ReadOnly = false;
       try
       {
         // Replaces exactly the text span of the original parameter list with the new list.
-        FastColoredTextBoxNS.Range range = new FastColoredTextBoxNS.Range(this.editor, this.argumentList.Data.Start, this.argumentList.Data.End);
-        this.editor.Selection = range;
-        this.editor.InsertText(str);
+        this.editor.Selection = new FastColoredTextBoxNS.Range(this.editor, this.argumentList.Data.Start, this.argumentList.Data.End);
+        this.editor.InsertText(text);
       }
       catch (Exception)
       {
@@ -287,15 +285,15 @@ namespace Jalvimex.LispEdit
       this.buttonSelAll.Text = "全选";
       this.buttonSelAll.UseVisualStyleBackColor = true;
       this.buttonSelAll.Click += new EventHandler(this.buttonSelAll_Click);
-      this.AcceptButton = (IButtonControl) this.buttonYes;
+      this.AcceptButton = this.buttonYes;
       this.AutoScaleDimensions = new SizeF(6f, 12f);
       this.AutoScaleMode = AutoScaleMode.Font;
-      this.CancelButton = (IButtonControl) this.buttonNo;
+      this.CancelButton = this.buttonNo;
       this.ClientSize = new Size(292, 274);
-      this.Controls.Add((Control) this.buttonSelAll);
-      this.Controls.Add((Control) this.buttonNo);
-      this.Controls.Add((Control) this.buttonYes);
-      this.Controls.Add((Control) this.listView1);
+      this.Controls.Add(this.buttonSelAll);
+      this.Controls.Add(this.buttonNo);
+      this.Controls.Add(this.buttonYes);
+      this.Controls.Add(this.listView1);
       this.FormBorderStyle = FormBorderStyle.SizableToolWindow;
       this.MinimumSize = new Size(300, 300);
       this.Name = "FrmFunPropsForm";
