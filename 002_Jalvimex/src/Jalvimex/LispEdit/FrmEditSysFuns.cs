@@ -52,8 +52,7 @@ namespace Jalvimex.LispEdit
 
         private void LoadFunctions()
         {
-            string query = StringResources.Strings.Get(5374);
-            adapter = new SQLiteDataAdapter(query, connection);
+            adapter = new SQLiteDataAdapter(StringResources.Strings.Get(5374), connection);
             SQLiteCommandBuilder builder = new SQLiteCommandBuilder(adapter);
             adapter.InsertCommand = builder.GetInsertCommand();
             adapter.UpdateCommand = builder.GetUpdateCommand();
