@@ -27,16 +27,16 @@ namespace Jalvimex.LispEdit
             // The regions are added first and in this order, so their states are 1 (string,
             // DocLisp's File.NewLine), 2 (block comment, EndState.MultiComment) and 3 (line
             // comment); ";|" has to come before ";".
-            this.functionRegionParser = new RegionParser("\"", "\"", '\\', false, true, TextStyleIndex.SQL_CMD);
-            this.braceRegionParser = new RegionParser(";\\|", "\\|;", '\0', false, true, TextStyleIndex.Defun);
-            this.parenRegionParser = new RegionParser(";", "", '\0', false, false, TextStyleIndex.Defun);
+            this.stringRegionParser = new RegionParser("\"", "\"", '\\', false, true, TextStyleIndex.SQL_CMD);
+            this.blockCommentRegionParser = new RegionParser(";\\|", "\\|;", '\0', false, true, TextStyleIndex.Defun);
+            this.lineCommentRegionParser = new RegionParser(";", "", '\0', false, false, TextStyleIndex.Defun);
             // Only real brackets move a line's FoldingMarker, which bracket matching counts, so
             // the multi-line regions open no fold.
-            this.functionRegionParser.StartParser.Folding = this.functionRegionParser.StopParser.Folding = 0;
-            this.braceRegionParser.StartParser.Folding = this.braceRegionParser.StopParser.Folding = 0;
-            this.AddMatch(this.functionRegionParser);
-            this.AddMatch(this.braceRegionParser);
-            this.AddMatch(this.parenRegionParser);
+            this.stringRegionParser.StartParser.Folding = this.stringRegionParser.StopParser.Folding = 0;
+            this.blockCommentRegionParser.StartParser.Folding = this.blockCommentRegionParser.StopParser.Folding = 0;
+            this.AddMatch(this.stringRegionParser);
+            this.AddMatch(this.blockCommentRegionParser);
+            this.AddMatch(this.lineCommentRegionParser);
             this.foldingParser = new FoldingParser("\\(", "\\)", false, TextStyleIndex.SpecialChar);
             this.AddMatch(this.foldingParser);
             // A number ends where a symbol would: "1+" is a symbol.
@@ -98,13 +98,13 @@ namespace Jalvimex.LispEdit
             }
         }
         
-        private RegionParser functionRegionParser;
+        private RegionParser stringRegionParser;
 
-        private RegionParser parenRegionParser;
+        private RegionParser lineCommentRegionParser;
 
         private FoldingParser defunFoldingParser;
 
-        private RegionParser braceRegionParser;
+        private RegionParser blockCommentRegionParser;
 
         private ItemParser itemParser;
         private KeyWordParser keyWordParser;
