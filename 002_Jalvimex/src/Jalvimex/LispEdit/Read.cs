@@ -18,7 +18,7 @@ namespace Jalvimex.LispEdit
         public Dictionary<string, Function> DocPrivateUsers { get; private set; }
         string file;
         ReadSource source;
-        bool hasMove;
+        bool quotePending;
 
         LispNode node;
 
@@ -246,12 +246,12 @@ namespace Jalvimex.LispEdit
         //负责链接各种节点，同时检查错误
         void HandleNode(LispNode node)
         {
-            // A quote sets hasMove for whatever node follows, so '(a b) marks the bracket and 'x
+            // A quote sets quotePending for whatever node follows, so '(a b) marks the bracket and 'x
             // marks the element; the flag is cleared on first use, so it covers one node only.
-            if (hasMove)
+            if (quotePending)
             {
                 node.IsQuote = true;
-                hasMove = false;
+                quotePending = false;
             }
             switch (node.Type)
             {
@@ -354,7 +354,7 @@ namespace Jalvimex.LispEdit
                         //单引号
                         if (Text[source.charIndex] == '\'')
                         {
-                            hasMove = true;
+                            quotePending = true;
                             if (HandleLineMove()) return;
                             break;
                         }
@@ -439,8 +439,8 @@ namespace Jalvimex.LispEdit
                         break;
                     //字符串的情况，只寻找字符串的结尾
                     case ReadState.String:
-                        var end1Search = endStringSearch.MatchAt(Text, source.charIndex);
-                        while (!end1Search.Success)
+                        var stringEndMatch = endStringSearch.MatchAt(Text, source.charIndex);
+                        while (!stringEndMatch.Success)
                         {
                             // A backslash escapes the next character, so \" does not end the string.
                             if (Text[source.charIndex] == '\\')
@@ -450,33 +450,33 @@ namespace Jalvimex.LispEdit
                             }
                             source.textBuffer.Append(Text[source.charIndex]);
                             if (HandleLineMove()) return;
-                            end1Search = endStringSearch.MatchAt(Text, source.charIndex);
+                            stringEndMatch = endStringSearch.MatchAt(Text, source.charIndex);
                         }
                         source.state = ReadState.NONE;
-                        LispBlock node1 = node as LispBlock;
+                        LispBlock stringBlock = node as LispBlock;
                         // The end is set before the move so it records the position of the closing
                         // match on its own line, e.g. a closing '"' at index 7 gives end char 8.
-                        node1.SetEnd(source.lineNumber, source.charIndex + end1Search.Length);
-                        source.textBuffer.Append(end1Search.Value);
+                        stringBlock.SetEnd(source.lineNumber, source.charIndex + stringEndMatch.Length);
+                        source.textBuffer.Append(stringEndMatch.Value);
                         node.Value = source.textBuffer.ToString();
-                        if (HandleLineMove(end1Search.Length)) return;
+                        if (HandleLineMove(stringEndMatch.Length)) return;
                         break;
                     case ReadState.Comment:
-                        var end2Search = endCommentSearch.MatchAt(Text, source.charIndex);
-                        while (!end2Search.Success)
+                        var commentEndMatch = endCommentSearch.MatchAt(Text, source.charIndex);
+                        while (!commentEndMatch.Success)
                         {
                             source.textBuffer.Append(Text[source.charIndex]);
                             if (HandleLineMove()) return;
-                            end2Search = endCommentSearch.MatchAt(Text, source.charIndex);
+                            commentEndMatch = endCommentSearch.MatchAt(Text, source.charIndex);
                         }
                         source.state = ReadState.NONE;
                         //注释块框
                         {
-                            LispBlock node2 = node as LispBlock;
-                            node2.SetEnd(source.lineNumber, source.charIndex + end2Search.Length);
-                            source.textBuffer.Append(end2Search.Value);
+                            LispBlock commentBlock = node as LispBlock;
+                            commentBlock.SetEnd(source.lineNumber, source.charIndex + commentEndMatch.Length);
+                            source.textBuffer.Append(commentEndMatch.Value);
                             node.Value = source.textBuffer.ToString();
-                            if (HandleLineMove(end2Search.Length)) return;
+                            if (HandleLineMove(commentEndMatch.Length)) return;
                         }
                         break;
                 }
