@@ -137,10 +137,10 @@ namespace Jalvimex.LispEdit
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool AddComment(LispNode comNode)
         {
-            int num = this.comments == null ? 0 : this.comments.Count;
+            int commentCount = this.comments == null ? 0 : this.comments.Count;
             // Example: node at line 10 with two comments stored accepts a comment ending on line
             // 7.
-            if (comNode.EndLine != this.StartLine - 1 - num)
+            if (comNode.EndLine != this.StartLine - 1 - commentCount)
             {
                 return false;
             }
