@@ -30,7 +30,7 @@ namespace Jalvimex.LispEdit
 
         TextStyle stringStyle;
 
-        TextStyle brackétStyle;
+        TextStyle bracketTextStyle;
 
         TextStyle hig1Style;
 
@@ -184,30 +184,30 @@ namespace Jalvimex.LispEdit
             sameWordMarkerStyle = new MarkerStyle(new SolidBrush(sameWordColor));
             disBreakMarkerStyle = new MarkerStyle(new SolidBrush(DisBreakColor));
 
-            SolidBrush bruh;
+            SolidBrush backBrush;
 
             // An empty background colour means no background brush, so the text draws over the
             // editor background.
-            bruh = SysFunBackCol == Color.Empty ? null : new SolidBrush(SysFunBackCol);
-            sysFunStyle = new TextStyle(new SolidBrush(SysFunCol), bruh, SysFunFontStyle);
-            bruh = UserFunBackCol == Color.Empty ? null : new SolidBrush(UserFunBackCol);
-            userFunStyle = new TextStyle(new SolidBrush(UserFunCol), bruh, UserFunFontStyle);
-            bruh = NumberBackCol == Color.Empty ? null : new SolidBrush(NumberBackCol);
-            numberStyle = new TextStyle(new SolidBrush(NumberCol), bruh, NumberFontStyle);
-            bruh = CommentBackCol == Color.Empty ? null : new SolidBrush(CommentBackCol);
-            commentStyle = new TextStyle(new SolidBrush(CommentCol), bruh, CommentFontStyle);
-            bruh = StringBackCol == Color.Empty ? null : new SolidBrush(StringBackCol);
-            stringStyle = new TextStyle(new SolidBrush(StringCol), bruh, StringFontStyle);
+            backBrush = SysFunBackCol == Color.Empty ? null : new SolidBrush(SysFunBackCol);
+            sysFunStyle = new TextStyle(new SolidBrush(SysFunCol), backBrush, SysFunFontStyle);
+            backBrush = UserFunBackCol == Color.Empty ? null : new SolidBrush(UserFunBackCol);
+            userFunStyle = new TextStyle(new SolidBrush(UserFunCol), backBrush, UserFunFontStyle);
+            backBrush = NumberBackCol == Color.Empty ? null : new SolidBrush(NumberBackCol);
+            numberStyle = new TextStyle(new SolidBrush(NumberCol), backBrush, NumberFontStyle);
+            backBrush = CommentBackCol == Color.Empty ? null : new SolidBrush(CommentBackCol);
+            commentStyle = new TextStyle(new SolidBrush(CommentCol), backBrush, CommentFontStyle);
+            backBrush = StringBackCol == Color.Empty ? null : new SolidBrush(StringBackCol);
+            stringStyle = new TextStyle(new SolidBrush(StringCol), backBrush, StringFontStyle);
             // Bracket and breakpoint text styles never get a background brush; their colours come
             // from BracketsHigCol and DisBreakColor as marker styles instead.
-            brackétStyle = new TextStyle(new SolidBrush(BracketCol), null, BracketFontStyle);
-            bruh = Highlight1BackCol == Color.Empty ? null : new SolidBrush(Highlight1BackCol);
-            hig1Style = new TextStyle(new SolidBrush(Highlight1Col), bruh, Highlight1FontStyle);
+            bracketTextStyle = new TextStyle(new SolidBrush(BracketCol), null, BracketFontStyle);
+            backBrush = Highlight1BackCol == Color.Empty ? null : new SolidBrush(Highlight1BackCol);
+            hig1Style = new TextStyle(new SolidBrush(Highlight1Col), backBrush, Highlight1FontStyle);
             hig2Style = new TextStyle(new SolidBrush(Highlight2Col), null, Highlight2FontStyle);
-            bruh = SysVarBackCol == Color.Empty ? null : new SolidBrush(SysVarBackCol);
-            sysVarStyle = new TextStyle(new SolidBrush(SysVarCol), bruh, SysVarFontStyle);
-            bruh = UserVarBackCol == Color.Empty ? null : new SolidBrush(UserVarBackCol);
-            userVarStyle = new TextStyle(new SolidBrush(UserVarCol), bruh, UserVarFontStyle);
+            backBrush = SysVarBackCol == Color.Empty ? null : new SolidBrush(SysVarBackCol);
+            sysVarStyle = new TextStyle(new SolidBrush(SysVarCol), backBrush, SysVarFontStyle);
+            backBrush = UserVarBackCol == Color.Empty ? null : new SolidBrush(UserVarBackCol);
+            userVarStyle = new TextStyle(new SolidBrush(UserVarCol), backBrush, UserVarFontStyle);
             // Folded blocks always use regular weight; only the text colour is themed.
             foldedStyle = new FoldedBlockStyle(new SolidBrush(FoldedTextColor), null, FontStyle.Regular);
 
@@ -272,7 +272,7 @@ namespace Jalvimex.LispEdit
                 ftb.SetTextStyle(TextStyleIndex.NUMBER1, numberStyle);
                 ftb.SetTextStyle(TextStyleIndex.COMMENT1, commentStyle);
                 ftb.SetTextStyle(TextStyleIndex.STRING1, stringStyle);
-                ftb.SetTextStyle(TextStyleIndex.BRACKET1, brackétStyle);
+                ftb.SetTextStyle(TextStyleIndex.BRACKET1, bracketTextStyle);
                 ftb.SetTextStyle(TextStyleIndex.const_23, hig1Style);
                 ftb.SetTextStyle(TextStyleIndex.const_24, hig2Style);
                 ftb.SetTextStyle(TextStyleIndex.WORD1, sysVarStyle);
