@@ -275,8 +275,7 @@ namespace Jalvimex.LispEdit
         public void AddMatch(MatchClass item)
         {
             // A plain match uses state 0 for both values, the same state as outside any region.
-            StateTransition state = new StateTransition(Cursor, item, 0, 0);
-            Items.Add(state);
+            Items.Add(new StateTransition(Cursor, item, 0, 0));
         }
         /// <summary>
         /// 添加范围匹配行解析器
@@ -286,22 +285,20 @@ namespace Jalvimex.LispEdit
             // Count is read before the Add below, so the new state equals the index of the style
             // added there. The first region gets 1, the second gets 2. Swapping the two lines
             // would shift every region by one.
-            StateTransition rm = new StateTransition(Cursor, rg.StartParser, 0, Cursor.StateMap.Count);
+            StateTransition startTransition = new StateTransition(Cursor, rg.StartParser, 0, Cursor.StateMap.Count);
 
             //增加一个种类
             Cursor.StateMap.Add(rg.StartParser.Style);
             // The start transition is listed before the stop transition and the inner items, so
             // Parse tries it first.
-            Items.Add(rm); //使用原状态
+            Items.Add(startTransition); //使用原状态
             // The stop always returns to state 0, so a region closes back to the default state,
             // not to an enclosing region.
-            StateTransition r = new StateTransition(Cursor, rg.StopParser, rm.toState, 0);
-            Items.Add(r); //RegionEnd使用开始状态
+            Items.Add(new StateTransition(Cursor, rg.StopParser, startTransition.toState, 0)); //RegionEnd使用开始状态
             foreach (ItemParser item in rg)
             {
                 // Inner items are tried only inside the region and keep its state.
-                StateTransition state = new StateTransition(Cursor, item, rm.toState, rm.toState);
-                Items.Add(state); //组件使用开始状态
+                Items.Add(new StateTransition(Cursor, item, startTransition.toState, startTransition.toState)); //组件使用开始状态
             }
         }
 
