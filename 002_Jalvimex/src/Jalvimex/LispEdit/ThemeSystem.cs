@@ -365,8 +365,7 @@ namespace Jalvimex.LispEdit
                 // fetched.
                 doc.XmlResolver = null;
                 doc.Load(file);
-                ThemeSystem theme = LoadXml(doc);
-                return theme;
+                return LoadXml(doc);
             }
             return Default;
         }
