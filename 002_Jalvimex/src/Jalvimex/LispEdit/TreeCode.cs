@@ -199,11 +199,11 @@ namespace Jalvimex.LispEdit {
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void CheckError(this Read read) {
-            Fun(read, read.Root, 0);
+            CheckArgCounts(read, read.Root, 0);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        static void Fun(object @this, Tree<LispNode> tree, int i) {
+        static void CheckArgCounts(Read read, Tree<LispNode> tree, int i) {
             // Walks children from index i, skipping leading children that are not forms to check,
             // such as the defun name and parameter list.
             for (; i < tree.Count; ++i) {
@@ -211,26 +211,26 @@ namespace Jalvimex.LispEdit {
                 var name = TreeCode.GetName(n);
                 switch (name) {
                     case "":
-                        Fun(@this, n, 0);
+                        CheckArgCounts(read, n, 0);
                         continue;
                     case "defun":
-                        Fun(@this, n, 3);
+                        CheckArgCounts(read, n, 3);
                         continue;
                     case "lambda":
-                        Fun(@this, n, 2);
+                        CheckArgCounts(read, n, 2);
                         continue;
                 }
-                Function f = ((Read)@this).GetFunction(name);
+                Function f = read.GetFunction(name);
                 if (f != null) {
                     // The argument count excludes the head. A MaxArgConut of -1 means no upper
                     // limit, e.g. min 1, max -1 accepts any call with at least one argument.
                     if (n.Count - 1 < f.MinArgConut || f.MaxArgConut > -1 && n.Count - 1 > f.MaxArgConut) {
-                        ((Read)@this).Errors.Add(new Read.Error(f.Name + " 参数个数不正确。" , n[0].Data));
+                        read.Errors.Add(new Read.Error(f.Name + " 参数个数不正确。" , n[0].Data));
                     }
                 }
                 // Arguments of every call are checked in turn, whether or not the function is
                 // known.
-                Fun(@this, n, 1);
+                CheckArgCounts(read, n, 1);
             }
         }
     }
