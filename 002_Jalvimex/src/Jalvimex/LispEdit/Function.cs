@@ -93,7 +93,6 @@ namespace Jalvimex.LispEdit
       }
       else
       {
-        long num;
         // The extension check ignores case, so ".LSP" also counts as a file on disk.
         if (target.ToLower().EndsWith(".lsp"))
         {
@@ -103,14 +102,14 @@ namespace Jalvimex.LispEdit
           }
           else
           {
-            return MainForm.Instance.OpenFile(target.ToString()).GoTo(place);
+            return MainForm.Instance.OpenFile(target).GoTo(place);
           }
         }
         else
         {
           // An all-digit target only ever matches open documents; if none has that key it returns
           // false without reaching the shell.
-          if (long.TryParse(target, out num))
+          if (long.TryParse(target, out _))
           {
             foreach (DocLisp doc in MainForm.Instance.DocumentManager)
             {
