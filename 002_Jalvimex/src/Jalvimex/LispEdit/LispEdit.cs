@@ -108,7 +108,7 @@ namespace Jalvimex.LispEdit
 			// Styles from iChar for len characters and advances iChar in the same call; the
 			// argument order matters because iChar is read before the += takes effect. Example:
 			// iChar 4, len 3 styles characters 4 to 7 and leaves iChar at 7.
-			fctb[iLine].SetStyle((byte)Style, 0, iChar, iChar += len);
+			fctb[iLine].SetStyle((byte)Style, StyleIndex.None, iChar, iChar += len);
 			// Only at line end is the line's EndState recorded and the cursor moved on. The return
 			// value is true only when a new line was entered.
 			if (iChar >= LineString.Length)
