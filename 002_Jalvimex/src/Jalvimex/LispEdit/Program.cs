@@ -46,8 +46,8 @@ namespace Jalvimex.LispEdit
                 {
                     // Any other process with this image name is taken to be the first instance;
                     // the current process is skipped by Id.
-                    Process[] current = Process.GetProcessesByName("LispEdit");
-                    foreach (Process process in current)
+                    Process[] processes = Process.GetProcessesByName("LispEdit");
+                    foreach (Process process in processes)
                     {
                         if (process.Id != Process.GetCurrentProcess().Id)
                         {
@@ -62,15 +62,15 @@ namespace Jalvimex.LispEdit
                             // arrives split unless the receiver re-joins it.
                             string text = string.Join(" ", args);
 
-                            COPYDATASTRUCT cOPYDATASTRUCT = default(COPYDATASTRUCT);
+                            COPYDATASTRUCT data = default(COPYDATASTRUCT);
                             // The value 100 tags the payload so the receiving window can tell this
                             // message from other WM_COPYDATA traffic.
-                            cOPYDATASTRUCT.dwData = (IntPtr)100;
-                            cOPYDATASTRUCT.lpData = text;
+                            data.dwData = (IntPtr)100;
+                            data.lpData = text;
                             // The byte count is that of the ANSI string that LPStr marshals, with
                             // its terminating zero.
-                            cOPYDATASTRUCT.cbData = System.Text.Encoding.Default.GetByteCount(text) + 1;
-                            SendMessage(process.MainWindowHandle, WM_COPYDATA, 0, ref cOPYDATASTRUCT);
+                            data.cbData = System.Text.Encoding.Default.GetByteCount(text) + 1;
+                            SendMessage(process.MainWindowHandle, WM_COPYDATA, 0, ref data);
                         }
                     }
                 }
