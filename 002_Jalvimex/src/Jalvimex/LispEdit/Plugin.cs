@@ -63,19 +63,19 @@ namespace Jalvimex.LispEdit
         {
             // When the plugin folder is missing this returns quietly without an error, so no
             // plugin loads.
-            string mePath = PathHelp.GetMePath(FileName.GetHeDesEnString(2752));
-            if (!Directory.Exists(mePath))
+            string pluginFolder = PathHelp.GetMePath(FileName.GetHeDesEnString(2752));
+            if (!Directory.Exists(pluginFolder))
             {
                 return;
             }
-            List<Plugin> plus = new List<Plugin>(); //插件集合
-            string[] files = Directory.GetFiles(mePath, FileName.GetHeDesEnString(2768));
+            List<Plugin> plugins = new List<Plugin>(); //插件集合
+            string[] files = Directory.GetFiles(pluginFolder, FileName.GetHeDesEnString(2768));
             //找出目录下的插件
-            foreach (string text in files)
+            foreach (string file in files)
             {
                 // Every file that matches the pattern is loaded as an assembly; a file that is not
                 // a valid assembly throws here and stops the loading of the files after it.
-                Assembly assembly = Assembly.LoadFile(text);
+                Assembly assembly = Assembly.LoadFile(file);
                 object[] customAttributes = assembly.GetCustomAttributes(typeof(PluginClassAttribute), false);//获取插件特性
                 // One assembly may carry several PluginClass attributes, so it can add more than
                 // one plugin.
@@ -84,20 +84,20 @@ namespace Jalvimex.LispEdit
                     // A type that does not derive from Plugin comes back as null from the cast and
                     // is skipped; the type needs a public parameterless constructor or
                     // CreateInstance throws.
-                    Plugin plus0 = Activator.CreateInstance(pluginClassAttribute.Type) as Plugin;//获取真正的插件对象
-                    if (plus0 != null)
+                    Plugin plugin = Activator.CreateInstance(pluginClassAttribute.Type) as Plugin;//获取真正的插件对象
+                    if (plugin != null)
                     {
-                        plus.Add(plus0);
+                        plugins.Add(plugin);
                     }
                 }
             }
 
-            if (plus.Count > 0)
+            if (plugins.Count > 0)
             {
                 //执行每个插件的start()
                 MainForm.Instance.Invoke(new Action(() =>
                 {
-                    foreach (Plugin plugin in plus)
+                    foreach (Plugin plugin in plugins)
                     {
                         // Each Start has its own try, so one failing plugin shows its message and
                         // the plugins after it still start.
