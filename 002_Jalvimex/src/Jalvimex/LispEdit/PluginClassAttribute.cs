@@ -9,11 +9,11 @@ namespace Jalvimex.LispEdit
     {
         private Type type;
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public PluginClassAttribute(Type name)
+        public PluginClassAttribute(Type type)
         {
             // Holds the type that is instantiated as a plugin. It should derive from Plugin, or
             // the loader skips it.
-            this.Type = name;
+            this.Type = type;
         }
         public Type Type
         {
