@@ -113,22 +113,22 @@ namespace Jalvimex.LispEdit
         /// <summary>
         /// 读取文件夹中的所有文件
         /// </summary>
-        internal static bool AddDirectoryFiles(string value)
+        internal static bool AddDirectoryFiles(string folder)
         {
             List<string> addFiles = new List<string>();
             // This counts files and visited subfolders together, against a limit of 200.
-            int start = 0;
-            if (value != null && Directory.Exists(value))
+            int count = 0;
+            if (folder != null && Directory.Exists(folder))
             {
-                GetDirFiles(value, ref start, 200, addFiles, "*" + AlString.FileExt, "*" + AlString.DllFileExt);
+                GetDirFiles(folder, ref count, 200, addFiles, "*" + AlString.FileExt, "*" + AlString.DllFileExt);
                 foreach (string item in addFiles)
                 {
                     Project.AddFile(item);
                 }
                 // Subfolders count too, so 100 subfolders with one file each reach 200 and fail.
-                if (start >= 200)
+                if (count >= 200)
                 {
-                    MainForm.ShowMessage(string.Format("文件夹{0}下\".lsp,.dll,.vlx,.mnl,.fas,.arx\"超过规定文件 ;请缩减[个人辅助文件夹]的内容、筛选后使用.", value));
+                    MainForm.ShowMessage(string.Format("文件夹{0}下\".lsp,.dll,.vlx,.mnl,.fas,.arx\"超过规定文件 ;请缩减[个人辅助文件夹]的内容、筛选后使用.", folder));
                     return false;
                 }
                 return true;
@@ -139,7 +139,7 @@ namespace Jalvimex.LispEdit
         /// <summary>
         /// 读取文件夹中的所有文件
         /// </summary>
-        public static void GetDirFiles(string path, ref int start, int max, List<string> addFiles, params string[] fileExt)
+        public static void GetDirFiles(string path, ref int count, int max, List<string> addFiles, params string[] fileExt)
         {
             // This is lazy, so each pattern's search runs while the loop reads. A file matching
             // two patterns is added twice.
@@ -147,20 +147,20 @@ namespace Jalvimex.LispEdit
             foreach (string file in retfiles)
             {
                 addFiles.Add(file);
-                start++;
+                count++;
                 // Returning here skips this folder's subfolders as well.
-                if (start >= max) return;
+                if (count >= max) return;
             }
             string[] directorys = Directory.GetDirectories(path);
             foreach (string dir in directorys)
             {
                 // Exceptions from GetFiles or GetDirectories, such as on an unreadable folder, are
                 // not caught here.
-                GetDirFiles(dir, ref start, max, addFiles, fileExt);
-                // Each subfolder adds one after its own files are counted, so start can end above
+                GetDirFiles(dir, ref count, max, addFiles, fileExt);
+                // Each subfolder adds one after its own files are counted, so count can end above
                 // max.
-                start++;
-                if (start >= max) break;
+                count++;
+                if (count >= max) break;
             }
         }
     }
