@@ -61,10 +61,10 @@ namespace Jalvimex.LispEdit
         {
             // The side file sits next to the document, named after its file name plus a fixed
             // suffix.
-            string text = document.FileName + StringResources.Strings.x18ZyIKtY(40);
+            string path = document.FileName + StringResources.Strings.x18ZyIKtY(40);
             // The old side file is removed before writing the new one.
-            System.IO.File.Delete(text);
-            return SerializeHelper.XmlSerialize<DocInfo>(this, text);
+            System.IO.File.Delete(path);
+            return SerializeHelper.XmlSerialize<DocInfo>(this, path);
         }
 
         public static void LoadInfo(DocLisp doc)
