@@ -26,27 +26,27 @@ namespace Jalvimex.LispEdit
         {
             add
             {
-                DocumentCollectionEventHandler documentCollectionEventHandler = documentCreatedHandler;
-                DocumentCollectionEventHandler documentCollectionEventHandler2;
+                DocumentCollectionEventHandler current = documentCreatedHandler;
+                DocumentCollectionEventHandler expected;
                 do
                 {
-                    documentCollectionEventHandler2 = documentCollectionEventHandler;
-                    DocumentCollectionEventHandler value2 = (DocumentCollectionEventHandler)System.Delegate.Combine(documentCollectionEventHandler2, value);
-                    documentCollectionEventHandler = System.Threading.Interlocked.CompareExchange(ref documentCreatedHandler, value2, documentCollectionEventHandler2);
+                    expected = current;
+                    DocumentCollectionEventHandler updated = (DocumentCollectionEventHandler)System.Delegate.Combine(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange(ref documentCreatedHandler, updated, expected);
                 }
-                while (documentCollectionEventHandler != documentCollectionEventHandler2);
+                while (current != expected);
             }
             remove
             {
-                DocumentCollectionEventHandler documentCollectionEventHandler = documentCreatedHandler;
-                DocumentCollectionEventHandler documentCollectionEventHandler2;
+                DocumentCollectionEventHandler current = documentCreatedHandler;
+                DocumentCollectionEventHandler expected;
                 do
                 {
-                    documentCollectionEventHandler2 = documentCollectionEventHandler;
-                    DocumentCollectionEventHandler value2 = (DocumentCollectionEventHandler)System.Delegate.Remove(documentCollectionEventHandler2, value);
-                    documentCollectionEventHandler = System.Threading.Interlocked.CompareExchange(ref documentCreatedHandler, value2, documentCollectionEventHandler2);
+                    expected = current;
+                    DocumentCollectionEventHandler updated = (DocumentCollectionEventHandler)System.Delegate.Remove(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange(ref documentCreatedHandler, updated, expected);
                 }
-                while (documentCollectionEventHandler != documentCollectionEventHandler2);
+                while (current != expected);
             }
         }
 
@@ -66,27 +66,27 @@ namespace Jalvimex.LispEdit
             // Same lock-free compare-and-swap pattern as for DocumentCreated.
             add
             {
-                DocumentCollectionEventHandler documentCollectionEventHandler = documentClosedHandler;
-                DocumentCollectionEventHandler documentCollectionEventHandler2;
+                DocumentCollectionEventHandler current = documentClosedHandler;
+                DocumentCollectionEventHandler expected;
                 do
                 {
-                    documentCollectionEventHandler2 = documentCollectionEventHandler;
-                    DocumentCollectionEventHandler value2 = (DocumentCollectionEventHandler)System.Delegate.Combine(documentCollectionEventHandler2, value);
-                    documentCollectionEventHandler = System.Threading.Interlocked.CompareExchange(ref documentClosedHandler, value2, documentCollectionEventHandler2);
+                    expected = current;
+                    DocumentCollectionEventHandler updated = (DocumentCollectionEventHandler)System.Delegate.Combine(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange(ref documentClosedHandler, updated, expected);
                 }
-                while (documentCollectionEventHandler != documentCollectionEventHandler2);
+                while (current != expected);
             }
             remove
             {
-                DocumentCollectionEventHandler documentCollectionEventHandler = documentClosedHandler;
-                DocumentCollectionEventHandler documentCollectionEventHandler2;
+                DocumentCollectionEventHandler current = documentClosedHandler;
+                DocumentCollectionEventHandler expected;
                 do
                 {
-                    documentCollectionEventHandler2 = documentCollectionEventHandler;
-                    DocumentCollectionEventHandler value2 = (DocumentCollectionEventHandler)System.Delegate.Remove(documentCollectionEventHandler2, value);
-                    documentCollectionEventHandler = System.Threading.Interlocked.CompareExchange(ref documentClosedHandler, value2, documentCollectionEventHandler2);
+                    expected = current;
+                    DocumentCollectionEventHandler updated = (DocumentCollectionEventHandler)System.Delegate.Remove(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange(ref documentClosedHandler, updated, expected);
                 }
-                while (documentCollectionEventHandler != documentCollectionEventHandler2);
+                while (current != expected);
             }
         }
 
@@ -100,27 +100,27 @@ namespace Jalvimex.LispEdit
             // Same lock-free compare-and-swap pattern as for DocumentCreated.
             add
             {
-                DocumentCollectionEventHandler documentCollectionEventHandler = activeDocumentChangedHandler;
-                DocumentCollectionEventHandler documentCollectionEventHandler2;
+                DocumentCollectionEventHandler current = activeDocumentChangedHandler;
+                DocumentCollectionEventHandler expected;
                 do
                 {
-                    documentCollectionEventHandler2 = documentCollectionEventHandler;
-                    DocumentCollectionEventHandler value2 = (DocumentCollectionEventHandler)System.Delegate.Combine(documentCollectionEventHandler2, value);
-                    documentCollectionEventHandler = System.Threading.Interlocked.CompareExchange(ref activeDocumentChangedHandler, value2, documentCollectionEventHandler2);
+                    expected = current;
+                    DocumentCollectionEventHandler updated = (DocumentCollectionEventHandler)System.Delegate.Combine(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange(ref activeDocumentChangedHandler, updated, expected);
                 }
-                while (documentCollectionEventHandler != documentCollectionEventHandler2);
+                while (current != expected);
             }
             remove
             {
-                DocumentCollectionEventHandler documentCollectionEventHandler = activeDocumentChangedHandler;
-                DocumentCollectionEventHandler documentCollectionEventHandler2;
+                DocumentCollectionEventHandler current = activeDocumentChangedHandler;
+                DocumentCollectionEventHandler expected;
                 do
                 {
-                    documentCollectionEventHandler2 = documentCollectionEventHandler;
-                    DocumentCollectionEventHandler value2 = (DocumentCollectionEventHandler)System.Delegate.Remove(documentCollectionEventHandler2, value);
-                    documentCollectionEventHandler = System.Threading.Interlocked.CompareExchange(ref activeDocumentChangedHandler, value2, documentCollectionEventHandler2);
+                    expected = current;
+                    DocumentCollectionEventHandler updated = (DocumentCollectionEventHandler)System.Delegate.Remove(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange(ref activeDocumentChangedHandler, updated, expected);
                 }
-                while (documentCollectionEventHandler != documentCollectionEventHandler2);
+                while (current != expected);
             }
         }
 
