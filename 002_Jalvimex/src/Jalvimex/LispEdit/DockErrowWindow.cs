@@ -32,10 +32,10 @@ namespace Jalvimex.LispEdit
             for (int i = this.listView1.Items.Count - 1; i >= 0; i--)
             {
                 ListViewItem item = this.listView1.Items[i];
-                string text = (string)item.Tag;
+                string key = (string)item.Tag;
                 // Rows are cleared if tagged with either the file name or the window handle, so
                 // errors recorded before a document was saved or named are also removed.
-                if (!(text == doc.FileName) && !(text == doc.Handle.ToString()))
+                if (!(key == doc.FileName) && !(key == doc.Handle.ToString()))
                 {
                     continue;
                 }
@@ -48,20 +48,20 @@ namespace Jalvimex.LispEdit
             }
             foreach (Read.Error err in errs)
             {
-                ListViewItem item2 = this.listView1.Items.Add(err.ErrorString);
+                ListViewItem newItem = this.listView1.Items.Add(err.ErrorString);
                 // Node positions are zero-based; the list shows them one-based, e.g. StartLine 0
                 // appears as line 1.
-                string text2 = (err.ErrorNode.StartLine + 1).ToString();
-                string text3 = (err.ErrorNode.StartChar + 1).ToString();
-                item2.SubItems.AddRange(new string[]
+                string line = (err.ErrorNode.StartLine + 1).ToString();
+                string column = (err.ErrorNode.StartChar + 1).ToString();
+                newItem.SubItems.AddRange(new string[]
                 {
-                    text2,
-                    text3
+                    line,
+                    column
                 });
-                item2.SubItems[0].Tag = err.ErrorNode;
+                newItem.SubItems[0].Tag = err.ErrorNode;
                 // Rows are tagged with doc.Key, which must match FileName or Handle text for the
                 // next call to remove them.
-                item2.Tag = doc.Key;
+                newItem.Tag = doc.Key;
             }
         }
 
@@ -75,8 +75,8 @@ namespace Jalvimex.LispEdit
             for (int i = this.listView1.Items.Count - 1; i >= 0; i--)
             {
                 ListViewItem item = this.listView1.Items[i];
-                string text = (string)item.Tag;
-                if (text == file)
+                string key = (string)item.Tag;
+                if (key == file)
                 {
                     this.listView1.Items.RemoveAt(i);
                 }
@@ -87,16 +87,16 @@ namespace Jalvimex.LispEdit
             }
             foreach (Read.Error err in read.Errors)
             {
-                ListViewItem item2 = this.listView1.Items.Add(err.ErrorString);
-                string text2 = (err.ErrorNode.StartLine + 1).ToString();
-                string text3 = (err.ErrorNode.StartChar + 1).ToString();
-                item2.SubItems.AddRange(new string[]
+                ListViewItem newItem = this.listView1.Items.Add(err.ErrorString);
+                string line = (err.ErrorNode.StartLine + 1).ToString();
+                string column = (err.ErrorNode.StartChar + 1).ToString();
+                newItem.SubItems.AddRange(new string[]
                 {
-                    text2,
-                    text3
+                    line,
+                    column
                 });
-                item2.SubItems[0].Tag = err.ErrorNode;
-                item2.Tag = file;
+                newItem.SubItems[0].Tag = err.ErrorNode;
+                newItem.Tag = file;
             }
         }
 
