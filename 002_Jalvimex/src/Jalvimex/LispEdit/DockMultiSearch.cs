@@ -16,7 +16,7 @@ namespace Jalvimex.LispEdit
         /// </summary>
         private System.Collections.Generic.Dictionary<int, FrmMultiSearch.LineMatch> matchesByLine = new System.Collections.Generic.Dictionary<int, FrmMultiSearch.LineMatch>();
 
-        private System.ComponentModel.IContainer icontainer_0;
+        private System.ComponentModel.IContainer components;
 
         internal SearchTextBox searchBox;
 
@@ -38,7 +38,7 @@ namespace Jalvimex.LispEdit
             // Lines without an entry, such as headers, are ignored.
             if (place.iLine >= 0 && matchesByLine.TryGetValue(place.iLine, out FrmMultiSearch.LineMatch match))
             {
-                bool flag = false;
+                bool selected = false;
                 // Opens the target file with the caret at the hit's start, then stretches the
                 // selection to its end on the same line.
                 if (Function.OpenTarget(match.owner.FilePath, new FastColoredTextBoxNS.Place(match.startIndex, match.lineIndex)))
@@ -46,16 +46,16 @@ namespace Jalvimex.LispEdit
                     try
                     {
                         LispTextBox activateEdit = Plugin.ActivateEdit;
-                        // Any failure here leaves the flag false, so the user gets a message
+                        // Any failure here leaves selected false, so the user gets a message
                         // rather than an exception.
                         activateEdit.Selection.End = (new FastColoredTextBoxNS.Place(match.endIndex, match.lineIndex));
-                        flag = true;
+                        selected = true;
                     }
                     catch
                     {
                     }
                 }
-                if (!flag)
+                if (!selected)
                 {
                     MainForm.ShowMessage(StringResources.Strings.x18ZyIKtY(54));
                 }
@@ -81,9 +81,9 @@ namespace Jalvimex.LispEdit
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing && (icontainer_0 != null))
+            if (disposing && (components != null))
             {
-                icontainer_0.Dispose();
+                components.Dispose();
             }
             // The container owns the context menu, so disposing it also disposes the menu.
             base.Dispose(disposing);
@@ -91,9 +91,9 @@ namespace Jalvimex.LispEdit
 
         private void InitializeComponent()
         {
-            this.icontainer_0 = new System.ComponentModel.Container();
+            this.components = new System.ComponentModel.Container();
             this.searchBox = new SearchTextBox();
-            this.contextMenuStrip1 = new System.Windows.Forms.ContextMenuStrip(this.icontainer_0);
+            this.contextMenuStrip1 = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.tsmi_全部折叠 = new System.Windows.Forms.ToolStripMenuItem();
             this.tsmi_全部展开 = new System.Windows.Forms.ToolStripMenuItem();
             ((System.ComponentModel.ISupportInitialize)(this.searchBox)).BeginInit();
