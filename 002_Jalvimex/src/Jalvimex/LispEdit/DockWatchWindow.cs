@@ -37,12 +37,12 @@ namespace Jalvimex.LispEdit
             using (ServiceAcad serviceAcad = new ServiceAcad())
             {
                 //启动监视窗口
-                long num = serviceAcad.l_Service.AddWatch(text);
+                long handle = serviceAcad.l_Service.AddWatch(text);
                 // Reparenting happens only when the handle changes, so repeated adds reuse the
                 // hosted window.
-                if (this.watchHandle.ToInt64() != num)
+                if (this.watchHandle.ToInt64() != handle)
                 {
-                    this.watchHandle = new IntPtr(num);
+                    this.watchHandle = new IntPtr(handle);
                     //设置父窗口
                     DockWatchWindow.SetParent(this.watchHandle, base.Handle);
                     // Show command 3 maximizes the child so it fills this pane.
