@@ -15,12 +15,11 @@ namespace Jalvimex.LispEdit
       string uriString = "net.pipe://localhost/CadBack/";
       Uri[] baseAddresses = new Uri[1]{ new Uri(uriString) };
       ServiceHost serviceHost = new ServiceHost(typeof (EditService), baseAddresses);
-      NetNamedPipeBinding namedPipeBinding = new NetNamedPipeBinding();
-      namedPipeBinding.ReaderQuotas.MaxStringContentLength = int.MaxValue;
-      NetNamedPipeBinding binding = namedPipeBinding;
+      NetNamedPipeBinding binding = new NetNamedPipeBinding();
+      binding.ReaderQuotas.MaxStringContentLength = int.MaxValue;
       // The host is stored before Open, so Close can still release it if Open throws.
       ClientEdit.host = serviceHost;
-      serviceHost.AddServiceEndpoint(typeof (IEditService), (Binding) binding, "CadEditService");
+      serviceHost.AddServiceEndpoint(typeof (IEditService), binding, "CadEditService");
       serviceHost.Open();
     }
 
@@ -30,7 +29,7 @@ namespace Jalvimex.LispEdit
       if (ClientEdit.host == null)
         return;
       ClientEdit.host.Close();
-      ClientEdit.host = (ServiceHost) null;
+      ClientEdit.host = null;
     }
   }
 }
