@@ -24,7 +24,7 @@ namespace Jalvimex.LispEdit
       namedPipeBinding.MaxBufferPoolSize = 3000000L;
       namedPipeBinding.MaxReceivedMessageSize = 3000000L;
       EndpointAddress endpointAddress = new EndpointAddress(remoteAddress);
-      this.channelFactory = new ChannelFactory<IAcadService>((Binding) namedPipeBinding, endpointAddress);
+      this.channelFactory = new ChannelFactory<IAcadService>(namedPipeBinding, endpointAddress);
       // A call with no reply within 5 seconds fails with a timeout instead of hanging.
       this.channelFactory.Endpoint.Binding.SendTimeout = new TimeSpan(0, 0, 5);
       this.l_Service = this.channelFactory.CreateChannel();
@@ -135,7 +135,7 @@ namespace Jalvimex.LispEdit
       public string code;
 
       [MethodImpl(MethodImplOptions.NoInlining)]
-      public void SendCodeToAcad(object obj)
+      public void SendCodeToAcad(object state)
       {
         try
         {
