@@ -16,34 +16,33 @@ namespace Jalvimex.LispEdit
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static SQLiteConnection OpenConnection()
         {
-            string path_;
-            path_ = Jalvimex.Net.PathHelp.GetMePath("cmd.data");
-            SQLiteConnection sQLiteConnection_;
+            string path;
+            path = Jalvimex.Net.PathHelp.GetMePath("cmd.data");
+            SQLiteConnection connection;
             // The connection is returned already open; the caller owns it and must dispose it.
-            sQLiteConnection_ = new SQLiteConnection(new SQLiteConnectionStringBuilder
+            connection = new SQLiteConnection(new SQLiteConnectionStringBuilder
             {
-                DataSource=path_
+                DataSource=path
             }.ToString());
-            sQLiteConnection_.Open();
-            return sQLiteConnection_;
+            connection.Open();
+            return connection;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetCmdHelp(string key)
         {
-            using (SQLiteConnection sQLiteConnection_ = OpenConnection())
+            using (SQLiteConnection connection = OpenConnection())
             {
-                using (SQLiteCommand sQLiteCommand_= sQLiteConnection_.CreateCommand())
+                using (SQLiteCommand command= connection.CreateCommand())
                 {
-                    sQLiteCommand_.CommandText = "SELECT help FROM cmds WHERE Name=@key";
-                    sQLiteCommand_.Parameters.Add(new SQLiteParameter("@key", key));
+                    command.CommandText = "SELECT help FROM cmds WHERE Name=@key";
+                    command.Parameters.Add(new SQLiteParameter("@key", key));
                     // Only the first matching row is read; null means no command has this exact
                     // name.
-                    using (SQLiteDataReader sQLiteDataReader_= sQLiteCommand_.ExecuteReader())
-                    if (sQLiteDataReader_ .HasRows)
+                    using (SQLiteDataReader reader= command.ExecuteReader())
+                    if (reader .HasRows)
                     {
-                        sQLiteDataReader_.Read();
-                        String str_ = sQLiteDataReader_["help"].ToString();
-                        return str_ ;
+                        reader.Read();
+                        return reader["help"].ToString();
                     }
                 }
             }
@@ -57,41 +56,41 @@ namespace Jalvimex.LispEdit
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static IEnumerable<AutocompleteItem> GetStringPopupList(string key, long type)
         {
-            List<AutocompleteItem> items_ = new List<AutocompleteItem>();
-            using (SQLiteConnection sQLiteConnection_ = OpenConnection())
+            List<AutocompleteItem> items = new List<AutocompleteItem>();
+            using (SQLiteConnection connection = OpenConnection())
             {
-                using (SQLiteCommand sQLiteCommand_ = sQLiteConnection_.CreateCommand())
+                using (SQLiteCommand command = connection.CreateCommand())
                 {
                     // The key may appear anywhere in the name, but the name must be longer than
                     // the key, so an exact match is never offered: key "arc" yields "arcs" but not
                     // "arc".
-                    sQLiteCommand_.CommandText = @"SELECT Name,tid FROM cmds WHERE Name LIKE @key AND @len<LENGTH(Name)";
-                    sQLiteCommand_.Parameters.Add(new SQLiteParameter("@key", "%" + key + "%"));
-                    sQLiteCommand_.Parameters.Add(new SQLiteParameter("@len", key.Length));
+                    command.CommandText = @"SELECT Name,tid FROM cmds WHERE Name LIKE @key AND @len<LENGTH(Name)";
+                    command.Parameters.Add(new SQLiteParameter("@key", "%" + key + "%"));
+                    command.Parameters.Add(new SQLiteParameter("@len", key.Length));
                     if (type >= 0)
                     {
-                        sQLiteCommand_.CommandText += " AND type=@type";
-                        sQLiteCommand_.Parameters.Add(new SQLiteParameter("@type", type));
+                        command.CommandText += " AND type=@type";
+                        command.Parameters.Add(new SQLiteParameter("@type", type));
                     }
                     // All rows are copied into the list before the connection closes, so the
                     // deferred sort below never touches the database.
-                    using (SQLiteDataReader sQLiteDataReader_ = sQLiteCommand_.ExecuteReader())
-                    while (sQLiteDataReader_.Read())
+                    using (SQLiteDataReader reader = command.ExecuteReader())
+                    while (reader.Read())
                     {
-                        CmdItem cmdItem_ = new CmdItem((string)sQLiteDataReader_["Name"]);
+                        CmdItem item = new CmdItem((string)reader["Name"]);
                         // The cast requires tid to be a non-null integer. Rows with tid 0 get icon
                         // 4, all others get icon 3.
-                        if ((long)sQLiteDataReader_["tid"] == 0)
-                            cmdItem_.ImageIndex = 4;
-                        else cmdItem_.ImageIndex = 3;
-                        items_.Add(cmdItem_);
+                        if ((long)reader["tid"] == 0)
+                            item.ImageIndex = 4;
+                        else item.ImageIndex = 3;
+                        items.Add(item);
                     }
                 }
             }
             key = key.ToLower();
             // Case-insensitive order: names starting with the key come first, then shorter names.
             // For key "ar", "arc" and "array" come before "car".
-            return items_.OrderByDescending(a => a.Text.ToLower().StartsWith(key)).ThenBy(a => a.Text.Length);
+            return items.OrderByDescending(a => a.Text.ToLower().StartsWith(key)).ThenBy(a => a.Text.Length);
         }
     }
 
