@@ -8,17 +8,17 @@ namespace Jalvimex.LispEdit
     public class LispTextBox : FastColoredTextBox
     {
 
-        private DocLisp docLisp_0;
+        private DocLisp doc;
 
         public DocLisp Doc
         {
             get
             {
-                return this.docLisp_0;
+                return this.doc;
             }
             internal set
             {
-                this.docLisp_0 = value;
+                this.doc = value;
             }
         }
 
@@ -29,17 +29,14 @@ namespace Jalvimex.LispEdit
             // Returns a fragment only when the mouse lies within two character widths and two
             // heights of the nearest text position, so a point past the end of a line or below the
             // text gives null.
-            bool flag = Math.Abs(point.X - lastMouseCoord.X) <= this.CharWidth * 2 && Math.Abs(point.Y - lastMouseCoord.Y) <= this.CharHeight * 2;
             Range result;
-            if (flag)
+            if (Math.Abs(point.X - lastMouseCoord.X) <= this.CharWidth * 2 && Math.Abs(point.Y - lastMouseCoord.Y) <= this.CharHeight * 2)
             {
 
                 Range range = new Range(this, place, place);
                 // Widens the empty range at the mouse position to the surrounding run of
                 // characters matching WordPattern.
-                Range fragment = range.GetFragment(WordPattern);
-
-                result = fragment;
+                result = range.GetFragment(WordPattern);
             }
             else
             {
@@ -54,8 +51,7 @@ namespace Jalvimex.LispEdit
         /// </summary>
         public override void DoAutoIndentIfNeed()
         {
-            bool flag = this[base.Selection.Start.iLine].Text.Trim() == ")";
-            if (flag)
+            if (this[base.Selection.Start.iLine].Text.Trim() == ")")
             {
                 bool columnSelectionMode = base.Selection.ColumnSelectionMode;
                 // In column selection mode the closing-bracket case does nothing and does not fall
@@ -91,9 +87,8 @@ namespace Jalvimex.LispEdit
         public override int CalcAutoIndent(int iLine)
         {
             // A line index outside 0..LinesCount-1 gets indentation 0 and is not parsed.
-            bool flag = iLine < 0 || iLine >= base.LinesCount;
             int result;
-            if (flag)
+            if (iLine < 0 || iLine >= base.LinesCount)
             {
                 result = 0;
             }
@@ -116,23 +111,20 @@ namespace Jalvimex.LispEdit
         {
             // A line that follows an open multi-line comment is left with whatever indentation the
             // arguments already carry.
-            bool flag = e.iLine > 0 && base[e.iLine - 1].EndState == EndState.MultiComment;
-            if (!flag)
+            if (!(e.iLine > 0 && base[e.iLine - 1].EndState == EndState.MultiComment))
             {
                 this.Doc.Parser.Parse(e.iLine, e.iLine);
                 Place place = this.Doc.FindLeftBracket(new Place(0, e.iLine));
                 // An iChar of -1 means no enclosing bracket was found, so the line goes to column
                 // 0.
-                bool flag2 = place.iChar == -1;
-                if (flag2)
+                if (place.iChar == -1)
                 {
                     e.AbsoluteIndentation = 0;
                     e.Shift = 0;
                 }
                 else
                 {
-                    bool flag3 = place.iLine < 0;
-                    if (flag3)
+                    if (place.iLine < 0)
                     {
                         e.AbsoluteIndentation = 0;
                     }
@@ -144,8 +136,7 @@ namespace Jalvimex.LispEdit
                     }
                     // A line that begins with ")" aligns with its opening bracket. Other lines go
                     // one TabLength further in.
-                    bool flag4 = e.LineText.Trim().StartsWith(")");
-                    if (flag4)
+                    if (e.LineText.Trim().StartsWith(")"))
                     {
                         e.Shift = 0;
                     }
@@ -172,30 +163,27 @@ namespace Jalvimex.LispEdit
             range.Normalize();
             Place start = range.Start;
             fastColoredTextBox.InsertText(text);
-            Place start2 = fastColoredTextBox.Selection.Start;
+            Place insertEnd = fastColoredTextBox.Selection.Start;
             // The first line is not re-indented, because it keeps the text that was already before
             // the insertion point.
-            for (int line = start.iLine + 1; line <= start2.iLine; line++)
+            for (int line = start.iLine + 1; line <= insertEnd.iLine; line++)
             {
-                bool flag = line == start2.iLine;
-                if (flag)
+                if (line == insertEnd.iLine)
                 {
                     // On the last line the caret is put back at the insertion end, so indenting
                     // that line moves the caret with the text.
-                    fastColoredTextBox.Selection.Start = start2;
+                    fastColoredTextBox.Selection.Start = insertEnd;
                 }
-                fastColoredTextBox.DoAutoIndent(line, 2147483647);
+                fastColoredTextBox.DoAutoIndent(line, int.MaxValue);
             }
-            bool flag2 = text.Contains('^');
-            if (flag2)
+            if (text.Contains('^'))
             {
                 fastColoredTextBox.Selection.Start = start;
                 // Scans forward from the start of the insertion to just past the first '^'. It
                 // stops at the end of the text if none is reached.
                 while (fastColoredTextBox.Selection.CharBeforeStart != '^')
                 {
-                    bool flag3 = !fastColoredTextBox.Selection.GoRightThroughFolded();
-                    if (flag3)
+                    if (!fastColoredTextBox.Selection.GoRightThroughFolded())
                     {
                         break;
                     }
