@@ -104,14 +104,14 @@ namespace Jalvimex.LispEdit
             e.Tb.BeginUpdate();
             e.Tb.Selection.BeginUpdate();
             Place start = popupMenu.Fragment.Start;
-            Place start2 = e.Tb.Selection.Start;
+            Place insertEnd = e.Tb.Selection.Start;
             if (e.Tb.AutoIndent)
             {
                 // The lines after the first one in the inserted text are re-indented one by one.
-                for (int i = start.iLine + 1; i <= start2.iLine; i++)
+                for (int i = start.iLine + 1; i <= insertEnd.iLine; i++)
                 {
                     e.Tb.Selection.Start = new Place(0, i);
-                    e.Tb.DoAutoIndent(i, 2147483647);
+                    e.Tb.DoAutoIndent(i, int.MaxValue);
                 }
             }
             e.Tb.Selection.Start = start;
