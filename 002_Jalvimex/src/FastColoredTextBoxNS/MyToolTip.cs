@@ -169,16 +169,16 @@ namespace FastColoredTextBoxNS
 			this.hoverRect = rect;
 			this.targetControl = ctr;
 			Point point = new Point(rect.Left, rect.Bottom);
-			Point point2 = ctr.PointToScreen(point);
+			Point screenPoint = ctr.PointToScreen(point);
 			Screen primaryScreen = Screen.PrimaryScreen;
 			int height = primaryScreen.WorkingArea.Height;
-			int num = this.label.PreferredHeight + 6;
+			int popupHeight = this.label.PreferredHeight + 6;
 			// Placed above when asked, or when the popup would pass the primary screen's
 			// working-area height. Example: PreferredHeight 20 gives 26; at screen Y 1050 with
 			// height 1060, 1076 > 1060, so Y becomes rect.Top - 26.
-			if (!bottom || point2.Y + num > height)
+			if (!bottom || screenPoint.Y + popupHeight > height)
 			{
-				point.Y = rect.Top - num;
+				point.Y = rect.Top - popupHeight;
 			}
 			base.Show(ctr, point);
 			// A zero-width rect, as ShowInTop passes, starts no timer, so the popup stays until
