@@ -640,12 +640,12 @@ namespace Jalvimex.LispEdit
                 // Moves one character past the "(" so the fragment is the word in head position,
                 // which is the called function's name.
                 leftBracket.Offset(1, 0);
-                Range range2 = new Range(fctb, leftBracket, leftBracket);
-                Range fragment = range2.GetFragment(fctb.WordPattern);
+                Range afterBracket = new Range(fctb, leftBracket, leftBracket);
+                Range fragment = afterBracket.GetFragment(fctb.WordPattern);
                 if (fragment.IsEmpty)
                     ShowSnippets(range.Text);
                 string text = fragment.Text;
-                bool flag = false;
+                bool quotedWord = false;
                 if (!range.IsEmpty)
                 {
                     Range prev = range.Clone();
@@ -658,7 +658,7 @@ namespace Jalvimex.LispEdit
                         if (fctb[prev.Start].c == '\'' && this.HasMarkId(text))
                         {
                             text = range.Text;
-                            flag = true;
+                            quotedWord = true;
                         }
                     }
                     catch (Exception)
@@ -668,34 +668,34 @@ namespace Jalvimex.LispEdit
                 // When the caret word is not the head word, it is an argument: variables and
                 // snippets are offered, and the head function's signature is shown as a tooltip.
                 // When the caret word is the head word, function names are offered.
-                if (!flag && fragment.Start != range.Start)
+                if (!quotedWord && fragment.Start != range.Start)
                 {
                     if (!range.IsEmpty && LastRead != null)
                     {
-                        IEnumerable<AutocompleteItem> list3 = null;
+                        IEnumerable<AutocompleteItem> items = null;
                         // In a SQL_CMD-styled region, the word after "at"/"as" or "bk"/"bt" gets
                         // string completions. The 0 or 1 argument selects which list is used.
                         if (fctb[range.Start].textStyle == TextStyleIndex.SQL_CMD)
                         {
-                            Range range3 = new Range(fctb, range.End, range.End);
-                            Range fragment2 = range3.GetFragment("[A-Za-z_][A-Za-z0-9_]*");
-                            string text2 = text.ToLower();
-                            if (text2 == "at" || text2 == "as")
-                                list3 = Sql.GetStringPopupList(fragment2.Text, 0L);
-                            else if (text2 == "bk" || text2 == "bt")
-                                list3 = Sql.GetStringPopupList(fragment2.Text, 1L);
+                            Range wordEnd = new Range(fctb, range.End, range.End);
+                            Range endWord = wordEnd.GetFragment("[A-Za-z_][A-Za-z0-9_]*");
+                            string lowerText = text.ToLower();
+                            if (lowerText == "at" || lowerText == "as")
+                                items = Sql.GetStringPopupList(endWord.Text, 0L);
+                            else if (lowerText == "bk" || lowerText == "bt")
+                                items = Sql.GetStringPopupList(endWord.Text, 1L);
                         }
                         else
                         {
-                            list3 = LastRead.GetVarPopupList(range);
+                            items = LastRead.GetVarPopupList(range);
                             var snippets = SnippetAutocompleteItem.GetSnippet(range.Text);
                             if (snippets.Count() > 0)
-                                list3 = list3.Union(snippets);
+                                items = items.Union(snippets);
                         }
-                        if (list3 != null
-                            && list3.Count() > 0)
+                        if (items != null
+                            && items.Count() > 0)
                         {
-                            this.autocompleteMenu.Items.SetAutocompleteItems(list3);
+                            this.autocompleteMenu.Items.SetAutocompleteItems(items);
                             this.autocompleteMenu.Show(true);
                         }
                         else
@@ -716,10 +716,10 @@ namespace Jalvimex.LispEdit
                 {
                     if (!fragment.IsEmpty)
                     {
-                        IEnumerable<AutocompleteItem> list4 = LastRead.GetFunPopupList(text);
-                        if (list4.Count() != 0)
+                        IEnumerable<AutocompleteItem> funItems = LastRead.GetFunPopupList(text);
+                        if (funItems.Count() != 0)
                         {
-                            this.autocompleteMenu.Items.SetAutocompleteItems(list4);
+                            this.autocompleteMenu.Items.SetAutocompleteItems(funItems);
                             this.autocompleteMenu.Show(true);
                         }
                     }
