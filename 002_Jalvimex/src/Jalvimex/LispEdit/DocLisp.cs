@@ -300,12 +300,12 @@ namespace Jalvimex.LispEdit
                 // The prefix has been removed, so the end has moved left. On one line it moved by
                 // 4 (2 for the prefix, 2 for the suffix). On several lines only the 2 suffix
                 // characters were on the end line.
-                Place start = range.End;
+                Place end = range.End;
                 if (range.Start.iLine == range.End.iLine)
-                    start.Offset(-4, 0);
+                    end.Offset(-4, 0);
                 else
-                    start.Offset(-2, 0);
-                range.End = start;
+                    end.Offset(-2, 0);
+                range.End = end;
                 fctb.Selection = range;
             }
             else
@@ -320,12 +320,12 @@ namespace Jalvimex.LispEdit
 
                 // The new selection includes both markers. On one line the end moves right by 4,
                 // otherwise by 2.
-                Place start = range.End;
+                Place end = range.End;
                 if (range.Start.iLine == range.End.iLine)
-                    start.Offset(4, 0);
+                    end.Offset(4, 0);
                 else
-                    start.Offset(2, 0);
-                range.End = start;
+                    end.Offset(2, 0);
+                range.End = end;
                 fctb.Selection = range;
             }
 
@@ -1004,9 +1004,9 @@ namespace Jalvimex.LispEdit
             // loop stops when GoLeft no longer moves (start of the document).
             while (fctb[range.Start.iLine].Count == range.Start.iChar)
             {
-                Place value = range.Start;
+                Place before = range.Start;
                 range.GoLeft();
-                if (range.Start == value)
+                if (range.Start == before)
                     break;
             }
             if (fctb[range.Start.iLine].Count != 0)
@@ -1149,10 +1149,10 @@ namespace Jalvimex.LispEdit
                 }
                 else
                 {
-                    Place prev;
-                    Range rs = GetBracketRange(range.Start, out prev);
+                    Place leftBracket;
+                    Range rs = GetBracketRange(range.Start, out leftBracket);
                     // The wrapper is the form around "(_b t)".
-                    Range outer = rs == null ? null : GetBracketRange(prev, out prev);
+                    Range outer = rs == null ? null : GetBracketRange(leftBracket, out leftBracket);
                     if (outer != null)
                     {
                         fctb.BeginUpdate();
@@ -1166,7 +1166,7 @@ namespace Jalvimex.LispEdit
                         tmp.End = end = outer.End;
                         tmp.Start = end;
                         this.fctb.ProcessKey(Keys.Back);
-                        this.fctb.Selection = new Range(fctb, prev, rs.End);
+                        this.fctb.Selection = new Range(fctb, leftBracket, rs.End);
                         this.fctb.ClearSelected();
                         this.fctb.EndAutoUndo();
                         this.fctb.Selection.EndUpdate();
@@ -1176,21 +1176,21 @@ namespace Jalvimex.LispEdit
             }
             else
             {
-                Range unity = range.Clone();
-                unity.Normalize();
+                Range normalized = range.Clone();
+                normalized.Normalize();
                 this.fctb.BeginUpdate();
                 this.fctb.Selection.BeginUpdate();
                 this.fctb.BeginAutoUndo();
 
                 // ")" is inserted at the end first, so inserting at the start does not shift the
                 // end position. An empty selection gets "((_b)" without " t".
-                this.fctb.Selection.Start = unity.End;
+                this.fctb.Selection.Start = normalized.End;
                 this.fctb.InsertText(")");
-                this.fctb.Selection.Start = unity.Start;
+                this.fctb.Selection.Start = normalized.Start;
                 // Example: selecting "x" gives "((_b t)x)".
-                string insertText = String.Format("(({0}{1})", "_b", unity.IsEmpty ? "" : " t");
+                string insertText = String.Format("(({0}{1})", "_b", normalized.IsEmpty ? "" : " t");
                 this.fctb.InsertText(insertText);
-                this.fctb.Selection.Start = unity.Start;
+                this.fctb.Selection.Start = normalized.Start;
 
                 this.fctb.EndAutoUndo();
                 this.fctb.Selection.EndUpdate();
@@ -1249,10 +1249,10 @@ namespace Jalvimex.LispEdit
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void contextMenuStrip1_Opening(object sender, CancelEventArgs e)
         {
-            bool flag = fctb.Selection.IsEmpty;
-            ToolStripMenuItemCut.Enabled = !flag;
-            ToolStripMenuItemCopy.Enabled = !flag;
-            ToolStripMenuItemDelete.Enabled = !flag;
+            bool noSelection = fctb.Selection.IsEmpty;
+            ToolStripMenuItemCut.Enabled = !noSelection;
+            ToolStripMenuItemCopy.Enabled = !noSelection;
+            ToolStripMenuItemDelete.Enabled = !noSelection;
             // Dynamic items are always inserted at index 0, above toolStripSeparator2. Disposing
             // items from the top until the separator is reached removes the ones left from the
             // previous opening.
@@ -1277,8 +1277,8 @@ namespace Jalvimex.LispEdit
                             {
                                 Range ra = (s as ToolStripMenuItem).Tag as Range;
                                 string tarWord = Regex.Escape(ra.Text);
-                                string test = Regex.Replace(fctb.WordPattern, @"[\[\]*]", "");
-                                tarWord = @"(^|[^" + test + @"])(" + tarWord + @")(?=$|[^" + test + @"])";
+                                string wordPattern = Regex.Replace(fctb.WordPattern, @"[\[\]*]", "");
+                                tarWord = @"(^|[^" + wordPattern + @"])(" + tarWord + @")(?=$|[^" + wordPattern + @"])";
                                 Regex regex = new Regex(tarWord, RegexOptions.IgnoreCase);
                                 FrmMultiSearch.MultiSearch(ra.Text, regex, true, Project.Files);
                             };
@@ -1494,12 +1494,12 @@ namespace Jalvimex.LispEdit
             函数列表ToolStripMenuItem.DropDownItems.Clear();
             if (LastRead == null)
                 return;
-            var list = LastRead.DocPrivateUsers;
+            var privateUsers = LastRead.DocPrivateUsers;
             // Every private entry with this style is listed, wherever it stands.
-            IEnumerable<Function> safeValue = list.Values.Where(_IsConst34Style);
+            IEnumerable<Function> privateFunctions = privateUsers.Values.Where(_IsConst34Style);
             int count = 0;
             bool more = false;
-            foreach (var func in LastRead.DocPublicUsers.Values.Union(safeValue))
+            foreach (var func in LastRead.DocPublicUsers.Values.Union(privateFunctions))
             {
                 if (func.style != TextStyleIndex.Default)
                 {
