@@ -866,12 +866,10 @@ namespace Jalvimex.LispEdit
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static Tree<LispNode> FindBlock(Place place, Tree<LispNode> node)
         {
-            Tree<LispNode> target = node;
-            Place value = place;
             // A non-negative index means a child spans the place, so the search goes one level
             // deeper. A negative index means no child spans it, and the current node is the
             // innermost block.
-            var index = Jalvimex.Net.Other.BinSearch(target, value, _IComparable);
+            var index = Jalvimex.Net.Other.BinSearch(node, place, _IComparable);
             if (index >= 0)
                 return FindBlock(place, node[index]);
             return node;
@@ -978,16 +976,11 @@ namespace Jalvimex.LispEdit
                     // bracket. Any exception, including a null range, leaves the selection
                     // unchanged.
                     fctbrange.GoRightThroughFolded();
-                    Place p = new Place();
-                    Range rs = GetBracketRange(fctbrange.Start, out p);
-
-                    fctb.Selection = rs;
+                    fctb.Selection = GetBracketRange(fctbrange.Start, out _);
                 }
                 else if (chr.c == ')')
                 {
-                    Place p = new Place();
-                    Range rs = GetBracketRange(place, out p);
-                    fctb.Selection = rs;
+                    fctb.Selection = GetBracketRange(place, out _);
                 }
 
             }
@@ -1097,12 +1090,10 @@ namespace Jalvimex.LispEdit
                         // highlighted pair. Otherwise the enclosing form is located again.
                         if (fctb.LeftBracketPosition != null && fctb.RightBracketPosition != null)
                         {
-                            Range range = new Range(fctb, fctb.LeftBracketPosition.Start, fctb.RightBracketPosition.End);
-                            fctb.Selection = range;
+                            fctb.Selection = new Range(fctb, fctb.LeftBracketPosition.Start, fctb.RightBracketPosition.End);
                             break;
                         }
-                        Place place;
-                        Range rs = GetBracketRange(fctb.Selection.Start, out place);
+                        Range rs = GetBracketRange(fctb.Selection.Start, out _);
                         if (rs != null)
                             fctb.Selection = rs;
                         break;
@@ -1548,7 +1539,7 @@ namespace Jalvimex.LispEdit
             stFsHandle = this.Handle.ToString();
             // Starts with an empty Read, so LastRead is not null before the first background parse
             // finishes.
-            LastRead = new Read(Key, (IEnumerable<string>)null);
+            LastRead = new Read(Key, null);
 
             fctb.WordPattern = @"[<>]*[&~$@%A-Za-z_][_0-9A-Za-z]*[<>]*";
 
