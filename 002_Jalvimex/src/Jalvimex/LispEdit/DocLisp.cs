@@ -1543,13 +1543,11 @@ namespace Jalvimex.LispEdit
 
             fctb.WordPattern = @"[<>]*[&~$@%A-Za-z_][_0-9A-Za-z]*[<>]*";
 
-            // These key combinations are bit unions of Keys values. Their exact key codes are
-            // taken as they stand.
-            fctb.HotkeysMapping[Keys.LButton | Keys.Back | Keys.ShiftKey | Keys.Space | Keys.Control] = FCTBAction.CustomAction1;
+            fctb.HotkeysMapping[Keys.D9 | Keys.Control] = FCTBAction.CustomAction1;
 
             fctb.HotkeysMapping[Keys.B | Keys.Control] = FCTBAction.CustomAction2;
 
-            fctb.HotkeysMapping[Keys.LButton | Keys.MButton | Keys.Back | Keys.Control] = FCTBAction.CustomAction4;
+            fctb.HotkeysMapping[Keys.Enter | Keys.Control] = FCTBAction.CustomAction4;
 
             Parser = new LispParser(this);
             Parser.KeyCheckClass = LastRead;
