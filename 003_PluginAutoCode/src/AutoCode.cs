@@ -38,7 +38,7 @@ namespace Plugin_AutoCode
                     {
                         // Matches only a function whose definition starts on the line directly
                         // below the cursor.
-                        if (func.Location.iLine - 1 == FCTB.Selection.Start.iLine && func.style == TextStyleIndex.Func)//是否是双分号说明的函数
+                        if (func.Location.iLine - 1 == FCTB.Selection.Start.iLine && func.style == TextStyleIndex.WORD2)//是否是双分号说明的函数
                         {
                             e.Handled = true;
                             string conment = ";;说明:";

@@ -22,13 +22,13 @@ namespace LispEdit.Tests
         }
 
         [Fact]
-        public void BracketsAreSpecialChars()
+        public void BracketsGetTheBracketStyle()
         {
             fx.Ui(() =>
             {
                 DocLisp doc = fx.OpenRead("(princ)");
-                Assert.Equal(TextStyleIndex.SpecialChar, At(doc, 0, 0));
-                Assert.Equal(TextStyleIndex.SpecialChar, At(doc, 0, 6));
+                Assert.Equal(TextStyleIndex.BRACKET1, At(doc, 0, 0));
+                Assert.Equal(TextStyleIndex.BRACKET1, At(doc, 0, 6));
             });
         }
 
@@ -38,8 +38,8 @@ namespace LispEdit.Tests
             fx.Ui(() =>
             {
                 DocLisp doc = fx.OpenRead("(princ \"a(b\")");
-                Assert.Equal(TextStyleIndex.SQL_CMD, At(doc, 0, 9));
-                Assert.Equal(TextStyleIndex.SpecialChar, At(doc, 0, 12));
+                Assert.Equal(TextStyleIndex.STRING1, At(doc, 0, 9));
+                Assert.Equal(TextStyleIndex.BRACKET1, At(doc, 0, 12));
             });
         }
 
@@ -49,9 +49,9 @@ namespace LispEdit.Tests
             fx.Ui(() =>
             {
                 DocLisp doc = fx.OpenRead("(princ \"a\\\"b\")");
-                Assert.Equal(TextStyleIndex.SQL_CMD, At(doc, 0, 10));
-                Assert.Equal(TextStyleIndex.SQL_CMD, At(doc, 0, 12));
-                Assert.Equal(TextStyleIndex.SpecialChar, At(doc, 0, 13));
+                Assert.Equal(TextStyleIndex.STRING1, At(doc, 0, 10));
+                Assert.Equal(TextStyleIndex.STRING1, At(doc, 0, 12));
+                Assert.Equal(TextStyleIndex.BRACKET1, At(doc, 0, 13));
             });
         }
 
@@ -61,9 +61,9 @@ namespace LispEdit.Tests
             fx.Ui(() =>
             {
                 DocLisp doc = fx.OpenRead("(a) ; (b\n(c)");
-                Assert.Equal(TextStyleIndex.Defun, At(doc, 0, 6));
+                Assert.Equal(TextStyleIndex.COMMENT1, At(doc, 0, 6));
                 Assert.Equal(0, doc.Editor[0].FoldingMarker);
-                Assert.Equal(TextStyleIndex.SpecialChar, At(doc, 1, 0));
+                Assert.Equal(TextStyleIndex.BRACKET1, At(doc, 1, 0));
             });
         }
 
@@ -74,10 +74,10 @@ namespace LispEdit.Tests
             {
                 DocLisp doc = fx.OpenRead("(a) ;| (b\nc) |; (d)");
                 Assert.Equal(EndState.MultiComment, doc.Editor[0].EndState);
-                Assert.Equal(TextStyleIndex.Defun, At(doc, 0, 7));
-                Assert.Equal(TextStyleIndex.Defun, At(doc, 1, 1));
+                Assert.Equal(TextStyleIndex.COMMENT1, At(doc, 0, 7));
+                Assert.Equal(TextStyleIndex.COMMENT1, At(doc, 1, 1));
                 Assert.Equal(0, doc.Editor[1].FoldingMarker);
-                Assert.Equal(TextStyleIndex.SpecialChar, At(doc, 1, 6));
+                Assert.Equal(TextStyleIndex.BRACKET1, At(doc, 1, 6));
             });
         }
 

@@ -90,7 +90,7 @@ namespace LispEdit.Tests
             read.ReadToEnd();
             Assert.Empty(read.Errors);
             Function f = read.DocPublicUsers["f"];
-            Assert.Equal(TextStyleIndex.Func, f.style);
+            Assert.Equal(TextStyleIndex.WORD2, f.style);
             Assert.Equal(2, f.MinArgConut);
             Assert.Equal(2, f.MaxArgConut);
             Function g = read.DocPublicUsers["g"];

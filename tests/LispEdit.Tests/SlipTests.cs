@@ -241,7 +241,7 @@ namespace LispEdit.Tests
                 Assert.EndsWith("：slipfind", pane.Text);
                 Assert.Equal(new[] { "一共找到结果：1 次，源文件结果：1 处。", "在源文件：" + file + "中，找到1处。", "  行：2 (setq a (slipfind))" }, lines.Take(3));
                 Line hit = pane.Controls.OfType<FastColoredTextBox>().Single()[2];
-                Assert.Equal("slipfind", Marked(hit, ch => ch.textStyle == TextStyleIndex.const_23));
+                Assert.Equal("slipfind", Marked(hit, ch => ch.textStyle == TextStyleIndex.HIGHLIGHT1));
                 pane.Close();
             });
         }

@@ -35,7 +35,7 @@ namespace Jalvimex.LispEdit
         /// <summary>
         /// Predicate used in the function list: the private entries with this style are taken.
         /// </summary>
-        static Func<Function, bool> _IsConst34Style = x => x.style == TextStyleIndex.const_34;
+        static Func<Function, bool> _IsUserFunStyle = x => x.style == TextStyleIndex.USERFUN;
         #endregion
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -239,23 +239,16 @@ namespace Jalvimex.LispEdit
             if (list.Count > 0)
                 fctb.RemoveLines(list);
         }
-        /// <summary>
-        /// The line end state inside an open string (state 1 of LispParser's regions).
-        /// </summary>
-        private static class File
-        {
-            public const int NewLine = 1;
-        }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void CleanEndBlank()
         {
             StringBuilder builder = new StringBuilder();
             for (int l = 0; l < fctb.LinesCount; ++l)
             {
-                // Lines whose end state is File.NewLine are copied unchanged. The others lose
-                // trailing tabs, ASCII spaces and full-width spaces. Replacing the whole text also
-                // rebuilds the document through the Text setter.
-                if (fctb[l].EndState != File.NewLine)
+                // Lines whose end state is EndState.MultiString are copied unchanged. The others
+                // lose trailing tabs, ASCII spaces and full-width spaces. Replacing the whole text
+                // also rebuilds the document through the Text setter.
+                if (fctb[l].EndState != EndState.MultiString)
                 {
                     builder.AppendLine(fctb[l].Text.TrimEnd('\t', ' ', '　'));
                 }
@@ -673,9 +666,9 @@ namespace Jalvimex.LispEdit
                     if (!range.IsEmpty && LastRead != null)
                     {
                         IEnumerable<AutocompleteItem> items = null;
-                        // In a SQL_CMD-styled region, the word after "at"/"as" or "bk"/"bt" gets
+                        // In a string (STRING1), the word after "at"/"as" or "bk"/"bt" gets
                         // string completions. The 0 or 1 argument selects which list is used.
-                        if (fctb[range.Start].textStyle == TextStyleIndex.SQL_CMD)
+                        if (fctb[range.Start].textStyle == TextStyleIndex.STRING1)
                         {
                             Range wordEnd = new Range(fctb, range.End, range.End);
                             Range endWord = wordEnd.GetFragment("[A-Za-z_][A-Za-z0-9_]*");
@@ -804,10 +797,10 @@ namespace Jalvimex.LispEdit
                     nChar = line.Count - 1;
                 for (int j = nChar; j > -1; j--)
                 {
-                    // Only characters styled SpecialChar are counted. Brackets inside strings or
+                    // Only characters styled BRACKET1 are counted. Brackets inside strings or
                     // comments are presumably styled otherwise, so they do not disturb the depth.
                     // Every non-"(" special character is treated as a closing bracket.
-                    if (line[j].textStyle == TextStyleIndex.SpecialChar)
+                    if (line[j].textStyle == TextStyleIndex.BRACKET1)
                     {
                         if (line[j].c == '(')
                         {
@@ -844,7 +837,7 @@ namespace Jalvimex.LispEdit
                 int j = nChar;
                 while (j < line.Count)
                 {
-                    if (line[j].textStyle == TextStyleIndex.SpecialChar)
+                    if (line[j].textStyle == TextStyleIndex.BRACKET1)
                     {
                         if (line[j].c == '(')
                             count += 1;
@@ -897,7 +890,7 @@ namespace Jalvimex.LispEdit
             // ignored, so "FOO" and "foo" share one style entry.
             Dictionary<string, TextStyleIndex> dictionary = new Dictionary<string, TextStyleIndex>(StringComparer.OrdinalIgnoreCase);
             foreach (var kv in LastRead.DocPublicUsers)
-                if (kv.Value.style != TextStyleIndex.Default)
+                if (kv.Value.style != TextStyleIndex.DEFAULT)
                     dictionary[kv.Key] = kv.Value.style;
             Parser.UpdateKeys(dictionary);
 
@@ -967,7 +960,7 @@ namespace Jalvimex.LispEdit
             {
                 FastColoredTextBoxNS.Char chr = fctb[place];
 
-                if (chr.textStyle != TextStyleIndex.SpecialChar)
+                if (chr.textStyle != TextStyleIndex.BRACKET1)
                     return;
                 if (chr.c == '(')
                 {
@@ -1004,9 +997,9 @@ namespace Jalvimex.LispEdit
             }
             if (fctb[range.Start.iLine].Count != 0)
             {
-                // The IME is left on only after Defun- or SQL_CMD-styled text. Empty lines and
+                // The IME is left on only after COMMENT1- or STRING1-styled text. Empty lines and
                 // other code disable it.
-                if (fctb[range.Start].textStyle != TextStyleIndex.Defun && fctb[range.Start].textStyle != TextStyleIndex.SQL_CMD)
+                if (fctb[range.Start].textStyle != TextStyleIndex.COMMENT1 && fctb[range.Start].textStyle != TextStyleIndex.STRING1)
                     fctb.ImeMode = ImeMode.Disable;
                 else
                     fctb.ImeMode = ImeMode.NoControl;
@@ -1034,7 +1027,7 @@ namespace Jalvimex.LispEdit
             try
             {
                 if (e.HoveredRange.IsEmpty) return;
-                else if (fctb[e.Place].textStyle == TextStyleIndex.SQL_CMD)
+                else if (fctb[e.Place].textStyle == TextStyleIndex.STRING1)
                 {
                     Range range = new Range(fctb, e.Place, e.Place);
                     Range fragment = range.GetFragment("[A-Za-z_][A-Za-z0-9_]*");
@@ -1053,9 +1046,9 @@ namespace Jalvimex.LispEdit
                     {
                         switch (fctb[e.HoveredRange.Start].textStyle)
                         {
-                            case TextStyleIndex.Default:
-                            case TextStyleIndex.const_33:
-                            case TextStyleIndex.const_34:
+                            case TextStyleIndex.DEFAULT:
+                            case TextStyleIndex.SYSFUN:
+                            case TextStyleIndex.USERFUN:
                                 // Symbol values from a running AutoCAD are added only for default
                                 // and constant styles. A click on the tooltip then prints the
                                 // symbol there.
@@ -1260,7 +1253,7 @@ namespace Jalvimex.LispEdit
                     Function func = LastRead.GetFunction(r.Text);
                     if (func != null)
                     {
-                        if (func.style == TextStyleIndex.const_33 || func.style == TextStyleIndex.const_34 || func.style == TextStyleIndex.WORD1)
+                        if (func.style == TextStyleIndex.SYSFUN || func.style == TextStyleIndex.USERFUN || func.style == TextStyleIndex.WORD1)
                         {
                             ToolStripMenuItem item = new ToolStripMenuItem("查找引用");
                             item.Tag = r;
@@ -1487,12 +1480,12 @@ namespace Jalvimex.LispEdit
                 return;
             var privateUsers = LastRead.DocPrivateUsers;
             // Every private entry with this style is listed, wherever it stands.
-            IEnumerable<Function> privateFunctions = privateUsers.Values.Where(_IsConst34Style);
+            IEnumerable<Function> privateFunctions = privateUsers.Values.Where(_IsUserFunStyle);
             int count = 0;
             bool more = false;
             foreach (var func in LastRead.DocPublicUsers.Values.Union(privateFunctions))
             {
-                if (func.style != TextStyleIndex.Default)
+                if (func.style != TextStyleIndex.DEFAULT)
                 {
                     ToolStripMenuItem item = new ToolStripMenuItem();
                     item.Text = func.Name;

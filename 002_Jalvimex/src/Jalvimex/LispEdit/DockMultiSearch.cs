@@ -29,7 +29,7 @@ namespace Jalvimex.LispEdit
         public DockMultiSearch()
         {
             InitializeComponent();
-            searchBox.SetTextStyle(TextStyleIndex.const_23, DefaultParser.RedStyle);
+            searchBox.SetTextStyle(TextStyleIndex.HIGHLIGHT1, DefaultParser.RedStyle);
         }
 
         private void searchBox_DoubleClick(object sender, System.EventArgs e)

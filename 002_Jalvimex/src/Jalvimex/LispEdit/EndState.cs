@@ -6,6 +6,11 @@ namespace Jalvimex.LispEdit
     public static class EndState
     {
         /// <summary>
+        /// The line ends inside an open string.
+        /// </summary>
+        public const int MultiString = 1;
+
+        /// <summary>
         /// The line ends inside an open ;| ... |; comment.
         /// </summary>
         public const int MultiComment = 2;

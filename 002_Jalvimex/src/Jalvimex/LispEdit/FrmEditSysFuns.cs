@@ -113,7 +113,7 @@ namespace Jalvimex.LispEdit
                 }
                 // Add throws if a function row already has this name, since the dictionary above
                 // already holds every function name.
-                styles.Add(StringResources.Strings.Get(5610), (TextStyleIndex)24);
+                styles.Add(StringResources.Strings.Get(5610), TextStyleIndex.HIGHLIGHT2);
                 LispParser.FunsList[StringResources.Strings.Get(5618)] = styles;
                 lock (Read.AllPublicUsers) Read.AllPublicUsers[StringResources.Strings.Get(5618)] = functions;
             }

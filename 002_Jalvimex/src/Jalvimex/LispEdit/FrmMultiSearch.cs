@@ -220,7 +220,7 @@ namespace Jalvimex.LispEdit
                         fctb.InsertText(r.lineText);
                         // Highlights the match at its original columns. This runs before the
                         // line-number prefix is inserted in front of it.
-                        fctb[line].SetStyle(23, StyleIndex.None, r.startIndex, r.endIndex);
+                        fctb[line].SetStyle((byte)TextStyleIndex.HIGHLIGHT1, StyleIndex.None, r.startIndex, r.endIndex);
                         fctb.Selection.GoHome(false);
                         fctb.InsertText("  行：" + (r.lineIndex + 1) + " ");
                         fctb.Selection.GoEnd(false);

@@ -25,11 +25,11 @@ namespace Jalvimex.LispEdit
         {
             this.FilePath = doc.Key;
             // The regions are added first and in this order, so their states are 1 (string,
-            // DocLisp's File.NewLine), 2 (block comment, EndState.MultiComment) and 3 (line
+            // EndState.MultiString), 2 (block comment, EndState.MultiComment) and 3 (line
             // comment); ";|" has to come before ";".
-            this.stringRegionParser = new RegionParser("\"", "\"", '\\', false, true, TextStyleIndex.SQL_CMD);
-            this.blockCommentRegionParser = new RegionParser(";\\|", "\\|;", '\0', false, true, TextStyleIndex.Defun);
-            this.lineCommentRegionParser = new RegionParser(";", "", '\0', false, false, TextStyleIndex.Defun);
+            this.stringRegionParser = new RegionParser("\"", "\"", '\\', false, true, TextStyleIndex.STRING1);
+            this.blockCommentRegionParser = new RegionParser(";\\|", "\\|;", '\0', false, true, TextStyleIndex.COMMENT1);
+            this.lineCommentRegionParser = new RegionParser(";", "", '\0', false, false, TextStyleIndex.COMMENT1);
             // Only real brackets move a line's FoldingMarker, which bracket matching counts, so
             // the multi-line regions open no fold.
             this.stringRegionParser.StartParser.Folding = this.stringRegionParser.StopParser.Folding = 0;
@@ -37,7 +37,7 @@ namespace Jalvimex.LispEdit
             this.AddMatch(this.stringRegionParser);
             this.AddMatch(this.blockCommentRegionParser);
             this.AddMatch(this.lineCommentRegionParser);
-            this.foldingParser = new FoldingParser("\\(", "\\)", false, TextStyleIndex.SpecialChar);
+            this.foldingParser = new FoldingParser("\\(", "\\)", false, TextStyleIndex.BRACKET1);
             this.AddMatch(this.foldingParser);
             // A number ends where a symbol would: "1+" is a symbol.
             this.itemParser = new ItemParser(@"[-+]?(\d+\.?\d*|\.\d+)([eE][-+]?\d+)?(?=[\s()'"";]|$)", false, TextStyleIndex.NUMBER1);

@@ -248,7 +248,7 @@ namespace Jalvimex.LispEdit
             // region states start at 1.
             Cursor.fctb = fctb;
             //添加默认段种类
-            Cursor.StateMap.Add(TextStyleIndex.None);
+            Cursor.StateMap.Add(TextStyleIndex.DEFAULT);
         }
 
         /// <summary>

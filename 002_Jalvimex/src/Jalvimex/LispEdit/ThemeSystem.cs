@@ -267,14 +267,14 @@ namespace Jalvimex.LispEdit
                 }
                 ftb.FoldedBlockStyle = foldedStyle;
 
-                ftb.SetTextStyle(TextStyleIndex.const_33, sysFunStyle);
-                ftb.SetTextStyle(TextStyleIndex.const_34, userFunStyle);
+                ftb.SetTextStyle(TextStyleIndex.SYSFUN, sysFunStyle);
+                ftb.SetTextStyle(TextStyleIndex.USERFUN, userFunStyle);
                 ftb.SetTextStyle(TextStyleIndex.NUMBER1, numberStyle);
                 ftb.SetTextStyle(TextStyleIndex.COMMENT1, commentStyle);
                 ftb.SetTextStyle(TextStyleIndex.STRING1, stringStyle);
                 ftb.SetTextStyle(TextStyleIndex.BRACKET1, bracketTextStyle);
-                ftb.SetTextStyle(TextStyleIndex.const_23, hig1Style);
-                ftb.SetTextStyle(TextStyleIndex.const_24, hig2Style);
+                ftb.SetTextStyle(TextStyleIndex.HIGHLIGHT1, hig1Style);
+                ftb.SetTextStyle(TextStyleIndex.HIGHLIGHT2, hig2Style);
                 ftb.SetTextStyle(TextStyleIndex.WORD1, sysVarStyle);
                 ftb.SetTextStyle(TextStyleIndex.WORD2, userVarStyle);
             }

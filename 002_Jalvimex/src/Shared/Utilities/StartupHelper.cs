@@ -277,11 +277,12 @@ namespace FastColoredTextBoxNS
         WORD9,
         WORD10,
         /// <summary>
-        /// The reserved entries hold values 23 to 35, matching their names, and keep TAG at 36.
-        /// Taking one out shifts TAG and every later style down by one.
+        /// The entries from HIGHLIGHT1 to Reserved35 hold values 23 to 35 (the reserved ones match
+        /// their names) and keep TAG at 36. Taking one out shifts TAG and every later style down
+        /// by one.
         /// </summary>
-        Reserved23,
-        Reserved24,
+        HIGHLIGHT1,
+        HIGHLIGHT2,
         Reserved25,
         Reserved26,
         Reserved27,
@@ -290,8 +291,8 @@ namespace FastColoredTextBoxNS
         Reserved30,
         Reserved31,
         Reserved32,
-        Reserved33,
-        Reserved34,
+        SYSFUN,
+        USERFUN,
         Reserved35,
         TAG,
         MACRO,
@@ -306,12 +307,7 @@ namespace FastColoredTextBoxNS
         CONCEAL,
         Not,
         POI1,
-        POI2,
-        /// <summary>
-        /// Other names of the styles above, as the callers use them; they take no new number.
-        /// </summary>
-        const_23 = Reserved23, const_24 = Reserved24, const_33 = Reserved33, const_34 = Reserved34,
-        None = DEFAULT, Default = DEFAULT, SpecialChar = BRACKET1, SQL_CMD = STRING1, Defun = COMMENT1, Func = WORD2
+        POI2
     }
 
     /// <summary>
