@@ -45,7 +45,7 @@ namespace Jalvimex.LispEdit
             this.Text = text;
             fctb.Doc = this;
             highlightStyleIndex = fctb.AddStyle(MainForm.Instance.Theme.sameWordMarkerStyle);
-            bookmarkStyleIndex = fctb.AddStyle(MainForm.Instance.Theme.disBreakMarkerStyle);
+            watchPointStyleIndex = fctb.AddStyle(MainForm.Instance.Theme.disBreakMarkerStyle);
             this.Disposed += DocLisp_Disposed;
         }
 
@@ -352,7 +352,7 @@ namespace Jalvimex.LispEdit
         }
 
         internal StyleIndex highlightStyleIndex;
-        internal StyleIndex bookmarkStyleIndex;//WatchPoint
+        internal StyleIndex watchPointStyleIndex;//WatchPoint
         internal LispParser Parser;
         AutocompleteMenu autocompleteMenu;
         public Encoding Encoding = Encoding.Default;
@@ -1121,14 +1121,14 @@ namespace Jalvimex.LispEdit
                 // A breakpoint with the watch style loses the style. While the editor is frozen by
                 // a break, the style is added instead. Text cannot change while the editor is
                 // read-only.
-                if (this.fctb[fragment.Start].style == bookmarkStyleIndex) //watchpoint 监视点
+                if (this.fctb[fragment.Start].style == watchPointStyleIndex) //watchpoint 监视点
                 {
-                    fragment.ClearStyle(bookmarkStyleIndex);
+                    fragment.ClearStyle(watchPointStyleIndex);
                     fctb.Invalidate();
                 }
                 else if (this.fctb.ReadOnly) //执行过，被冰冻的时候
                 {
-                    fragment.SetStyle(Byte.MaxValue, bookmarkStyleIndex);
+                    fragment.SetStyle(Byte.MaxValue, watchPointStyleIndex);
                     fctb.Invalidate();
                 }
                 else

@@ -254,9 +254,9 @@ namespace Jalvimex.LispEdit
                 {
                     ftb.Styles[(int)Math.Log((byte)c.highlightStyleIndex, 2)] = sameWordMarkerStyle;
                 }
-                if (c.bookmarkStyleIndex != StyleIndex.None)
+                if (c.watchPointStyleIndex != StyleIndex.None)
                 {
-                    ftb.Styles[(int)Math.Log((byte)c.bookmarkStyleIndex, 2)] = disBreakMarkerStyle;
+                    ftb.Styles[(int)Math.Log((byte)c.watchPointStyleIndex, 2)] = disBreakMarkerStyle;
                 }
                 if (Font != null)
                 {
