@@ -221,7 +221,7 @@ namespace LispEdit.Tests
             fx.Ui(() =>
             {
                 var form = new FrmMultiSearch("slipdir");
-                typeof(FrmMultiSearch).GetField("tbMultiSearchDir", Private).SetValue(form, dir);
+                typeof(FrmMultiSearch).GetField("searchDir", Private).SetValue(form, dir);
                 form.Show(fx.Main);
                 IList<string> lines;
                 DockMultiSearch pane = NewPane(() => Click(form, "buttonFolder"), out lines);

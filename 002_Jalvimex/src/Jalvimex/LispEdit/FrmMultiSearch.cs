@@ -17,7 +17,7 @@ namespace Jalvimex.LispEdit
     {
         List<FileResult> list;
 
-        string tbMultiSearchDir;
+        string searchDir;
 
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.CheckBox cbWholeWord;
@@ -127,11 +127,11 @@ namespace Jalvimex.LispEdit
 
             List<string> files = new List<string>();
             int fileCount = 0;
-            if (tbMultiSearchDir != null && System.IO.Directory.Exists(tbMultiSearchDir))
+            if (searchDir != null && System.IO.Directory.Exists(searchDir))
             {
                 // Collects .lsp and .txt files under the folder, passing 200 as a limit and
                 // counting into fileCount.
-                Options.GetDirFiles(tbMultiSearchDir, ref fileCount, 200, files, new[] { "*.lsp", "*.txt" });
+                Options.GetDirFiles(searchDir, ref fileCount, 200, files, new[] { "*.lsp", "*.txt" });
                 // Exceeding 500 only shows a warning, and the search still runs.
                 if (fileCount > 500)
                 {
@@ -311,13 +311,13 @@ namespace Jalvimex.LispEdit
             FolderBrowserDialog folder = new FolderBrowserDialog();
             // The path is shown as a tooltip on both folder buttons, whether or not the dialog was
             // confirmed.
-            folder.SelectedPath = tbMultiSearchDir;
+            folder.SelectedPath = searchDir;
             if (folder.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
-                tbMultiSearchDir = folder.SelectedPath;
+                searchDir = folder.SelectedPath;
             }
-            toolTip.SetToolTip(buttonFolder, tbMultiSearchDir);
-            toolTip.SetToolTip(buttonSelDir, tbMultiSearchDir);
+            toolTip.SetToolTip(buttonFolder, searchDir);
+            toolTip.SetToolTip(buttonSelDir, searchDir);
         }
 
         protected override void Dispose(bool disposing)
