@@ -153,7 +153,7 @@ namespace Jalvimex.LispEdit
             // 
             // tsmi_全部折叠
             // 
-            this.tsmi_全部折叠.Name = "vtIonxpdE";
+            this.tsmi_全部折叠.Name = "tsmi_全部折叠";
             this.tsmi_全部折叠.Size = new System.Drawing.Size(152, 22);
             this.tsmi_全部折叠.Text = "全部折叠";
             this.tsmi_全部折叠.Click += new System.EventHandler(this.tsmi_全部折叠_Click);

@@ -255,7 +255,7 @@ namespace Jalvimex.LispEdit
       this.listView1.TabIndex = 0;
       this.listView1.UseCompatibleStateImageBehavior = false;
       this.listView1.View = View.SmallIcon;
-      this.imageList.ImageStream = (ImageListStreamer) componentResourceManager.GetObject("imageList_0.ImageStream");
+      this.imageList.ImageStream = (ImageListStreamer) componentResourceManager.GetObject("imageList.ImageStream");
       this.imageList.TransparentColor = Color.Fuchsia;
       this.imageList.Images.SetKeyName(0, "arrow_right.png");
       this.imageList.Images.SetKeyName(1, "arrow_left.png");
