@@ -184,7 +184,7 @@ namespace Jalvimex.LispEdit
             // buttonEditSysLib
             // 
             this.buttonEditSysLib.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-            this.buttonEditSysLib.Image = global::Jalvimex.LispEdit.Properties.Resources.BitmapResource25();
+            this.buttonEditSysLib.Image = global::Jalvimex.LispEdit.Properties.Resources.EditSysLib();
             this.buttonEditSysLib.Location = new System.Drawing.Point(31, 171);
             this.buttonEditSysLib.Name = "buttonEditSysLib";
             this.buttonEditSysLib.Size = new System.Drawing.Size(136, 42);

@@ -160,8 +160,8 @@ namespace Jalvimex.LispEdit.Properties {
             return ((System.Drawing.Bitmap)(obj));
         }
 
-        internal static System.Drawing.Bitmap BitmapResource25() {
-            object obj = ResourceManagerInstance.GetObject("sKEMnS6", resourceCulture);
+        internal static System.Drawing.Bitmap EditSysLib() {
+            object obj = ResourceManagerInstance.GetObject("EditSysLib", resourceCulture);
             return ((System.Drawing.Bitmap)(obj));
         }
 
