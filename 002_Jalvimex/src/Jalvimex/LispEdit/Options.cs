@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Jalvimex.Net;
 using System.IO;
-using Jalvimex.Lisp;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using System.Drawing;

@@ -2,7 +2,6 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Text;
 
-using Tokens.FreeLisp;
 
 namespace Jalvimex.LispEdit {
     /// <summary>
