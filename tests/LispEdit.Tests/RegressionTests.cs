@@ -17,7 +17,7 @@ using Xunit;
 namespace LispEdit.Tests
 {
     // Each test shows the right result of a mended fault.
-    public class SlipTests
+    public class RegressionTests
     {
         [Fact]
         public void LowercaseHexDecodes()
@@ -121,11 +121,11 @@ namespace LispEdit.Tests
     }
 
     [Collection("App")]
-    public class SlipControlTests
+    public class RegressionUiTests
     {
         private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
         private readonly AppFixture fx;
-        public SlipControlTests(AppFixture fx) { this.fx = fx; }
+        public RegressionUiTests(AppFixture fx) { this.fx = fx; }
 
         private static void Click(Control form, string button)
         {
