@@ -8,7 +8,7 @@ using Xunit;
 
 namespace LispEdit.Tests
 {
-    // The plug-ins 003 (AutoCode) and 004 (PluginMain) in the running editor.
+    // The plug-ins PluginAutoCode and PluginMain in the running editor.
     [Collection("App")]
     public class PluginTests
     {

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace LispEdit.Tests
 {
-    // Plug-in 001, the snippet list pane (Form1) and the snippet editor (Form3) joined by
+    // The snippet plug-in (Pluginaltalix), the snippet list pane (Form1) and the snippet editor (Form3) joined by
     // altalixPlugin.
     [Collection("App")]
     public class SnippetPluginTests
