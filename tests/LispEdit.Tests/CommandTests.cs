@@ -11,7 +11,7 @@ using Xunit;
 
 namespace LispEdit.Tests
 {
-    // The main window's commands for the jobs that nothing else starts.
+    // The main window's commands for the tasks that nothing else starts.
     [Collection("App")]
     public class CommandTests
     {

@@ -10,8 +10,8 @@ using Xunit;
 
 namespace LispEdit.Tests
 {
-    // The snippet plug-in (Pluginaltalix), the snippet list pane (Form1) and the snippet editor (Form3) joined by
-    // altalixPlugin.
+    // The snippet plug-in (Pluginaltalix): the snippet list pane (Form1) and the snippet editor
+    // (Form3) joined by altalixPlugin.
     [Collection("App")]
     public class SnippetPluginTests
     {
